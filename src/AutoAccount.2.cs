@@ -11,27 +11,13 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Net.Sockets;
 using System.Management;
-using System.Data.SQLite;
 using Newtonsoft.Json;
 
 namespace SydeDex
 {
 	public partial class AutoAccount : AllEnums
 	{
-		/// <summary>
-		/// Holds counters that must survive between calls: BHDcounter for rounds and stop signals,
-		/// BHDCheckQuestCounter for retries at step 2, and tempStamp2 as a timer where 0 means not
-		/// started.
-		/// </summary>
-		public MyFlagClass MyFlag;
-		public AutoSettings Settings;
-		/// <summary>
-		/// Holds the quest state the method reads and writes on each call: QuestStep,
-		/// NhiemVuPosX/Y/MapID with their _Save copies, NhiemVuType, NhiemVuFinish, EventString,
-		/// PacketMsg and the timestamps.
-		/// </summary>
-		public MainPlayerClass Myself;
-		public InventoryClass MyInventory;
+		public InventoryClass MyInventory = new InventoryClass();
 		/// <summary>
 		/// Cleared when the rounds run out, and read as the loop condition of the step 5 return
 		/// wait.

@@ -28,34 +28,8 @@ namespace SydeDex
     /// Deriving from AllEnums lets the code name nested types such as CharStatuses and
     /// FightingModes without the AllEnums prefix, as the DDPL handler does.
     /// </summary>
-    public class AutoAccount : AllEnums
+    public partial class AutoAccount : AllEnums
     {
-        /// <summary>
-        /// Supplies VersionNum and SubVersion, which choose the NPC id, task ids, coordinates and
-        /// some thresholds used below.
-        /// </summary>
-        public TargetProcess Target;
-        /// <summary>
-        /// Holds timestamps and counters that must survive between passes (nhanQstamp, xongQstamp,
-        /// fullQStamp, fullQCounter, hongQcounter, SaveFightMode) and the flags xonglinhQ1 and
-        /// sotquaiQ1.
-        /// </summary>
-        public MyFlagClass MyFlag;
-        /// <summary>
-        /// User options. Some are read, and some are written back by this code: cboxTheoSau,
-        /// FightMode and cboxQ12AutoExtend.
-        /// </summary>
-        public AutoSettings Settings;
-        /// <summary>
-        /// Player state read each pass (HP, position, map, reply codes) plus the path point list
-        /// and InPathPointIndex that the in-map logic advances.
-        /// </summary>
-        public MainPlayerClass Myself;
-        /// <summary>
-        /// Gives the current target's HP percent and noAttackArray, which is cleared whenever the
-        /// party may attack again.
-        /// </summary>
-        public QuaiClass MyQuai;
 
 
 

@@ -25,7 +25,7 @@ namespace SydeDex
     /// Holds one account's state objects and the quest routine that works on them; names such as
     /// CharStatuses come through the AllEnums base.
     /// </summary>
-    public class AutoAccount:AllEnums
+    public partial class AutoAccount:AllEnums
     {
 
         /// <summary>

@@ -10,7 +10,6 @@
  */
 using SydeDex;
 using System.Threading;
-using DraveVex;
 
 
 namespace SydeDex

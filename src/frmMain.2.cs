@@ -15,7 +15,6 @@ using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using SydeDex.Properties;
 using System.Drawing.Imaging;
 namespace SydeDex
 {

@@ -13,7 +13,6 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SydeDex.Forms;
-using SydeDex.Plugins;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -22,7 +21,7 @@ using System.Media;
 using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
-using static AllEnums;
+using static SydeDex.AllEnums;
 
 namespace SydeDex
 {

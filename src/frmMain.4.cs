@@ -14,11 +14,7 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Threading;
-using SydeDex.Botting;
 using SydeDex.Forms;
-using SydeDex.Settings;
-using SydeDex.Properties;
-using BrightIdeasSoftware;
 
 namespace SydeDex
 {

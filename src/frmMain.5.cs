@@ -7,15 +7,8 @@
  * profile at once or flag a number of profiles with `NeedHandle`. Auto-PK is limited by licence
  * balance and by how many other accounts already have it on.
  */
-using FormTransp;
-using Google.Authenticator;
 using Newtonsoft.Json;
-using SydeDex.Database;
-using SydeDex.Javanet.Spider.Http;
-using SydeDex.Plugins.API;
-using SydeDex.Plugins.Global;
 using GAuto_Auto_None.Properties;
-using Subro.Controls.DataGridViewGrouping;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -6,13 +6,10 @@ using System.Windows.Forms;
 using System.Threading;
 using Timer = System.Windows.Forms.Timer;
 using Newtonsoft.Json;
-using System.Data.SQLite;
 using System.Media;
 using System.Security.Cryptography;
 using System.Web;
-using BrightIdeasSoftware;
 using Microsoft.Win32;
-using ss = SydeDex.SmartSetting;
 using Timer2 = System.Timers.Timer;
 namespace SydeDex
 {
