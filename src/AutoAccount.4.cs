@@ -52,6 +52,16 @@ namespace SydeDex
         /// and noAttackArray, which is cleared once the boss phase starts.
         /// </summary>
         public QuaiClass MyQuai = new QuaiClass();
+        /// <summary>The bags and gathering nodes in sight.</summary>
+        public BocClass MyBoc = new BocClass();
+        /// <summary>The character's skills.</summary>
+        public SkillClass MySkills = new SkillClass();
+        /// <summary>The NPCs of the Minh Phong Phong quest, filled on its first call.</summary>
+        public System.Collections.Generic.List<NPCNhiemVuClass> NPCNhiemVu = new System.Collections.Generic.List<NPCNhiemVuClass>();
+        /// <summary>The account's script runner.</summary>
+        public GScriptRunner ScriptEngine = new GScriptRunner();
+        private int thocbocFlag;
+        private int tempBocShowID;
 
         /// <summary>
         /// Returns early at many points; the next call resumes from whatever flags and stamps were
@@ -896,9 +906,7 @@ namespace SydeDex
                                                 // In the boss phase the character closes to within 3
                                                 // units, sleeping 150 ms per whole unit (distance
                                                 // 10.7 → 10 → 1,500 ms), then drops follow,
-                                                // dismounts and attacks. The action-3 trigger here
-                                                // tests the age of Myself.DiPhuBanStamp, the 500 ms
-                                                // throttle stamp.
+                                                // dismounts and attacks.
                                                 if (Myself.NhiemVuFinish == true)
                                                 {
                                                     double distance = GA.CalculateDistance(Myself.PosX, Myself.PosY, thisQuai.PosX, thisQuai.PosY);
@@ -919,7 +927,7 @@ namespace SydeDex
 
                                                     if (MyQuai.TargetHPPercent <= 65 && Myself.HasTarget == true && MyQuai.TargetHPPercent > 0)
                                                     {
-                                                        if (frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.DiPhuBanStamp >=2000)
+                                                        if (frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.dosomethingStamp >=2000)
                                                         {
                                                             MyFlag.dosomethingStamp = 0;
                                                         }
@@ -1395,7 +1403,7 @@ namespace SydeDex
 
                                                     if (MyQuai.TargetHPPercent <= 65 && Myself.HasTarget == true && MyQuai.TargetHPPercent > 0)
                                                     {
-                                                        if (frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.DiPhuBanStamp >= 2000)
+                                                        if (frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.dosomethingStamp >= 2000)
                                                         {
                                                             MyFlag.dosomethingStamp = 0;
                                                         }

@@ -18,7 +18,7 @@ namespace SydeDex
     {
         /// <summary>
         /// Handles the movetalknpc command, which needs at least six parameters in this order:
-        /// target X, target Y, talk NPC ID, talk event, search NPC ID and a flag. cmd.Status
+        /// target X, target Y, talk event (menu id), menu index, search NPC ID and a flag. cmd.Status
         /// becomes FINISHED only after a talk, when no NPC is found near the point, or on an
         /// exception; every other path leaves it unchanged.
         /// </summary>
@@ -42,8 +42,8 @@ namespace SydeDex
                         // NgonID false.
                         int.TryParse(cmd.Params[0].ToString(), out posX);
                         int.TryParse(cmd.Params[1].ToString(), out posY);
-                        int.TryParse(cmd.Params[2].ToString(), out TalkNPCID);
-                        int.TryParse(cmd.Params[3].ToString(), out TalkNPCEvent);
+                        int.TryParse(cmd.Params[2].ToString(), out TalkNPCEvent);
+                        int.TryParse(cmd.Params[3].ToString(), out TalkNPCID);
                         int.TryParse(cmd.Params[4].ToString(), out SearchNPCID);
                         bool.TryParse(cmd.Params[5].ToString(), out NgonID);
                         // A zero coordinate on either axis makes the whole call do nothing.
@@ -88,8 +88,11 @@ namespace SydeDex
                                     if (NPCQuai != null)
                                         SearchNPCID = NPCQuai.ID;
                                 }
+                                else
+                                    QuaiDis = distance;
                                 // The talk happens only when an ID is known and the nearest
-                                // scanned entity is within 4 of the target point.
+                                // scanned entity (or, for a given ID, the character) is within 4
+                                // of the target point.
                                 if (SearchNPCID != -1 && QuaiDis <= 4)
                                 {
                                     // With the flag set, a first CallTalkNPC with event and ID 0

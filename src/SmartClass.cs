@@ -1,16 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+
 namespace SydeDex
 {
 	/// <summary>
-	/// The program's one state object (frmLogin.GAuto).
+	/// The program's one state object (frmLogin.GAuto): the attached accounts, the global settings
+	/// and the data lists loaded at start from the Data folder beside the program.
 	/// </summary>
 	public class SmartClass
 	{
+		public List<AutoAccount> AllAutoAccounts = new List<AutoAccount>();
 		/// <summary>
-		/// Removes the row at this position of the main window's account list.
+		/// The account selected in the main window's account list.
 		/// </summary>
-		public static void RemoveAutoAccount(int index, bool removeRow, bool closeGame)
+		public AutoAccount CurrentAuto;
+		public SmartSetting Settings = new SmartSetting();
+		public List<PhuBanPath> PhuBanPathDB = DocData<PhuBanPath>("PhuBanPathDB");
+		public List<AdvancedPath> AutoPathDB = DocData<AdvancedPath>("AutoPathDB");
+		public List<DuaHauDBElement> DuaHauDB = DocData<DuaHauDBElement>("DuaHauDB");
+		public List<IgnoredAreaDBElement> IgnoredAreaDB = DocData<IgnoredAreaDBElement>("IgnoredAreaDB");
+		public List<SingleSkill> SkillDBs = DocData<SingleSkill>("SkillDBs");
+		/// <summary>
+		/// False while the main window is hidden for a moment.
+		/// </summary>
+		public bool UIAvailable = true;
+		public bool HasActiveProfile;
+		/// <summary>
+		/// The answer of the last confirm box.
+		/// </summary>
+		public DialogResult ConfirmBoxResult;
+
+		/// <summary>
+		/// Reads one list from Data/name.json beside the program.
+		/// </summary>
+		static List<T> DocData<T>(string name)
 		{
-			frmMain.frmMainInstance.lvAllAccounts.Items.RemoveAt(index);
+			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name + ".json");
+			return JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(path));
+		}
+
+		/// <summary>
+		/// Stops the loop of the account at this position of AllAutoAccounts and removes it and its
+		/// row in the account list. The callers pass two flags whose meaning nothing in the code
+		/// shows; they change nothing. A running client is attached again by the next attach step.
+		/// </summary>
+		public static void RemoveAutoAccount(int index, bool bool2, bool bool3)
+		{
+			ListView lv = frmMain.frmMainInstance.lvAllAccounts;
+			if (lv.InvokeRequired)
+			{
+				lv.Invoke((MethodInvoker)delegate { RemoveAutoAccount(index, bool2, bool3); });
+				return;
+			}
+			AutoAccount account = frmLogin.GAuto.AllAutoAccounts[index];
+			account.StopLoop();
+			frmLogin.GAuto.AllAutoAccounts.RemoveAt(index);
+			foreach (ListViewItem item in lv.Items)
+			{
+				if ((int)item.Tag == account.Target.ProcessID)
+				{
+					lv.Items.Remove(item);
+					break;
+				}
+			}
+			if (frmLogin.GAuto.CurrentAuto == account)
+			{
+				frmLogin.GAuto.CurrentAuto = null;
+			}
+		}
+
+		/// <summary>
+		/// The attach step, at most once every 3 seconds after frmLogin.EnumProcessStamp: an
+		/// AutoAccount for each running game client not yet attached, added to AllAutoAccounts
+		/// with a row in the account list (Tag = ProcessID, text = character name), its loop
+		/// started. Runs on the UI thread.
+		/// </summary>
+		public void EnumProcess()
+		{
+			long now = frmLogin.GlobalTimer.nowStamp();
+			if (now - frmLogin.EnumProcessStamp < 3000)
+			{
+				return;
+			}
+			frmLogin.EnumProcessStamp = now;
+			foreach (GameClient client in GameClient.Running)
+			{
+				if (AllAutoAccounts.Exists(a => a.Target.ProcessID == client.ProcessID))
+				{
+					continue;
+				}
+				AutoAccount account = new AutoAccount();
+				account.Target.Client = client;
+				account.Target.ProcessID = client.ProcessID;
+				account.Target.MainWindowHandle = client.MainWindowHandle;
+				account.DocGame();
+				AllAutoAccounts.Add(account);
+				ListViewItem row = new ListViewItem(account.Myself.Name);
+				row.Tag = client.ProcessID;
+				frmMain.frmMainInstance.lvAllAccounts.Items.Add(row);
+				account.StartLoop();
+			}
 		}
 	}
 }

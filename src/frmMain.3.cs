@@ -276,7 +276,7 @@ namespace SydeDex
                         // phubanFlag and phubanActionCounter, so the timing and step state start
                         // fresh.
                         account.MyFlag.tempStamp = 0;
-                        account.Myself.phubanFlag = 0;
+                        account.MyFlag.phubanFlag = 0;
                         account.MyFlag.phubanActionCounter = 0;
                         account.Myself.Status = CharStatuses.IDLE;
                         account.Settings.AIMode = AllEnums.AIModes.NHIEMVU;

@@ -283,7 +283,7 @@ namespace SydeDex
         /// defaultYes skips the confirmation and sends the low-balance text to GA.WriteUserLog
         /// instead of GA.ShowMessage.
         /// </summary>
-        private void ExtendTinhnang(int buySlotTime, int buySlotCount, string buyKey, bool useThread, bool defaultYes)
+        private void ExtendTinhnang(int buySlotTime, int buySlotCount, string buyKey, bool useThread, bool defaultYes = false)
         {
             bool flagTime = false;
             // stampExtendTinhnang holds the earliest GlobalTimer time allowed for the next
