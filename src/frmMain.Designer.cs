@@ -803,7 +803,9 @@ namespace SydeDex
 			group.Name = name;
 			group.Text = text;
 			group.Size = new Size(600, 19);
-			expand.Location = new Point(560, 0);
+			// Mono draws no text on a button lower than about 22 pixels: the button pokes out above
+			// and below the collapsed group, which shows its middle.
+			expand.Location = new Point(560, -2);
 			FlowLayoutPanel inside = new FlowLayoutPanel();
 			inside.Location = new Point(3, 20);
 			inside.Size = new Size(594, 182);
@@ -828,8 +830,7 @@ namespace SydeDex
 			button.Name = name;
 			button.Text = "±";
 			button.FlatStyle = FlatStyle.Flat;
-			button.Padding = new Padding(0);
-			button.Size = new Size(30, 19);
+			button.Size = new Size(30, 22);
 			return button;
 		}
 

@@ -8,13 +8,12 @@ namespace SydeDex.Tests
 		[Fact]
 		public void KhoiTao_SetsOneStateUnderBothNamesAndOpensTheMainWindow()
 		{
-			Program.KhoiTao();
-			Assert.Same(frmLogin.GAuto, frmLogin.SymeTia);
-			Assert.True(frmLogin.GlobalTimer.IsRunning);
-			using (frmMain window = new frmMain())
+			using (frmMain window = Nen.MoCuaSo())
 			{
+				Assert.Same(frmLogin.GAuto, frmLogin.SymeTia);
+				Assert.True(frmLogin.GlobalTimer.IsRunning);
 				Assert.Same(window, frmMain.frmMainInstance);
-				Assert.Contains(window.lvAllAccounts, window.Controls.Cast<System.Windows.Forms.Control>());
+				Assert.Empty(window.lvAllAccounts.Items);
 			}
 		}
 	}
