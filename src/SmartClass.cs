@@ -73,13 +73,22 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// The attach step, at most once every 3 seconds after frmLogin.EnumProcessStamp: an
+		/// Each row shows its character's current name. The attach step, at most once every 3
+		/// seconds after frmLogin.EnumProcessStamp: an
 		/// AutoAccount for each running game client not yet attached, added to AllAutoAccounts
 		/// with a row in the account list (Tag = ProcessID, text = character name), its loop
 		/// started. Runs on the UI thread.
 		/// </summary>
 		public void EnumProcess()
 		{
+			foreach (ListViewItem row in frmMain.frmMainInstance.lvAllAccounts.Items)
+			{
+				AutoAccount attached = AllAutoAccounts.Find(a => a.Target.ProcessID == (int)row.Tag);
+				if (attached != null && row.Text != attached.Myself.Name)
+				{
+					row.Text = attached.Myself.Name;
+				}
+			}
 			long now = frmLogin.GlobalTimer.nowStamp();
 			if (now - frmLogin.EnumProcessStamp < 3000)
 			{

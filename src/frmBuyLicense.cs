@@ -42,12 +42,15 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// Asks the purchase server and shows its answer.
+		/// Asks the purchase server and shows its answer; a paid package adds its units (at least
+		/// one) of the key to the licence, which the toggles count before starting.
 		/// </summary>
 		void MuaTinhNang(string key, PriceItem price)
 		{
 			if (PurchaseServer.Buy(key))
 			{
+				LicenseInfo licence = frmLogin.GAuto.Settings.Account.MyLicense;
+				licence.Units[key] = licence.CountUnit(key) + Math.Max(1, price.SlotCount);
 				GA.ShowMessage("Đã mua gói '" + price.ItemDisplay + "'.", "Mua gói", 15 * 1000);
 			}
 			else

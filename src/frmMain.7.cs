@@ -151,6 +151,9 @@ namespace SydeDex
 		public static string langDoiPhieuTienVang = "đổi Phiếu Tiền Vàng";
 		/// <summary>Format: {0} = rounds done.</summary>
 		public static string langCompletedPMP = "Đã xong Minh Phong Phong, tổng {0} lượt";
+		/// <summary>Balloon prefixes of the shared routine toggle, followed by the box's text.</summary>
+		public static string langNhiemVuStart = "Bắt đầu ";
+		public static string langNhiemVuStop = "Dừng ";
 		#endregion
 
 		/// <summary>Raised while a mouse button is held on lvAllAccounts (a drag may start).</summary>
@@ -433,6 +436,60 @@ namespace SydeDex
 			{
 				account.Myself.IsQ2 = value;
 			}
+		}
+		#endregion
+
+		#region Nhiệm vụ khác
+		/// <summary>
+		/// The shared toggle of the routines that only the account loop runs, in NVCauPhuc's
+		/// shape: the focused box flips its routine's flag; on, the flag takes what DisableNhiemVu
+		/// returns, the quest state is reset and the AI runs in mode NHIEMVU; off, the character
+		/// stops and idles.
+		/// </summary>
+		void cboxNhiemVu_CheckedChanged(object sender, EventArgs e)
+		{
+			AutoAccount account = frmLogin.GAuto.CurrentAuto;
+			CheckBox cbox = (CheckBox)sender;
+			if (account != null && cbox.Focused)
+			{
+				ref bool flag = ref CoNhiemVu(account.Myself, cbox);
+				flag = !flag;
+				lvAllAccounts.Focus();
+				if (flag)
+				{
+					flag = DisableNhiemVu(account);
+					account.IsAIEnabled = true;
+					account.Myself.Status = AllEnums.CharStatuses.IDLE;
+					account.Settings.AIMode = AllEnums.AIModes.NHIEMVU;
+					account.Myself.MoveAcrossMap = false;
+					account.Myself.MoveLongTrigger = false;
+					account.Myself.IsLongMove = false;
+					account.ResetEventString();
+					account.ResetPacketMsg();
+					account.Myself.QuestStep = 0;
+					account.Myself.NhiemVuQuaiID = -1;
+					account.Myself.NhiemVuFinish = false;
+					notifyIcon.ShowBalloonTip(5000, langCharacter + account.Myself.Name, langNhiemVuStart + cbox.Text, ToolTipIcon.Info);
+					return;
+				}
+				account.CallMoveFlashPos((int)account.Myself.PosX, (int)account.Myself.PosY);
+				account.Myself.Status = AllEnums.CharStatuses.IDLE;
+				account.IsAIEnabled = false;
+				notifyIcon.ShowBalloonTip(5000, langCharacter + account.Myself.Name, langNhiemVuStop + cbox.Text, ToolTipIcon.Info);
+			}
+		}
+
+		/// <summary>The flag of Myself that the box toggles.</summary>
+		ref bool CoNhiemVu(MainPlayerClass me, CheckBox cbox)
+		{
+			if (cbox == cboxIsDaoBTD) return ref me.isDaoBTD;
+			if (cbox == cboxIsBachHoaDuyen) return ref me.isBachHoaDuyen;
+			if (cbox == cboxIsDoiThoiVang) return ref me.isDoiThoiVang;
+			if (cbox == cboxIsDoiLinhHonToaiPhien) return ref me.isDoiLinhHonToaiPhien;
+			if (cbox == cboxIsDoiPhieuTienVang) return ref me.isDoiPhieuTienVang;
+			if (cbox == cboxIsPMP) return ref me.isPMP;
+			if (cbox == cboxIsLLTB) return ref me.isLLTB;
+			return ref me.isThuyLao;
 		}
 		#endregion
 

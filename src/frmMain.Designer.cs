@@ -111,6 +111,12 @@ namespace SydeDex
 			cboxIsDoatBaoRuong, cboxNhatHop, cboxNhanHop, cboxBRXaPhu, cboxBRTLC, cboxIsYTO, cboxYTOGiaHan,
 			cboxIsQ1, cboxIsQ2, cboxQ12Level, cboxPTYeu, cboxHongQPT, cboxTuHuyNV, cboxChoParty, checkBox1,
 			cboxPhuBanTuyChinh, cboxDiTheoPP;
+		/// <summary>
+		/// Tab "Nhiệm vụ": one toggle for each routine that only the account loop runs, all on
+		/// cboxNhiemVu_CheckedChanged.
+		/// </summary>
+		public CheckBox cboxIsDaoBTD, cboxIsBachHoaDuyen, cboxIsDoiThoiVang, cboxIsDoiLinhHonToaiPhien,
+			cboxIsDoiPhieuTienVang, cboxIsPMP, cboxIsLLTB, cboxIsThuyLao;
 		public ComboBox cboATMaps, cboBaoRuongMap, cboQ12Xong, cboPhuBanPP;
 		public Button btnDuaHauStart, btnPHLMExpand, btnQSMDiVe, button6, btnBaoRuongExpand, btnYTOExtend, btnYTO1h,
 			btnYTO3h, btnDiCanTro, btnQ12Mua1H, btnQ12Mua3H, btnCheDoSettings, btnPhuBanOpen, btnPhuBanRefresh,
@@ -516,6 +522,16 @@ namespace SydeDex
 			cboxIsYTO = NewCheckBox("cboxIsYTO", "Yến Tử Ổ");
 			cboxYTOGiaHan = NewCheckBox("cboxYTOGiaHan", "Tự gia hạn Yến Tử Ổ");
 			AddRow(page, cboxIsYTO, cboxYTOGiaHan);
+			cboxIsDaoBTD = NewCheckBox("cboxIsDaoBTD", "Đào Bảo Tàng Đồ");
+			cboxIsBachHoaDuyen = NewCheckBox("cboxIsBachHoaDuyen", "Bách Hoa Duyên");
+			cboxIsPMP = NewCheckBox("cboxIsPMP", "Minh Phong Phong");
+			cboxIsLLTB = NewCheckBox("cboxIsLLTB", "LL Tầm Bảo");
+			cboxIsThuyLao = NewCheckBox("cboxIsThuyLao", "Thủy Lao");
+			AddRow(page, cboxIsDaoBTD, cboxIsBachHoaDuyen, cboxIsPMP, cboxIsLLTB, cboxIsThuyLao);
+			cboxIsDoiThoiVang = NewCheckBox("cboxIsDoiThoiVang", "Đổi Thỏi Vàng");
+			cboxIsDoiLinhHonToaiPhien = NewCheckBox("cboxIsDoiLinhHonToaiPhien", "Đổi Linh Hồn Toái Phiến");
+			cboxIsDoiPhieuTienVang = NewCheckBox("cboxIsDoiPhieuTienVang", "Đổi Phiếu Tiền Vàng");
+			AddRow(page, cboxIsDoiThoiVang, cboxIsDoiLinhHonToaiPhien, cboxIsDoiPhieuTienVang);
 			btnYTOExtend = NewExpandButton("btnYTOExtend");
 			btnYTO1h = NewButton("btnYTO1h", "Mua 1 giờ");
 			btnYTO3h = NewButton("btnYTO3h", "Mua 3 giờ");
@@ -753,6 +769,11 @@ namespace SydeDex
 			// Q1 / Q2 toggles (frmMain.7.cs) and the skill lists' keys.
 			cboxIsQ1.CheckedChanged += cboxIsQ1_CheckedChanged;
 			cboxIsQ2.CheckedChanged += cboxIsQ2_CheckedChanged;
+			// The routines without a toggle of their own (frmMain.7.cs).
+			foreach (CheckBox cb in new CheckBox[] { cboxIsDaoBTD, cboxIsBachHoaDuyen, cboxIsDoiThoiVang, cboxIsDoiLinhHonToaiPhien, cboxIsDoiPhieuTienVang, cboxIsPMP, cboxIsLLTB, cboxIsThuyLao })
+			{
+				cb.CheckedChanged += cboxNhiemVu_CheckedChanged;
+			}
 			foreach (ListView lv in new ListView[] { lvSkills, lvSkillBuff, lvPKSkills })
 			{
 				lv.KeyDown += lvSkillList_KeyDown;
