@@ -517,7 +517,8 @@ namespace SydeDex
 
 		#region Loop
 		/// <summary>
-		/// Starts the account's loop on a background thread.
+		/// Starts the account's loop on a background thread, and beside it the reading of the
+		/// client.
 		/// </summary>
 		public void StartLoop()
 		{
@@ -525,6 +526,22 @@ namespace SydeDex
 			loopThread = new Thread(VongLap);
 			loopThread.IsBackground = true;
 			loopThread.Start();
+			Thread docThread = new Thread(DocLienTuc);
+			docThread.IsBackground = true;
+			docThread.Start();
+		}
+
+		/// <summary>
+		/// Reads the client every 100 ms while the loop runs, so that a routine that waits inside
+		/// its step (it sleeps and looks again) sees a reply or a window that comes meanwhile.
+		/// </summary>
+		void DocLienTuc()
+		{
+			while (!loopStopping)
+			{
+				DocGame();
+				Thread.Sleep(100);
+			}
 		}
 
 		/// <summary>
