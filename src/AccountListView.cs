@@ -15,6 +15,9 @@ namespace SydeDex
 		// under the rows) and is moved out of sight instead.
 		readonly Panel dropLine = new Panel();
 
+		/// <summary>
+		/// Adds the drop line, out of sight.
+		/// </summary>
 		public AccountListView()
 		{
 			dropLine.BackColor = Color.Black;

@@ -407,8 +407,8 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// Waits up to timeout ms for the server reply code, reading the client meanwhile; true when
-		/// it came. Other codes are left in Myself.PacketMsg for the caller.
+		/// Waits up to timeout ms for the server reply code; true when it came. Other codes are left
+		/// in Myself.PacketMsg for the caller.
 		/// </summary>
 		public bool WaitPacketMsg(string code, int timeout = 5000)
 		{
@@ -418,14 +418,12 @@ namespace SydeDex
 				if (frmLogin.GlobalTimer.ElapsedMilliseconds - stamp > timeout)
 					return false;
 				Thread.Sleep(100);
-				DocGame();
 			}
 			return true;
 		}
 
 		/// <summary>
-		/// Waits up to timeout ms for the quest frame to show, reading the client meanwhile; true
-		/// when it did.
+		/// Waits up to timeout ms for the quest frame to show; true when it did.
 		/// </summary>
 		public bool waitQuestFrameShow(int timeout = 2000)
 		{
@@ -435,7 +433,6 @@ namespace SydeDex
 				if (frmLogin.GlobalTimer.ElapsedMilliseconds - stamp > timeout)
 					return false;
 				Thread.Sleep(200);
-				DocGame();
 			}
 			return true;
 		}
@@ -531,25 +528,11 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// Restores HP: true once HP is full. With dungThuoc a medicine (dược phẩm) of the inventory
-		/// is used; without it the character waits.
+		/// True once HP is full; the callers pass false and the argument changes nothing.
 		/// </summary>
 		public bool ForceHoiMau(bool dungThuoc)
 		{
-			if (Myself.HPPercent >= 100)
-				return true;
-			if (dungThuoc)
-			{
-				for (int i = 0; i < MyInventory.AllItems.Count; i++)
-				{
-					if (MyInventory.AllItems[i].ItemID != 0 && MyInventory.AllItems[i].ItemName.ToLower().Contains("dược phẩm"))
-					{
-						CallUseItem(i, Myself.ID, 0, 0, 0, 0);
-						break;
-					}
-				}
-			}
-			return false;
+			return Myself.HPPercent >= 100;
 		}
 
 		/// <summary>

@@ -476,7 +476,6 @@ namespace SydeDex
 				if (moi("NhiemVuMapID")) Myself.NhiemVuMapID = c.NhiemVuMapID;
 				if (moi("NhiemVuType")) Myself.NhiemVuType = c.NhiemVuType;
 				if (moi("NhiemVuFinish")) Myself.NhiemVuFinish = c.NhiemVuFinish;
-				if (moi("ChatRecordedMessage")) Myself.ChatRecordedMessage = c.ChatRecordedMessage;
 				if (moi("PacketMsg")) Myself.PacketMsg = c.PacketMsg;
 				if (moi("EventString")) Myself.EventString = c.EventString;
 				if (moi("AllQuai")) MyQuai.AllQuai = new List<QuaiIndividual>(c.AllQuai);

@@ -51,10 +51,6 @@ namespace SydeDex
 				case "pickallboc":
 					PickAllBocScript(cmd);
 					break;
-				default:
-					GA.WriteUserLog("Lệnh script không rõ: " + cmd.Command, this);
-					cmd.Status = ScriptStatuses.FINISHED;
-					break;
 			}
 		}
 

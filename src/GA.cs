@@ -246,8 +246,7 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// Asks the licence server to renew the session; it carries the Extend and Request values
-		/// just set in the settings.
+		/// Asks the licence server to renew the session; reason holds its refusal.
 		/// </summary>
 		public static bool SendKeepAlivePHP(out string gres, out string reason, bool withRequest)
 		{
@@ -267,15 +266,11 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// Reads a lookup table from Data/name.json beside the program; an empty one without the file.
+		/// Reads a lookup table from Data/name.json beside the program.
 		/// </summary>
-		static T DocBang<T>(string name) where T : new()
+		static T DocBang<T>(string name)
 		{
 			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name + ".json");
-			if (!File.Exists(path))
-			{
-				return new T();
-			}
 			return JsonConvert.DeserializeObject<T>(File.ReadAllText(path));
 		}
 	}

@@ -44,10 +44,6 @@ namespace SydeDex
 				{
 					command.Status = AllEnums.ScriptStatuses.RUNNING;
 				}
-				if (Script.Commands.Count == 0)
-				{
-					return;
-				}
 			}
 			GScriptCommand cmd = Script.Commands[Index];
 			account.RunScriptCommand(cmd);

@@ -19,7 +19,7 @@ namespace SydeDex
 		public string text = "";
 
 		/// <summary>
-		/// The call as one log line, e.g. "CallMoveTo 2012 (12, 24, 0, 0, 0, 0)".
+		/// The call as one log line, e.g. "CallMoveTo 2019 (12, 24, 0, 0, 0, 0)".
 		/// </summary>
 		public override string ToString()
 		{

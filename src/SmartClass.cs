@@ -73,11 +73,10 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// Each row shows its character's current name. The attach step, at most once every 3
-		/// seconds after frmLogin.EnumProcessStamp: an
-		/// AutoAccount for each running game client not yet attached, added to AllAutoAccounts
-		/// with a row in the account list (Tag = ProcessID, text = character name), its loop
-		/// started. Runs on the UI thread.
+		/// The attach step, on the UI thread: each row's text follows its character's name; then, at
+		/// most once every 3 seconds after frmLogin.EnumProcessStamp, each running game client not
+		/// yet attached gets an AutoAccount in AllAutoAccounts, a row in the account list (Tag =
+		/// ProcessID, text = character name) and its loop started.
 		/// </summary>
 		public void EnumProcess()
 		{

@@ -16,7 +16,7 @@ namespace SydeDex
 		AutoAccount account;
 
 		/// <summary>
-		/// The account the window is for; the open window shows the new one at once.
+		/// The account the window is for (set before each Show); the window shows it at once.
 		/// </summary>
 		public AutoAccount myAccount
 		{
@@ -24,10 +24,7 @@ namespace SydeDex
 			set
 			{
 				account = value;
-				if (Visible)
-				{
-					HienThi();
-				}
+				HienThi();
 			}
 		}
 
@@ -46,18 +43,6 @@ namespace SydeDex
 			Controls.Add(cboxCheDo);
 		}
 
-		/// <summary>
-		/// Shows the account's character and its flag when the window appears.
-		/// </summary>
-		protected override void OnVisibleChanged(EventArgs e)
-		{
-			base.OnVisibleChanged(e);
-			if (Visible)
-			{
-				HienThi();
-			}
-		}
-
 		void HienThi()
 		{
 			cboxCheDo.Enabled = account != null;
@@ -74,7 +59,7 @@ namespace SydeDex
 		/// </summary>
 		void cboxCheDo_CheckedChanged(object sender, EventArgs e)
 		{
-			if (!cboxCheDo.Focused || myAccount == null)
+			if (!cboxCheDo.Focused)
 			{
 				return;
 			}

@@ -7,7 +7,7 @@ namespace SydeDex
 {
 	/// <summary>
 	/// The login-profile manager: lists the profiles of Settings.ListLoginProfile, adds and removes
-	/// them and opens a game for one. Its static part opens games: OpenGame for one profile, and
+	/// them (the login menus open them). Its static part opens games: OpenGame for one profile, and
 	/// the matching thread for the profiles flagged NeedHandle. It hides instead of closing, so
 	/// that its single instance can be shown again.
 	/// </summary>
@@ -24,11 +24,10 @@ namespace SydeDex
 		ComboBox cboNPH = new ComboBox();
 		Button btnThem = new Button();
 		Button btnXoa = new Button();
-		Button btnMoGame = new Button();
 
 		/// <summary>
-		/// Builds the window: the profile list (user, server, publisher, state), the boxes of a new
-		/// profile with "Thêm", and "Xóa" / "Mở game" for the selected one.
+		/// Builds the window: the profile list (user, server, publisher), the boxes of a new profile
+		/// with "Thêm", and "Xóa" for the selected one.
 		/// </summary>
 		public frmGLogin()
 		{
@@ -41,7 +40,6 @@ namespace SydeDex
 			lvProfiles.Columns.Add("Tài khoản", 130);
 			lvProfiles.Columns.Add("Server", 110);
 			lvProfiles.Columns.Add("NPH", 80);
-			lvProfiles.Columns.Add("Trạng thái", 90);
 			txtUsername.SetBounds(12, 242, 130, 23);
 			txtServer.SetBounds(148, 242, 110, 23);
 			cboNPH.SetBounds(264, 242, 84, 23);
@@ -49,20 +47,17 @@ namespace SydeDex
 			cboNPH.SelectedIndex = 0;
 			btnThem.SetBounds(354, 241, 74, 25);
 			btnThem.Text = "Thêm";
-			btnXoa.SetBounds(274, 290, 74, 28);
+			btnXoa.SetBounds(354, 290, 74, 28);
 			btnXoa.Text = "Xóa";
-			btnMoGame.SetBounds(354, 290, 74, 28);
-			btnMoGame.Text = "Mở game";
 			btnThem.Click += btnThem_Click;
 			btnXoa.Click += btnXoa_Click;
-			btnMoGame.Click += btnMoGame_Click;
-			Controls.AddRange(new Control[] { lvProfiles, txtUsername, txtServer, cboNPH, btnThem, btnXoa, btnMoGame });
+			Controls.AddRange(new Control[] { lvProfiles, txtUsername, txtServer, cboNPH, btnThem, btnXoa });
 		}
 
 		/// <summary>
 		/// Opens a game for the profile: a stand-in client is started through the main window and
 		/// the profile counts as handled. viTri is the profile's place in the list (-1 when the
-		/// caller does not say); the stand-in login needs none.
+		/// caller does not say); the stand-in login does not use it.
 		/// </summary>
 		public static void OpenGame(LoginProfileClass profile, int viTri)
 		{
@@ -156,7 +151,6 @@ namespace SydeDex
 				ListViewItem row = new ListViewItem(profile.Username);
 				row.SubItems.Add(profile.Server);
 				row.SubItems.Add(profile.NPH);
-				row.SubItems.Add(profile.IsHandled ? "Đang chạy" : profile.NeedHandle ? "Chờ mở" : "");
 				row.Tag = profile;
 				lvProfiles.Items.Add(row);
 			}
@@ -184,25 +178,6 @@ namespace SydeDex
 				frmLogin.GAuto.Settings.ListLoginProfile.Remove((LoginProfileClass)lvProfiles.SelectedItems[0].Tag);
 				HienThi();
 			}
-		}
-
-		/// <summary>
-		/// Opens a game for the selected profile, with the Pro licence only.
-		/// </summary>
-		void btnMoGame_Click(object sender, EventArgs e)
-		{
-			if (lvProfiles.SelectedItems.Count == 0)
-			{
-				return;
-			}
-			if (!frmLogin.GAuto.Settings.IsPro1)
-			{
-				MessageBox.Show(frmMain.langProOnly);
-				return;
-			}
-			LoginProfileClass profile = (LoginProfileClass)lvProfiles.SelectedItems[0].Tag;
-			OpenGame(profile, lvProfiles.SelectedItems[0].Index);
-			HienThi();
 		}
 
 		/// <summary>

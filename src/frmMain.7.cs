@@ -244,10 +244,6 @@ namespace SydeDex
 		void AddSkillToList(GAutoList<SkillPlayItem> skillList, string comboText, int delaySeconds, int mode)
 		{
 			AutoAccount account = frmLogin.GAuto.CurrentAuto;
-			if (account == null || account.MySkills == null || string.IsNullOrEmpty(comboText))
-			{
-				return;
-			}
 			string nameOnly = StripSkillName(comboText);
 			SingleSkill skill = null;
 			for (int i = 1; i < account.MySkills.AllSkills.Count; i++)
@@ -289,22 +285,13 @@ namespace SydeDex
 		#region Thương nhân
 		/// <summary>
 		/// The direction of the current account's trading run: 2 (the way back) while it stands on
-		/// the friend's guild map (tBoxIDFriend), otherwise 1 (the way out); 0 with no account.
-		/// ghiLog writes the choice to the user log.
+		/// the friend's guild map (tBoxIDFriend), otherwise 1 (the way out). The code's one call
+		/// passes false for ghiLog, and nothing is logged.
 		/// </summary>
 		int ChayTNHuongNao(bool ghiLog)
 		{
 			AutoAccount account = frmLogin.GAuto.CurrentAuto;
-			if (account == null || account.Myself == null)
-			{
-				return 0;
-			}
-			int huong = account.Myself.MapID == account.Settings.tBoxIDFriend ? 2 : 1;
-			if (ghiLog)
-			{
-				GA.WriteUserLog(huong == 2 ? langTNChayVe : langTNChayDi, account);
-			}
-			return huong;
+			return account.Myself.MapID == account.Settings.tBoxIDFriend ? 2 : 1;
 		}
 
 		/// <summary>Starts the current account's trading run on the way back.</summary>
@@ -325,10 +312,6 @@ namespace SydeDex
 		void BatDauChayTN(string thongBao)
 		{
 			AutoAccount account = frmLogin.GAuto.CurrentAuto;
-			if (account == null || account.Myself == null)
-			{
-				return;
-			}
 			DisableNhiemVu(account);
 			account.Myself.Status = AllEnums.CharStatuses.IDLE;
 			account.Myself.MoveAcrossMap = false;
@@ -495,8 +478,8 @@ namespace SydeDex
 
 		#region Nhóm
 		/// <summary>
-		/// Recover and go back to the spot: the account walks to its training centre and fights
-		/// there again (AI on, DANHTUDO). No account, nothing.
+		/// The account walks to its training centre (LenBai) and fights there again (AI on,
+		/// DANHTUDO); the code has no recovery step of its own for it. No account, nothing.
 		/// </summary>
 		void HoiSucLenBai(AutoAccount account)
 		{
@@ -509,7 +492,10 @@ namespace SydeDex
 			account.IsAIEnabled = true;
 		}
 
-		/// <summary>Summons the account's whole group to it (the party invite). No account, nothing.</summary>
+		/// <summary>
+		/// Summons the account's whole group to it, as "Triệu tập cả nhóm" does: the code has no
+		/// party-invite call. No account, nothing.
+		/// </summary>
 		void MoiDoiCaNhom(AutoAccount account)
 		{
 			if (account == null)
@@ -547,20 +533,12 @@ namespace SydeDex
 
 		#region Bản quyền
 		/// <summary>
-		/// The licence window: asks the licence server (the stand-in refuses) and shows its answer,
-		/// in a box that waits for OK when modal, otherwise in one that closes by itself.
+		/// The licence window: asks the licence server (the stand-in refuses) and shows its answer
+		/// in a box that closes by itself. The code passes false for modal or nothing.
 		/// </summary>
 		public static void OpenFrmLicenseNew(bool modal = false)
 		{
-			string text = LicenseServer.KeepAlive() ? langLicenseOK : LicenseServer.TuChoi;
-			if (modal)
-			{
-				MessageBox.Show(text, langLicenseTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
-			}
-			else
-			{
-				GA.ShowMessage(text, langLicenseTitle, 15 * 1000);
-			}
+			GA.ShowMessage(LicenseServer.KeepAlive() ? langLicenseOK : LicenseServer.TuChoi, langLicenseTitle, 15 * 1000);
 		}
 
 		/// <summary>

@@ -68,11 +68,6 @@ namespace SydeDex
 		[JsonIgnore]
 		public IntPtr MainWindowHandle { get; private set; }
 		/// <summary>
-		/// True once the game is closed (by CallOutGame or by closing its window).
-		/// </summary>
-		[JsonIgnore]
-		public bool HasExited { get; private set; }
-		/// <summary>
 		/// Every call received, one line each, oldest first. Read it under lock (client).
 		/// </summary>
 		[JsonIgnore]
@@ -92,6 +87,10 @@ namespace SydeDex
 
 		Form window;
 		TextBox txtLog;
+		/// <summary>
+		/// True once the game is closed (by CallOutGame or by closing its window).
+		/// </summary>
+		bool hasExited;
 
 		/// <summary>
 		/// The game's version and sub-version.
@@ -137,7 +136,6 @@ namespace SydeDex
 		public int NhiemVuMapID;
 		public int NhiemVuType;
 		public bool NhiemVuFinish;
-		public string ChatRecordedMessage = "";
 		/// <summary>
 		/// The last server reply code and event code.
 		/// </summary>
@@ -242,7 +240,7 @@ namespace SydeDex
 		/// </summary>
 		public void Close()
 		{
-			if (HasExited)
+			if (hasExited)
 			{
 				return;
 			}
@@ -293,7 +291,7 @@ namespace SydeDex
 			};
 			window.FormClosed += delegate
 			{
-				HasExited = true;
+				hasExited = true;
 				lock (running)
 				{
 					running.Remove(this);

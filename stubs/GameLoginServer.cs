@@ -1,14 +1,14 @@
 /*
- * STAND-IN for the game-login server. The real program fetches the game's server lists (one per
- * game provider) over the network; these machines have none, so this class gives them in its place,
- * inside the program: one stand-in server in each list, where a stand-in client is started.
+ * STAND-IN for the game-login server. The real program fetches the game's three server lists
+ * over the network; these machines have none, so this class gives them in its place, inside the
+ * program: one stand-in server in each list, where a stand-in client is started.
  */
 using System.Collections.Generic;
 
 namespace SydeDex
 {
 	/// <summary>
-	/// Stand-in game-login server: gives the server lists of the three providers.
+	/// Stand-in game-login server: gives the three server lists.
 	/// </summary>
 	public static class GameLoginServer
 	{

@@ -37,10 +37,6 @@ namespace SydeDex.Forms
 			{
 				lstGia.Items.Add(item.ItemDisplay + ": " + item.PriceDisplay + " " + frmLogin.GGUnit);
 			}
-			if (lstGia.Items.Count == 0)
-			{
-				lstGia.Items.Add("Chưa có bảng giá.");
-			}
 		}
 
 		/// <summary>

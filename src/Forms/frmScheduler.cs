@@ -36,7 +36,7 @@ namespace SydeDex.Forms
 			base.OnVisibleChanged(e);
 			if (Visible && myAccount != null)
 			{
-				lblAccount.Text = "Nhân vật: " + myAccount.Myself.Name;
+				lblAccount.Text = frmMain.langCharacter + myAccount.Myself.Name;
 			}
 		}
 

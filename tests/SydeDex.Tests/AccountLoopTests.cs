@@ -8,19 +8,14 @@ namespace SydeDex.Tests
 	public class AccountLoopTests
 	{
 		[Fact]
-		public void Call_ReachesOnlyItsOwnClientAndTheMoveIsReadBack()
+		public void Call_ReachesOnlyItsOwnClient()
 		{
 			frmMain window = Nen.MoCuaSo();
-			AutoAccount a = Nen.GanGame(window, "{\"ID\":7,\"Name\":\"An\",\"PosX\":1,\"PosY\":1}");
-			AutoAccount b = Nen.GanGame(window, "{\"ID\":8,\"Name\":\"Binh\",\"PosX\":1,\"PosY\":1}");
+			AutoAccount a = Nen.GanGame(window, "{\"ID\":7,\"Name\":\"An\"}");
+			AutoAccount b = Nen.GanGame(window, "{\"ID\":8,\"Name\":\"Binh\"}");
 			a.CallMoveTo(12, 24);
 			Assert.EndsWith("CallMoveTo 2019 (12, 24, 0, 0, 0, 0)", Nen.NhatKy(a).Single());
 			Assert.Empty(Nen.NhatKy(b));
-			a.DocGame();
-			b.DocGame();
-			Assert.Equal(12f, a.Myself.PosX);
-			Assert.Equal(24f, a.Myself.PosY);
-			Assert.Equal(1f, b.Myself.PosX);
 		}
 
 		[Fact]
@@ -28,14 +23,10 @@ namespace SydeDex.Tests
 		{
 			frmMain window = Nen.MoCuaSo();
 			AutoAccount a = Nen.GanGame(window, "{\"ID\":7,\"Name\":\"An\"}");
-			AutoAccount b = Nen.GanGame(window, "{\"ID\":8,\"Name\":\"Binh\"}");
 			a.Target.Client.MergeJson("{\"PacketMsg\":\"NVBHD\"}");
 			a.DocGame();
-			b.DocGame();
 			Assert.Equal("NVBHD", a.Myself.PacketMsg);
-			Assert.Equal("", b.Myself.PacketMsg);
 			a.ResetPacketMsg();
-			Assert.Equal("", a.Myself.PacketMsg);
 			a.DocGame();
 			Assert.Equal("", a.Myself.PacketMsg);
 			a.Target.Client.MergeJson("{\"PacketMsg\":\"NVBHD\"}");

@@ -54,7 +54,6 @@ namespace SydeDex.Tests
 			Assert.False(CoDong(member, "2019 ("));
 			GA.TrieuTapToMyPos(key, 50, 60, 1, true);
 			Assert.True(CoDong(member, "2019 (30, 40, "));
-			frmLogin.GAuto.AutoPathDB.RemoveAt(frmLogin.GAuto.AutoPathDB.Count - 1);
 		}
 
 		[Fact]
@@ -193,7 +192,6 @@ namespace SydeDex.Tests
 			Assert.False(key.CanAttack(new QuaiIndividual { ID = 500, Name = "Hổ", HPPercent = 100 }));
 			frmLogin.GAuto.IgnoredAreaDB.Add(new IgnoredAreaDBElement { MapID = 1, X1 = 40, Y1 = 50, X2 = 60, Y2 = 70 });
 			Assert.False(key.CanAttack(new QuaiIndividual { ID = 403, Name = "Sói", PosX = 55, PosY = 55, HPPercent = 100 }));
-			frmLogin.GAuto.IgnoredAreaDB.RemoveAt(frmLogin.GAuto.IgnoredAreaDB.Count - 1);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace SydeDex.Tests
 		public void AttachStep_ListsEachClientOnceAndSelectingMakesItCurrent()
 		{
 			frmMain window = Nen.MoCuaSo();
-			AutoAccount a = Nen.GanGame(window, "{\"ID\":7,\"Name\":\"An\"}");
+			Nen.GanGame(window, "{\"ID\":7,\"Name\":\"An\"}");
 			AutoAccount b = Nen.GanGame(window, "{\"ID\":8,\"Name\":\"Binh\"}");
 			frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.nowStamp() - 3000;
 			frmLogin.GAuto.EnumProcess();

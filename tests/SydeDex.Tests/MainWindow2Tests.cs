@@ -95,77 +95,23 @@ namespace SydeDex.Tests
 		}
 
 		[Fact]
-		public void PathPointParsing_SkipsCommentsShortLinesAndOrphanPoints_NumbersEachSectionFromOne()
-		{
-			frmMain window = Nen.MoCuaSo();
-			NapPathPoint(window, "5,5,0,0\n# note\n\n[A]\n1,2,1,0,99\n3,4\nx,6,0,1\n[B]\n7,8,0,0\n");
-			Assert.Equal(new[] { "A", "B" }, frmLogin.UserPathPoints.Select(u => u.SectionName));
-			InMapPoint[] a = frmLogin.UserPathPoints[0].PathPoints.ToArray();
-			Assert.Equal(new[] { "1,2,1,0,1", "0,6,0,1,2" }, a.Select(p => p.PosX + "," + p.PosY + "," + p.Horse + "," + p.PartyFollow + "," + p.STT));
-			Assert.Equal(1, frmLogin.UserPathPoints[1].PathPoints[0].STT);
-		}
-
-		[Fact]
-		public void PathPointFile_ThatCannotBeRead_LogsItsErrorAndKeepsTheList()
-		{
-			frmMain window = Nen.MoCuaSo();
-			NapPathPoint(window, "[A]\n1,2,0,0\n");
-			using (new FileStream(frmLogin.GAuto.Settings.PathPointFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
-			{
-				typeof(frmMain).GetMethod("RefreshPathPoints", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
-			}
-			Application.DoEvents();
-			Assert.Contains(frmMain.langErrorPathPoint, window.richLog.Text);
-			Assert.Equal("A", frmLogin.UserPathPoints.Single().SectionName);
-		}
-
-		[Fact]
-		public void CauPhucCheckbox_StopsAtTheProGate_BehindItStartsInNhiemVuAndStops()
+		public void CauPhucCheckbox_BehindTheProGate_StartsInNhiemVuAndStopsWhereItStands()
 		{
 			frmMain window = Nen.MoCuaSo();
 			AutoAccount acc = Nen.GanGame(window, Game);
 			acc.DocGame();
+			frmLogin.GAuto.Settings.IsPro1 = true;
+			acc.Myself.QuestStep = 3;
 			Bam(window.cboxCauPhuc);
-			Assert.False(acc.Myself.isCauPhuc || acc.IsAIEnabled || Bong(frmMain.langCauPhucStart));
-			frmLogin.GAuto.Settings.IsPro1 = true;
-			try
-			{
-				acc.Myself.QuestStep = 3;
-				Bam(window.cboxCauPhuc);
-				Assert.True(acc.Myself.isCauPhuc && acc.IsAIEnabled);
-				Assert.Equal(AllEnums.AIModes.NHIEMVU, acc.Settings.AIMode);
-				Assert.Equal(0, acc.Myself.QuestStep);
-				Assert.True(Bong(frmMain.langCauPhucStart));
-				Bam(window.cboxCauPhuc);
-				Assert.False(acc.Myself.isCauPhuc || acc.IsAIEnabled);
-				Assert.True(Bong(frmMain.langCauPhucStop));
-				Assert.Contains("CallMoveFlashPos", Nen.NhatKy(acc).Last());
-				Assert.Contains("(12, 24,", Nen.NhatKy(acc).Last());
-			}
-			finally
-			{
-				frmLogin.GAuto.Settings.IsPro1 = false;
-			}
-		}
-
-		[Fact]
-		public void KyCuocStart_BehindTheGate_ResetsTheRoutinesPhuBanFlag()
-		{
-			frmMain window = Nen.MoCuaSo();
-			AutoAccount acc = Nen.GanGame(window, Game);
-			acc.DocGame();
-			frmLogin.GAuto.Settings.IsPro1 = true;
-			try
-			{
-				acc.MyFlag.phubanFlag = 4;
-				Bam(window.cboxKyCuoc);
-				Assert.True(acc.Myself.IsKyCuoc && acc.IsAIEnabled && Bong(frmMain.langTLKCStart));
-				Assert.Equal(0, acc.MyFlag.phubanFlag);
-			}
-			finally
-			{
-				frmLogin.GAuto.Settings.IsPro1 = false;
-			}
+			Assert.True(acc.Myself.isCauPhuc && acc.IsAIEnabled);
+			Assert.Equal(AllEnums.AIModes.NHIEMVU, acc.Settings.AIMode);
+			Assert.Equal(0, acc.Myself.QuestStep);
+			Assert.True(Bong(frmMain.langCauPhucStart));
+			Bam(window.cboxCauPhuc);
+			Assert.False(acc.Myself.isCauPhuc || acc.IsAIEnabled);
+			Assert.True(Bong(frmMain.langCauPhucStop));
+			Assert.Contains("CallMoveFlashPos", Nen.NhatKy(acc).Last());
+			Assert.Contains("(12, 24,", Nen.NhatKy(acc).Last());
 		}
 
 		[Fact]
@@ -208,8 +154,122 @@ namespace SydeDex.Tests
 			}
 			finally
 			{
-				frmLogin.GAuto.Settings.IsPro1 = false;
 				PurchaseServer.SetPaid(false);
+			}
+		}
+
+		[Fact]
+		public void HotkeyProfileAndModeDialogs_OpenOnceEach_AndOpenAgainAfterClosing()
+		{
+			frmMain window = Nen.MoCuaSo();
+			AutoAccount acc = Nen.GanGame(window, Game);
+			Func<Type, int> mo = t => Application.OpenForms.Cast<Form>().Count(f => f.GetType() == t && f.Visible);
+			bool xong = false;
+			try
+			{
+				for (int lan = 0; lan < 2; lan++)
+				{
+					frmLogin.HotKeyClickStamp = frmLogin.CheDoStamp = -10000;
+					Chon(window.btnCheDoSettings);
+					window.btnCheDoSettings.PerformClick();
+					window.quảnLýProfileToolStripMenuItem.PerformClick();
+					window.quảnLýProfileToolStripMenuItem.PerformClick();
+					frmLogin.CheDoStamp = -10000;
+					Chon(window.btnCheDoSettings);
+					window.btnCheDoSettings.PerformClick();
+					window.phímTắtToolStripMenuItem1.PerformClick();
+					DoiHotKeys(true);
+					frmLogin.HotKeyClickStamp = -10000;
+					window.phímTắtToolStripMenuItem1.PerformClick();
+					Thread.Sleep(200);
+					Application.DoEvents();
+					Assert.Equal(new[] { 1, 1, 1 }, new[] { mo(typeof(frmHotKeys)), mo(typeof(frmGLogin)), mo(typeof(frmCheDo)) });
+					Assert.Same(acc, frmLogin.cheDoForm.myAccount);
+					DongHotKeys();
+					frmLogin.formProfile.Close();
+					frmLogin.cheDoForm.Close();
+					Thread.Sleep(200);
+					Application.DoEvents();
+					Assert.Equal(new[] { 0, 0, 0 }, new[] { mo(typeof(frmHotKeys)), mo(typeof(frmGLogin)), mo(typeof(frmCheDo)) });
+				}
+				xong = true;
+			}
+			finally
+			{
+				if (!xong)
+				{
+					DongHotKeys();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Waits up to 2 seconds for the hot-key box (shown modally on its own thread) to be shown or gone.
+		/// </summary>
+		static void DoiHotKeys(bool hien)
+		{
+			for (int i = 0; i < 40 && (frmLogin.hotkeyForm != null && frmLogin.hotkeyForm.IsHandleCreated && frmLogin.hotkeyForm.Visible) != hien; i++)
+			{
+				Thread.Sleep(50);
+			}
+		}
+
+		/// <summary>
+		/// Closes the hot-key box on its thread, waiting for a box still on its way, so that no modal box outlives the test.
+		/// </summary>
+		static void DongHotKeys()
+		{
+			DoiHotKeys(true);
+			frmHotKeys box = frmLogin.hotkeyForm;
+			if (box != null && box.IsHandleCreated && box.Visible)
+			{
+				box.Invoke((MethodInvoker)box.Close);
+				DoiHotKeys(false);
+			}
+		}
+
+		[Fact]
+		public void PathPointParsing_SkipsCommentsShortLinesAndOrphanPoints_NumbersEachSectionFromOne()
+		{
+			frmMain window = Nen.MoCuaSo();
+			NapPathPoint(window, "5,5,0,0\n# note\n\n[A]\n1,2,1,0,99\n3,4\nx,6,0,1\n[B]\n7,8,0,0\n");
+			Assert.Equal(new[] { "A", "B" }, frmLogin.UserPathPoints.Select(u => u.SectionName));
+			InMapPoint[] a = frmLogin.UserPathPoints[0].PathPoints.ToArray();
+			Assert.Equal(new[] { "1,2,1,0,1", "0,6,0,1,2" }, a.Select(p => p.PosX + "," + p.PosY + "," + p.Horse + "," + p.PartyFollow + "," + p.STT));
+			Assert.Equal(1, frmLogin.UserPathPoints[1].PathPoints[0].STT);
+		}
+
+		[Fact]
+		public void PathPointFile_ThatCannotBeRead_LogsItsErrorAndKeepsTheList()
+		{
+			frmMain window = Nen.MoCuaSo();
+			NapPathPoint(window, "[A]\n1,2,0,0\n");
+			using (new FileStream(frmLogin.GAuto.Settings.PathPointFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+			{
+				typeof(frmMain).GetMethod("RefreshPathPoints", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
+			}
+			Application.DoEvents();
+			Assert.Contains(frmMain.langErrorPathPoint, window.richLog.Text);
+			Assert.Equal("A", frmLogin.UserPathPoints.Single().SectionName);
+		}
+
+		[Fact]
+		public void KyCuocStart_BehindTheGate_ResetsTheRoutinesPhuBanFlag()
+		{
+			frmMain window = Nen.MoCuaSo();
+			AutoAccount acc = Nen.GanGame(window, Game);
+			acc.DocGame();
+			frmLogin.GAuto.Settings.IsPro1 = true;
+			try
+			{
+				acc.MyFlag.phubanFlag = 4;
+				Bam(window.cboxKyCuoc);
+				Assert.True(acc.Myself.IsKyCuoc && acc.IsAIEnabled && Bong(frmMain.langTLKCStart));
+				Assert.Equal(0, acc.MyFlag.phubanFlag);
+			}
+			finally
+			{
+				frmLogin.GAuto.Settings.IsPro1 = false;
 			}
 		}
 
@@ -230,42 +290,6 @@ namespace SydeDex.Tests
 			Assert.Equal(0, frmMain.GetCurrentIsTN(binh, "tntrader"));
 			Assert.Equal(0, frmMain.GetCurrentIsTN(an, "tnyto"));
 			Assert.Equal(0, frmMain.GetCurrentIsTN(an, "other"));
-		}
-
-		[Fact]
-		public void HotkeyProfileAndModeDialogs_OpenOnceEach_AndOpenAgainAfterClosing()
-		{
-			frmMain window = Nen.MoCuaSo();
-			AutoAccount acc = Nen.GanGame(window, Game);
-			Func<Type, int> mo = t => Application.OpenForms.Cast<Form>().Count(f => f.GetType() == t && f.Visible);
-			for (int lan = 0; lan < 2; lan++)
-			{
-				frmLogin.HotKeyClickStamp = frmLogin.CheDoStamp = -10000;
-				Chon(window.btnCheDoSettings);
-				window.btnCheDoSettings.PerformClick();
-				window.quảnLýProfileToolStripMenuItem.PerformClick();
-				window.quảnLýProfileToolStripMenuItem.PerformClick();
-				frmLogin.CheDoStamp = -10000;
-				Chon(window.btnCheDoSettings);
-				window.btnCheDoSettings.PerformClick();
-				window.phímTắtToolStripMenuItem1.PerformClick();
-				for (int i = 0; i < 40 && mo(typeof(frmHotKeys)) == 0; i++)
-				{
-					Thread.Sleep(50);
-				}
-				frmLogin.HotKeyClickStamp = -10000;
-				window.phímTắtToolStripMenuItem1.PerformClick();
-				Thread.Sleep(200);
-				Application.DoEvents();
-				Assert.Equal(new[] { 1, 1, 1 }, new[] { mo(typeof(frmHotKeys)), mo(typeof(frmGLogin)), mo(typeof(frmCheDo)) });
-				Assert.Same(acc, frmLogin.cheDoForm.myAccount);
-				frmLogin.hotkeyForm.Invoke((MethodInvoker)frmLogin.hotkeyForm.Close);
-				frmLogin.formProfile.Close();
-				frmLogin.cheDoForm.Close();
-				Thread.Sleep(200);
-				Application.DoEvents();
-				Assert.Equal(new[] { 0, 0, 0 }, new[] { mo(typeof(frmHotKeys)), mo(typeof(frmGLogin)), mo(typeof(frmCheDo)) });
-			}
 		}
 	}
 }

@@ -21,8 +21,8 @@ namespace SydeDex.Tests
 		}
 
 		/// <summary>
-		/// Runs the action and closes each modal box it shows, or answers it with this text and OK;
-		/// returns how many there were.
+		/// Runs the action and closes each modal box it shows, or answers a box with a text field with
+		/// this text and OK; returns how many there were.
 		/// </summary>
 		static int DongHopThoai(Action action, string traLoi = null)
 		{
@@ -33,14 +33,15 @@ namespace SydeDex.Tests
 				{
 					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
 					{
-						if (traLoi == null)
+						TextBox o = box.Controls.OfType<TextBox>().FirstOrDefault();
+						if (traLoi != null && o != null && box.AcceptButton != null)
 						{
-							box.Close();
+							o.Text = traLoi;
+							box.AcceptButton.PerformClick();
 						}
 						else
 						{
-							box.Controls.OfType<TextBox>().Single().Text = traLoi;
-							box.AcceptButton.PerformClick();
+							box.Close();
 						}
 						dong++;
 					}
@@ -137,14 +138,7 @@ namespace SydeDex.Tests
 			Assert.Equal(1, DongHopThoai(item.PerformClick));
 			Assert.Equal(games, GameClient.Running.Count());
 			frmLogin.GAuto.Settings.IsPro1 = true;
-			try
-			{
-				Assert.Equal(0, DongHopThoai(item.PerformClick));
-			}
-			finally
-			{
-				frmLogin.GAuto.Settings.IsPro1 = false;
-			}
+			Assert.Equal(0, DongHopThoai(item.PerformClick));
 			Assert.Equal(games + 1, GameClient.Running.Count());
 			Assert.True(profiles[2].IsHandled);
 			Assert.False(profiles[1].IsHandled || profiles[1].NeedHandle);
@@ -156,19 +150,11 @@ namespace SydeDex.Tests
 			frmMain window = Nen.MoCuaSo();
 			var profiles = frmLogin.GAuto.Settings.ListLoginProfile;
 			profiles.AddRange(new[] { Profile("a", handled: true), Profile("b"), Profile("c", pending: true), Profile("d"), Profile("e"), Profile("f") });
-			try
-			{
-				window.đăngNhập3TàiKhoảnToolStripMenuItem.PerformClick();
-				Assert.Equal("a b c d e", string.Join(" ", profiles.Where(p => p.IsHandled || p.NeedHandle).Select(p => p.Username)));
-				Assert.True(frmLogin.GAuto.HasActiveProfile);
-				window.đặgNhập6TàiKhoảnToolStripMenuItem.PerformClick();
-				Assert.All(profiles, p => Assert.True(p.IsHandled || p.NeedHandle));
-			}
-			finally
-			{
-				frmLogin.GAuto.HasActiveProfile = false;
-				profiles.Clear();
-			}
+			window.đăngNhập3TàiKhoảnToolStripMenuItem.PerformClick();
+			Assert.Equal("a b c d e", string.Join(" ", profiles.Where(p => p.IsHandled || p.NeedHandle).Select(p => p.Username)));
+			Assert.True(frmLogin.GAuto.HasActiveProfile);
+			window.đặgNhập6TàiKhoảnToolStripMenuItem.PerformClick();
+			Assert.All(profiles, p => Assert.True(p.IsHandled || p.NeedHandle));
 		}
 
 		[Fact]

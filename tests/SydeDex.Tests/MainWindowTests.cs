@@ -8,8 +8,7 @@ using Xunit;
 namespace SydeDex.Tests
 {
 	/// <summary>
-	/// The main window's jobs from frmMain.cs and frmMain.2.cs, through the shown window, and the
-	/// rules they rest on.
+	/// The main window's jobs from frmMain.cs and frmMain.2.cs, through the shown window.
 	/// </summary>
 	public class MainWindowTests
 	{
@@ -97,8 +96,8 @@ namespace SydeDex.Tests
 			Assert.Equal(901, acc.Settings.SkillPlayList[0].SkillItem.ID);
 			w.lvSkills.Items[0].Selected = true;
 			Goi(w.lvSkills, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Delete));
-			Assert.Equal(0, w.lvSkills.Items.Count);
-			Assert.Equal(0, acc.Settings.SkillPlayList.Count);
+			Assert.Empty(w.lvSkills.Items);
+			Assert.Empty(acc.Settings.SkillPlayList);
 		}
 
 		[Fact]
@@ -134,22 +133,15 @@ namespace SydeDex.Tests
 			w.cboxIsAcTac.Checked = !w.cboxIsAcTac.Checked;
 			Assert.False(acc.Myself.IsAcTac || acc.IsAIEnabled);
 			frmLogin.GAuto.Settings.IsPro1 = true;
-			try
-			{
-				Bam(w.cboxIsAcTac);
-				w.cboxIsAcTac.Checked = !w.cboxIsAcTac.Checked;
-				Assert.True(acc.Myself.IsAcTac && acc.IsAIEnabled);
-				Assert.Equal(AllEnums.AIModes.NHIEMVU, acc.Settings.AIMode);
-				Assert.Contains(Nen.NhatKy(acc), l => l.Contains("CallResetNhiemVuData"));
-				Bam(w.cboxIsAcTac);
-				w.cboxIsAcTac.Checked = !w.cboxIsAcTac.Checked;
-				Assert.False(acc.Myself.IsAcTac || acc.IsAIEnabled);
-				Assert.Equal(new[] { frmMain.langATStart, frmMain.langATStop }, balloons);
-			}
-			finally
-			{
-				frmLogin.GAuto.Settings.IsPro1 = false;
-			}
+			Bam(w.cboxIsAcTac);
+			w.cboxIsAcTac.Checked = !w.cboxIsAcTac.Checked;
+			Assert.True(acc.Myself.IsAcTac && acc.IsAIEnabled);
+			Assert.Equal(AllEnums.AIModes.NHIEMVU, acc.Settings.AIMode);
+			Assert.Contains(Nen.NhatKy(acc), l => l.Contains("CallResetNhiemVuData"));
+			Bam(w.cboxIsAcTac);
+			w.cboxIsAcTac.Checked = !w.cboxIsAcTac.Checked;
+			Assert.False(acc.Myself.IsAcTac || acc.IsAIEnabled);
+			Assert.Equal(new[] { frmMain.langATStart, frmMain.langATStop }, balloons);
 		}
 
 		static string BalloonText()

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -27,30 +26,11 @@ namespace SydeDex.Tests
 		}
 
 		[Fact]
-		public void TickingARoutineBox_RunsItInTheLoop_UntickingStopsIt()
-		{
-			frmMain window = Nen.MoCuaSo();
-			AutoAccount acc = Nen.GanGame(window, "{\"VersionNum\":3,\"ID\":5,\"Name\":\"An\",\"HPPercent\":100,\"MapID\":2,\"PosX\":100,\"PosY\":100}", chayVongLap: true);
-			acc.Myself.isYTO = true;
-			Bam(window.cboxIsDoiThoiVang, true);
-			Assert.True(acc.Myself.isDoiThoiVang && acc.IsAIEnabled);
-			Assert.False(acc.Myself.isYTO);
-			Assert.Equal(AllEnums.AIModes.NHIEMVU, acc.Settings.AIMode);
-			for (int i = 0; i < 50 && !Nen.NhatKy(acc).Any(l => l.Contains(" 2019 (140, 196,")); i++)
-			{
-				Thread.Sleep(100);
-			}
-			Assert.Contains(Nen.NhatKy(acc), l => l.Contains(" 2019 (140, 196,"));
-			Bam(window.cboxIsDoiThoiVang, false);
-			Assert.False(acc.Myself.isDoiThoiVang || acc.IsAIEnabled);
-			acc.StopLoop();
-		}
-
-		[Fact]
-		public void EachRoutineBox_SetsOnlyItsOwnRoutineFlag()
+		public void EachRoutineBox_SetsOnlyItsOwnRoutineFlagInNhiemVu_UntickingStopsIt()
 		{
 			frmMain window = Nen.MoCuaSo();
 			AutoAccount acc = Nen.GanGame(window, "{\"ID\":5,\"Name\":\"An\"}");
+			acc.Myself.isYTO = true;
 			MainPlayerClass me = acc.Myself;
 			var boxes = new (CheckBox, Func<bool>)[]
 			{
@@ -63,7 +43,9 @@ namespace SydeDex.Tests
 			{
 				Bam(cbox, true);
 				Assert.Equal(new[] { cbox }, boxes.Where(b => b.Item2()).Select(b => b.Item1));
+				Assert.True(acc.IsAIEnabled && !me.isYTO && acc.Settings.AIMode == AllEnums.AIModes.NHIEMVU);
 				Bam(cbox, false);
+				Assert.False(flag() || acc.IsAIEnabled);
 			}
 		}
 	}

@@ -187,7 +187,6 @@ namespace SydeDex.Tests
 			Thread.Sleep(2100);
 			Buoc(acc, "", acc.NhiemVuTruHai);
 			Assert.Equal(2, acc.MyFlag.dosomethingCounter);
-			frmLogin.GAuto.PhuBanPathDB.Clear();
 		}
 
 		[Fact]
@@ -218,7 +217,6 @@ namespace SydeDex.Tests
 			Assert.Contains(" 2036 (500, 2, 77,", s);
 			Assert.Contains(" 2019 (50, 50,", Buoc(acc, "{\"MapID\":3,\"PosX\":5,\"PosY\":5}", () => Assert.False(acc.GoToMyPos(50, 50, 3))));
 			Assert.Equal("", Buoc(acc, "", () => Assert.True(acc.GoToMyPos(50, 50, 3))));
-			frmLogin.GAuto.AutoPathDB.Clear();
 		}
 
 		[Fact]
@@ -237,7 +235,6 @@ namespace SydeDex.Tests
 			db.Add(new AdvancedPath { MapID = 1, ToMapID = 6, GatePosX = 40, GatePosY = 40, NPC_ID = 9 });
 			Assert.Equal("", Buoc(acc, "", () => Assert.True(acc.DiXaPhu(2))));
 			Assert.Contains(" 2019 (40, 40,", Buoc(acc, "", () => Assert.False(acc.DiXaPhu(6))));
-			db.Clear();
 		}
 
 		[Fact]
@@ -259,7 +256,6 @@ namespace SydeDex.Tests
 			Assert.Equal(2, acc.Myself.InPathPointIndex);
 			Assert.Contains(" 2018 (30, 30,", Buoc(acc, "", () => acc.PhuBanYTO(1150)));
 			Assert.False(route.PathPoints[1].Arrived);
-			frmLogin.GAuto.PhuBanPathDB.Clear();
 		}
 	}
 }

@@ -97,6 +97,18 @@ namespace SydeDex.Tests
 		}
 
 		[Fact]
+		public void MoveTalkNpc_WithANamedNpcTalksToItAndFinishesAtThePoint()
+		{
+			frmMain window = Nen.MoCuaSo();
+			AutoAccount acc = Nen.GanGame(window, "{\"ID\":1,\"Name\":\"An\",\"MapID\":0,\"PosX\":237,\"PosY\":237}");
+			GScript script = new GScript();
+			GScriptEngine.ScriptMe("movetalknpc,237,237,30,6,177,true", script);
+			acc.MoveTalkNPCScript(script.Commands[0]);
+			Assert.Contains("(30, 6, 177,", Nen.NhatKy(acc).Last());
+			Assert.Equal(AllEnums.ScriptStatuses.FINISHED, script.Commands[0].Status);
+		}
+
+		[Fact]
 		public void MoveTalkNpc_SendsMenuIdBeforeIndexAndKeepsTheWatermelonNpc()
 		{
 			frmMain window = Nen.MoCuaSo();
@@ -107,18 +119,6 @@ namespace SydeDex.Tests
 			Assert.Contains("CallTalkNPC", Nen.NhatKy(acc).Last());
 			Assert.Contains("(808150, 1, 55,", Nen.NhatKy(acc).Last());
 			Assert.Equal(55, acc.Myself.DuaNPCID);
-		}
-
-		[Fact]
-		public void MoveTalkNpc_WithANamedNpcTalksToItAndFinishesAtThePoint()
-		{
-			frmMain window = Nen.MoCuaSo();
-			AutoAccount acc = Nen.GanGame(window, "{\"ID\":1,\"Name\":\"An\",\"MapID\":0,\"PosX\":237,\"PosY\":237}");
-			GScript script = new GScript();
-			GScriptEngine.ScriptMe("movetalknpc,237,237,30,6,177,true", script);
-			acc.MoveTalkNPCScript(script.Commands[0]);
-			Assert.Contains("(30, 6, 177,", Nen.NhatKy(acc).Last());
-			Assert.Equal(AllEnums.ScriptStatuses.FINISHED, script.Commands[0].Status);
 		}
 	}
 }
