@@ -522,6 +522,12 @@ namespace SydeDex
 			cboxIsYTO = NewCheckBox("cboxIsYTO", "Yến Tử Ổ");
 			cboxYTOGiaHan = NewCheckBox("cboxYTOGiaHan", "Tự gia hạn Yến Tử Ổ");
 			AddRow(page, cboxIsYTO, cboxYTOGiaHan);
+			btnYTOExtend = NewExpandButton("btnYTOExtend");
+			btnYTO1h = NewButton("btnYTO1h", "Mua 1 giờ");
+			btnYTO3h = NewButton("btnYTO3h", "Mua 3 giờ");
+			btnDiCanTro = NewButton("btnDiCanTro", "Đi cần trợ");
+			groupYTO = NewGroup("groupYTO", "Yến Tử Ổ", btnYTOExtend, btnYTO1h, btnYTO3h, btnDiCanTro);
+			page.Controls.Add(groupYTO);
 			cboxIsDaoBTD = NewCheckBox("cboxIsDaoBTD", "Đào Bảo Tàng Đồ");
 			cboxIsBachHoaDuyen = NewCheckBox("cboxIsBachHoaDuyen", "Bách Hoa Duyên");
 			cboxIsPMP = NewCheckBox("cboxIsPMP", "Minh Phong Phong");
@@ -532,12 +538,6 @@ namespace SydeDex
 			cboxIsDoiLinhHonToaiPhien = NewCheckBox("cboxIsDoiLinhHonToaiPhien", "Đổi Linh Hồn Toái Phiến");
 			cboxIsDoiPhieuTienVang = NewCheckBox("cboxIsDoiPhieuTienVang", "Đổi Phiếu Tiền Vàng");
 			AddRow(page, cboxIsDoiThoiVang, cboxIsDoiLinhHonToaiPhien, cboxIsDoiPhieuTienVang);
-			btnYTOExtend = NewExpandButton("btnYTOExtend");
-			btnYTO1h = NewButton("btnYTO1h", "Mua 1 giờ");
-			btnYTO3h = NewButton("btnYTO3h", "Mua 3 giờ");
-			btnDiCanTro = NewButton("btnDiCanTro", "Đi cần trợ");
-			groupYTO = NewGroup("groupYTO", "Yến Tử Ổ", btnYTOExtend, btnYTO1h, btnYTO3h, btnDiCanTro);
-			page.Controls.Add(groupYTO);
 			cboxIsQ1 = NewCheckBox("cboxIsQ1", "Q1");
 			cboxIsQ2 = NewCheckBox("cboxIsQ2", "Q2");
 			numQ12ChoPT = NewNumber("numQ12ChoPT", 0, 1000000);

@@ -21,13 +21,7 @@ namespace SydeDex.Tests
 		/// </summary>
 		static void Chon(Control c)
 		{
-			Control page = c;
-			while (!(page is TabPage))
-			{
-				page = page.Parent;
-			}
-			((TabControl)page.Parent).SelectedTab = (TabPage)page;
-			Application.DoEvents();
+			Nen.HienTab(c);
 			c.Focus();
 			Application.DoEvents();
 		}

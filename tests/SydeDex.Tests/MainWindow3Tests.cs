@@ -52,23 +52,9 @@ namespace SydeDex.Tests
 			return dong;
 		}
 
-		/// <summary>
-		/// Brings the control's tab to the front, as the user does before clicking on it.
-		/// </summary>
-		static void Hien(Control control)
-		{
-			Control page = control;
-			while (!(page is TabPage))
-			{
-				page = page.Parent;
-			}
-			((TabControl)page.Parent).SelectedTab = (TabPage)page;
-			Application.DoEvents();
-		}
-
 		static void ThemItem(frmMain window, string name, int delay)
 		{
-			Hien(window.btnItemUse);
+			Nen.HienTab(window.btnItemUse);
 			window.cboItemUse.SelectedItem = name;
 			window.numItemUse.Value = delay;
 			window.btnItemUse.PerformClick();
@@ -162,7 +148,7 @@ namespace SydeDex.Tests
 		{
 			frmMain window = Nen.MoCuaSo();
 			AutoAccount a = Nen.GanGame(window, TuiDo);
-			Hien(window.cboxAutoPK);
+			Nen.HienTab(window.cboxAutoPK);
 			window.cboxAutoPK.Focus();
 			Application.DoEvents();
 			Assert.Equal(1, DongHopThoai(() => window.cboxAutoPK.Checked = true));
@@ -180,9 +166,9 @@ namespace SydeDex.Tests
 			try
 			{
 				window.autoPKToolStripMenuItem.PerformClick();
-				Hien(window.btnAutoPK);
+				Nen.HienTab(window.btnAutoPK);
 				window.btnAutoPK.PerformClick();
-				Hien(window.btnScheduler);
+				Nen.HienTab(window.btnScheduler);
 				window.btnScheduler.PerformClick();
 				window.btnScheduler.PerformClick();
 				window.buyHoursBlockToolStripMenuItem.PerformClick();

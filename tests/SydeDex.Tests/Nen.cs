@@ -59,6 +59,20 @@ namespace SydeDex.Tests
 		}
 
 		/// <summary>
+		/// Brings the control's tab to the front, as a user does before clicking on it.
+		/// </summary>
+		public static void HienTab(Control control)
+		{
+			Control page = control;
+			while (!(page is TabPage))
+			{
+				page = page.Parent;
+			}
+			((TabControl)page.Parent).SelectedTab = (TabPage)page;
+			Application.DoEvents();
+		}
+
+		/// <summary>
 		/// The calls this account's client has logged, one line each.
 		/// </summary>
 		public static string[] NhatKy(AutoAccount account)

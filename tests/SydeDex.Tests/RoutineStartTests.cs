@@ -12,13 +12,7 @@ namespace SydeDex.Tests
 	{
 		static void Bam(CheckBox cbox, bool value)
 		{
-			Control page = cbox;
-			while (!(page is TabPage))
-			{
-				page = page.Parent;
-			}
-			((TabControl)page.Parent).SelectedTab = (TabPage)page;
-			Application.DoEvents();
+			Nen.HienTab(cbox);
 			cbox.Focus();
 			Application.DoEvents();
 			cbox.Checked = value;

@@ -16,13 +16,7 @@ namespace SydeDex.Tests
 
 		static void Bam(frmMain window)
 		{
-			Control page = window.btnDuaHauStart;
-			while (!(page is TabPage))
-			{
-				page = page.Parent;
-			}
-			((TabControl)page.Parent).SelectedTab = (TabPage)page;
-			Application.DoEvents();
+			Nen.HienTab(window.btnDuaHauStart);
 			window.btnDuaHauStart.PerformClick();
 		}
 
