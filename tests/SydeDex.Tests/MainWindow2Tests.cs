@@ -58,22 +58,7 @@ namespace SydeDex.Tests
 		/// </summary>
 		static string Hop(Action click)
 		{
-			string seen = null;
-			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
-			{
-				timer.Tick += delegate
-				{
-					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-					{
-						seen = f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
-						f.Close();
-					}
-				};
-				timer.Start();
-				click();
-				Application.DoEvents();
-			}
-			return seen;
+			return Nen.DongHopThoai(click).LastOrDefault();
 		}
 
 		[Fact]

@@ -20,38 +20,6 @@ namespace SydeDex.Tests
 			control.GetType().GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
 		}
 
-		/// <summary>
-		/// Runs the action and closes each modal box it shows, or answers a box with a text field with
-		/// this text and OK; returns how many there were.
-		/// </summary>
-		static int DongHopThoai(Action action, string traLoi = null)
-		{
-			int dong = 0;
-			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 })
-			{
-				timer.Tick += delegate
-				{
-					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-					{
-						TextBox o = box.Controls.OfType<TextBox>().FirstOrDefault();
-						if (traLoi != null && o != null && box.AcceptButton != null)
-						{
-							o.Text = traLoi;
-							box.AcceptButton.PerformClick();
-						}
-						else
-						{
-							box.Close();
-						}
-						dong++;
-					}
-				};
-				timer.Start();
-				action();
-			}
-			return dong;
-		}
-
 		static void ThemItem(frmMain window, string name, int delay)
 		{
 			Nen.HienTab(window.btnItemUse);
@@ -121,10 +89,10 @@ namespace SydeDex.Tests
 			window.tựĐăngNhậpToolStripMenuItem.HideDropDown();
 			ToolStripItem item = window.tựĐăngNhậpToolStripMenuItem.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "an - " + GameLoginServer.MayChuGiaLap);
 			int games = GameClient.Running.Count();
-			Assert.Equal(1, DongHopThoai(item.PerformClick));
+			Assert.Single(Nen.DongHopThoai(item.PerformClick));
 			Assert.Equal(games, GameClient.Running.Count());
 			frmLogin.GAuto.Settings.IsPro1 = true;
-			Assert.Equal(0, DongHopThoai(item.PerformClick));
+			Assert.Empty(Nen.DongHopThoai(item.PerformClick));
 			Assert.Equal(games + 1, GameClient.Running.Count());
 			Assert.True(profiles[2].IsHandled);
 			Assert.False(profiles[1].IsHandled || profiles[1].NeedHandle);
@@ -151,7 +119,7 @@ namespace SydeDex.Tests
 			Nen.HienTab(window.cboxAutoPK);
 			window.cboxAutoPK.Focus();
 			Application.DoEvents();
-			Assert.Equal(1, DongHopThoai(() => window.cboxAutoPK.Checked = true));
+			Assert.Single(Nen.DongHopThoai(() => window.cboxAutoPK.Checked = true));
 			Assert.False(window.cboxAutoPK.Checked);
 			Assert.False(a.Settings.cboxPKEnable);
 		}
@@ -176,7 +144,7 @@ namespace SydeDex.Tests
 				Assert.Same(a, Assert.Single(Application.OpenForms.OfType<frmAutoPK>(), f => f.Visible).myAccount);
 				Assert.Same(a, Assert.Single(Application.OpenForms.OfType<Forms.frmScheduler>(), f => f.Visible).myAccount);
 				Assert.Single(Application.OpenForms.OfType<Forms.frmMuaBlock>(), f => f.Visible);
-				Assert.Equal(1, DongHopThoai(window.kíchHoạtThẻTặngToolStripMenuItem.PerformClick));
+				Assert.Single(Nen.DongHopThoai(window.kíchHoạtThẻTặngToolStripMenuItem.PerformClick));
 			}
 			finally
 			{
@@ -191,9 +159,9 @@ namespace SydeDex.Tests
 		public void HidingTime_TakesMinutesAndRefusesText()
 		{
 			frmMain window = Nen.MoCuaSo();
-			Assert.Equal(1, DongHopThoai(window.timeẨnGameToolStripMenuItem.PerformClick, "10"));
+			Assert.Single(Nen.DongHopThoai(window.timeẨnGameToolStripMenuItem.PerformClick, "10"));
 			Assert.Equal(600000, frmLogin.GAuto.Settings.TimeGiaiDoHoa);
-			Assert.Equal(1, DongHopThoai(window.timeẨnGameToolStripMenuItem.PerformClick, "mười"));
+			Assert.Single(Nen.DongHopThoai(window.timeẨnGameToolStripMenuItem.PerformClick, "mười"));
 			Assert.Equal(600000, frmLogin.GAuto.Settings.TimeGiaiDoHoa);
 		}
 	}

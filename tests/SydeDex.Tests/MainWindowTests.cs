@@ -78,7 +78,7 @@ namespace SydeDex.Tests
 		}
 
 		[Fact]
-		public void SkillChosenInCombo_AddsToLvSkillsAsKeyDashName_DeleteKeyRemovesIt()
+		public void SkillChosenInCombo_AddsToLvSkillsAsKeyDashName_DoubleClickEditsItsDelay_DeleteKeyRemovesIt()
 		{
 			frmMain w = Nen.MoCuaSo();
 			AutoAccount acc = Nen.GanGame(w, "{\"ID\":7,\"Name\":\"An\",\"AllSkills\":[{\"ID\":1},"
@@ -95,6 +95,9 @@ namespace SydeDex.Tests
 			Assert.Equal("5", w.lvSkills.Items[0].SubItems[1].Text);
 			Assert.Equal(901, acc.Settings.SkillPlayList[0].SkillItem.ID);
 			w.lvSkills.Items[0].Selected = true;
+			Nen.DongHopThoai(() => Goi(w.lvSkills, typeof(Control), "OnDoubleClick", EventArgs.Empty), "9");
+			Assert.Equal("9", w.lvSkills.Items[0].SubItems[1].Text);
+			Assert.Equal(9, acc.Settings.SkillPlayList[0].SkillDelayInSecond);
 			Goi(w.lvSkills, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Delete));
 			Assert.Empty(w.lvSkills.Items);
 			Assert.Empty(acc.Settings.SkillPlayList);

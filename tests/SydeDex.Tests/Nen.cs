@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -70,6 +72,39 @@ namespace SydeDex.Tests
 			}
 			((TabControl)page.Parent).SelectedTab = (TabPage)page;
 			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Runs the action and closes each modal box it shows, or answers a box with a text field
+		/// with this text and OK; gives what each box said (its title and texts).
+		/// </summary>
+		public static List<string> DongHopThoai(Action action, string traLoi = null)
+		{
+			List<string> hop = new List<string>();
+			using (Timer timer = new Timer { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+					{
+						hop.Add(box.Text + ": " + string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)));
+						TextBox o = box.Controls.OfType<TextBox>().FirstOrDefault();
+						if (traLoi != null && o != null && box.AcceptButton != null)
+						{
+							o.Text = traLoi;
+							box.AcceptButton.PerformClick();
+						}
+						else
+						{
+							box.Close();
+						}
+					}
+				};
+				timer.Start();
+				action();
+				Application.DoEvents();
+			}
+			return hop;
 		}
 
 		/// <summary>
