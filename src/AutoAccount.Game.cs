@@ -566,7 +566,7 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// One turn after another until stopped: read the client, then run one step.
+		/// One turn after another until stopped: one step on the state that DocLienTuc keeps read.
 		/// </summary>
 		void VongLap()
 		{
@@ -576,7 +576,6 @@ namespace SydeDex
 				{
 					try
 					{
-						DocGame();
 						DungItemTheoGio();
 						if (IsAIEnabled)
 						{
