@@ -59,7 +59,7 @@ namespace SydeDex
 		/// </summary>
 		void cboxCheDo_CheckedChanged(object sender, EventArgs e)
 		{
-			if (!cboxCheDo.Focused)
+			if (!cboxCheDo.Focused || cboxCheDo.Checked == myAccount.Myself.IsCheDo)
 			{
 				return;
 			}

@@ -1,11 +1,12 @@
 /*
  * The main window's own texts, fields and helpers that are not controls: the lang* texts read by
- * every part, the running window, the Keyed flags, the skill and item list views, the trading-run
- * start, the Q1/Q2 toggles, the group commands and the licence/server questions (both stand-ins
- * refuse or answer from stubs/).
+ * every part, the running window, the Keyed flags, the skill and item list views and their
+ * handlers, the account row drag, the trading-run start, the routine toggles, the group commands
+ * and the licence/server questions (both stand-ins refuse or answer from stubs/).
  */
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace SydeDex
@@ -175,6 +176,38 @@ namespace SydeDex
 			return frmLogin.GAuto.Settings.IsPro1;
 		}
 
+		/// <summary>
+		/// While a row is dragged, shows the drop line before or after the row under the mouse,
+		/// by the same rule as lvAllAccounts_MouseUp.
+		/// </summary>
+		void lvAllAccounts_MouseMove(object sender, MouseEventArgs e)
+		{
+			if (_itemDnD == null)
+			{
+				return;
+			}
+			Cursor = Cursors.Hand;
+			int y = Math.Min(e.Y, lvAllAccounts.Items[lvAllAccounts.Items.Count - 1].GetBounds(ItemBoundsPortion.Entire).Bottom - 1);
+			ListViewItem itemAt = lvAllAccounts.GetItemAt(0, y);
+			if (itemAt == null)
+			{
+				lvAllAccounts.LineBefore = -1;
+				lvAllAccounts.LineAfter = -1;
+				return;
+			}
+			Rectangle bounds = itemAt.GetBounds(ItemBoundsPortion.Entire);
+			if (e.Y < bounds.Top + bounds.Height / 2)
+			{
+				lvAllAccounts.LineAfter = -1;
+				lvAllAccounts.LineBefore = itemAt.Index;
+			}
+			else
+			{
+				lvAllAccounts.LineBefore = -1;
+				lvAllAccounts.LineAfter = itemAt.Index;
+			}
+		}
+
 		#region Lists
 		/// <summary>
 		/// The buy group has no list of its own in this code: the inputs are cleared for the shown
@@ -279,6 +312,56 @@ namespace SydeDex
 				}
 			}
 			skillList.Add(new SkillPlayItem { SkillItem = skill, SkillDelayInSecond = delaySeconds, IsEnabled = true });
+		}
+
+		/// <summary>
+		/// The settings list a skill list view shows, with the mode EditSkillList takes for it
+		/// (0 play, 1 buff, 2 PK).
+		/// </summary>
+		GAutoList<SkillPlayItem> SkillListOf(ListView lv, out int mode)
+		{
+			AutoSettings settings = frmLogin.GAuto.CurrentAuto.Settings;
+			if (lv == lvSkillBuff)
+			{
+				mode = 1;
+				return settings.SkillBuffList;
+			}
+			if (lv == lvPKSkills)
+			{
+				mode = 2;
+				return settings.SkillPKList;
+			}
+			mode = 0;
+			return settings.SkillPlayList;
+		}
+
+		/// <summary>
+		/// Delete removes the selected skill from its list and shows the list again.
+		/// </summary>
+		void lvSkillList_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Delete && frmLogin.GAuto.CurrentAuto != null)
+			{
+				ListView lv = (ListView)sender;
+				int mode;
+				GAutoList<SkillPlayItem> list = SkillListOf(lv, out mode);
+				RemoveListSkill(lv, list);
+				DisplaySkillList(lv, list, mode == 1 ? 1 : 0);
+			}
+		}
+
+		/// <summary>
+		/// A double click asks for the selected skill's new delay.
+		/// </summary>
+		void lvSkillList_DoubleClick(object sender, EventArgs e)
+		{
+			if (frmLogin.GAuto.CurrentAuto != null)
+			{
+				ListView lv = (ListView)sender;
+				int mode;
+				GAutoList<SkillPlayItem> list = SkillListOf(lv, out mode);
+				EditSkillList(list, lv, mode);
+			}
 		}
 		#endregion
 
@@ -423,9 +506,39 @@ namespace SydeDex
 		#endregion
 
 		#region Nhiệm vụ khác
+		void cboxIsPHLM_CheckedChanged(object sender, EventArgs e)
+		{
+			NVPHLM(frmLogin.GAuto.CurrentAuto);
+		}
+
+		void cboxKyCuoc_CheckedChanged(object sender, EventArgs e)
+		{
+			NVKyCuoc(frmLogin.GAuto.CurrentAuto);
+		}
+
+		void cboxThuHoach_CheckedChanged(object sender, EventArgs e)
+		{
+			NVThuHoach(frmLogin.GAuto.CurrentAuto);
+		}
+
+		void cboxIsYTO_CheckedChanged(object sender, EventArgs e)
+		{
+			NVYenTuO(frmLogin.GAuto.CurrentAuto);
+		}
+
+		void cboxIsQ1_CheckedChanged(object sender, EventArgs e)
+		{
+			NVQ1ToChau(frmLogin.GAuto.CurrentAuto);
+		}
+
+		void cboxIsQ2_CheckedChanged(object sender, EventArgs e)
+		{
+			NVQ2ToChau(frmLogin.GAuto.CurrentAuto);
+		}
+
 		/// <summary>
 		/// The shared toggle of the routines that only the account loop runs, in NVCauPhuc's
-		/// shape: the focused box flips its routine's flag; on, the flag takes what DisableNhiemVu
+		/// shape: with the Pro licence, the focused box flips its routine's flag; on, the flag takes what DisableNhiemVu
 		/// returns, the quest state is reset and the AI runs in mode NHIEMVU; off, the character
 		/// stops and idles.
 		/// </summary>
@@ -433,7 +546,7 @@ namespace SydeDex
 		{
 			AutoAccount account = frmLogin.GAuto.CurrentAuto;
 			CheckBox cbox = (CheckBox)sender;
-			if (account != null && cbox.Focused)
+			if (account != null && frmLogin.GAuto.Settings.IsPro1 && cbox.Focused)
 			{
 				ref bool flag = ref CoNhiemVu(account.Myself, cbox);
 				flag = !flag;

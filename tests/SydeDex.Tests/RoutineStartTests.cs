@@ -24,6 +24,7 @@ namespace SydeDex.Tests
 		{
 			frmMain window = Nen.MoCuaSo();
 			AutoAccount acc = Nen.GanGame(window, "{\"ID\":5,\"Name\":\"An\"}");
+			frmLogin.GAuto.Settings.IsPro1 = true;
 			acc.Myself.isYTO = true;
 			MainPlayerClass me = acc.Myself;
 			var boxes = new (CheckBox, Func<bool>)[]
@@ -40,6 +41,29 @@ namespace SydeDex.Tests
 				Assert.True(acc.IsAIEnabled && !me.isYTO && acc.Settings.AIMode == AllEnums.AIModes.NHIEMVU);
 				Bam(cbox, false);
 				Assert.False(flag() || acc.IsAIEnabled);
+			}
+		}
+
+		[Fact]
+		public void WithoutTheLicence_ARoutineBoxStartsNothing_AndTheModeBoxSaysProOnlyOnce()
+		{
+			frmMain window = Nen.MoCuaSo();
+			AutoAccount acc = Nen.GanGame(window, "{\"ID\":5,\"Name\":\"An\"}");
+			Bam(window.cboxIsDoiThoiVang, true);
+			Assert.False(acc.Myself.isDoiThoiVang || acc.IsAIEnabled);
+			frmLogin.CheDoStamp = -10000;
+			window.btnCheDoSettings.PerformClick();
+			CheckBox cheDo = frmLogin.cheDoForm.Controls.OfType<CheckBox>().Single();
+			try
+			{
+				cheDo.Focus();
+				Application.DoEvents();
+				Assert.Single(Nen.DongHopThoai(() => cheDo.Checked = true));
+				Assert.False(cheDo.Checked || acc.Myself.IsCheDo);
+			}
+			finally
+			{
+				frmLogin.cheDoForm.Hide();
 			}
 		}
 	}
