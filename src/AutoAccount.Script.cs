@@ -152,7 +152,7 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// playsound: plays event.wav from the working directory; a missing file is ignored.
+		/// playsound: plays event.wav from the working directory.
 		/// </summary>
 		private void PlaySoundScript(GScriptCommand cmd)
 		{

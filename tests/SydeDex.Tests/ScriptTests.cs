@@ -114,5 +114,24 @@ namespace SydeDex.Tests
 			Assert.Contains("(808150, 1, 55,", Nen.NhatKy(acc).Last());
 			Assert.Equal(55, acc.Myself.DuaNPCID);
 		}
+
+		/// <summary>
+		/// The test host lets a thread die on an exception that no code catches, where the program
+		/// ends: so the alert the step plays on its own thread is loaded here as it is there.
+		/// </summary>
+		[Fact]
+		public void PlaySound_PlaysTheAlertAndTheScriptGoesOnToItsNextCommand()
+		{
+			frmMain window = Nen.MoCuaSo();
+			AutoAccount acc = Nen.GanGame(window, "{\"ID\":1,\"Name\":\"An\",\"MapID\":5}");
+			GScript script = new GScript();
+			GScriptEngine.ScriptMe("playsound", script);
+			GScriptEngine.ScriptMe("getthanhbangid", script);
+			acc.ScriptEngine = new GScriptRunner { Script = script, IsOn = true };
+			acc.ScriptEngine.RunStep(acc);
+			acc.ScriptEngine.RunStep(acc);
+			Assert.Equal(5, acc.Settings.txtDHBangID);
+			new System.Media.SoundPlayer("event.wav").Load();
+		}
 	}
 }
