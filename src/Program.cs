@@ -19,13 +19,17 @@ namespace SydeDex
 
 		/// <summary>
 		/// The static state that every part reads: GAuto and SymeTia name one object, and the clock
-		/// runs.
+		/// runs; the thread that opens the flagged login profiles is started once.
 		/// </summary>
 		public static void KhoiTao()
 		{
 			frmLogin.GAuto = new SmartClass();
 			frmLogin.SymeTia = frmLogin.GAuto;
 			frmLogin.GlobalTimer.Start();
+			if (frmGLogin.MatchingThread == null)
+			{
+				frmGLogin.StartMatchingThread();
+			}
 		}
 	}
 }

@@ -74,8 +74,8 @@ namespace SydeDex
 
 		/// <summary>
 		/// The attach step, on the UI thread: each row's text follows its character's name; then, at
-		/// most once every 3 seconds after frmLogin.EnumProcessStamp, each running game client not
-		/// yet attached gets an AutoAccount in AllAutoAccounts, a row in the account list (Tag =
+		/// most once every 3 seconds after frmLogin.EnumProcessStamp, each account whose client no
+		/// longer runs is removed (AccountRemover), and each running game client not yet attached gets an AutoAccount in AllAutoAccounts, a row in the account list (Tag =
 		/// ProcessID, text = character name) and its loop started.
 		/// </summary>
 		public void EnumProcess()
@@ -94,7 +94,15 @@ namespace SydeDex
 				return;
 			}
 			frmLogin.EnumProcessStamp = now;
-			foreach (GameClient client in GameClient.Running)
+			List<GameClient> running = GameClient.Running;
+			for (int i = AllAutoAccounts.Count - 1; i >= 0; i--)
+			{
+				if (!running.Contains(AllAutoAccounts[i].Target.Client))
+				{
+					new frmMain.AccountRemover { index = i }.Remove();
+				}
+			}
+			foreach (GameClient client in running)
 			{
 				if (AllAutoAccounts.Exists(a => a.Target.ProcessID == client.ProcessID))
 				{

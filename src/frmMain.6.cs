@@ -27,7 +27,7 @@ namespace SydeDex
 			Shift = 4,
 			WinKey = 8
 		}
-		private sealed class AccountRemover
+		internal sealed class AccountRemover
 		{
 			public int index;
 			public AccountRemover()

@@ -99,16 +99,21 @@ namespace SydeDex.Tests
 		}
 
 		[Fact]
-		public void ThreeAccounts_FlagsTheFirstThreeFreeProfilesSkippingTakenOnes()
+		public void ThreeAndSixAccounts_FlagTheFreeProfilesSkippingTakenOnes_AndTheLoginThreadOpensThem()
 		{
 			frmMain window = Nen.MoCuaSo();
 			var profiles = frmLogin.GAuto.Settings.ListLoginProfile;
-			profiles.AddRange(new[] { Profile("a", handled: true), Profile("b"), Profile("c", pending: true), Profile("d"), Profile("e"), Profile("f") });
+			profiles.AddRange(new[] { Profile("a", "Others", handled: true), Profile("b", "Others"), Profile("c", "Others", pending: true), Profile("d", "Others"), Profile("e", "Others"), Profile("f", "Others") });
 			window.đăngNhập3TàiKhoảnToolStripMenuItem.PerformClick();
 			Assert.Equal("a b c d e", string.Join(" ", profiles.Where(p => p.IsHandled || p.NeedHandle).Select(p => p.Username)));
 			Assert.True(frmLogin.GAuto.HasActiveProfile);
 			window.đặgNhập6TàiKhoảnToolStripMenuItem.PerformClick();
 			Assert.All(profiles, p => Assert.True(p.IsHandled || p.NeedHandle));
+			Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return !frmLogin.GAuto.HasActiveProfile; }, 20000));
+			Assert.All(profiles, p => Assert.True(p.IsHandled));
+			frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.nowStamp() - 3000;
+			frmLogin.GAuto.EnumProcess();
+			Assert.Equal(5, window.lvAllAccounts.Items.Count);
 		}
 
 		[Fact]
