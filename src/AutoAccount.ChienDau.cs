@@ -306,7 +306,8 @@ namespace SydeDex
 
 		/// <summary>
 		/// Support play: with the support buffs on (cboxBuffHoTroOnOff), each enabled, due item of
-		/// SkillBuffList is cast on the character and then on the living party members on its map.
+		/// SkillBuffList is cast on the character and then on the living party members on its map;
+		/// with cboxNMBuffList, only on the members named in NMBuffList.
 		/// </summary>
 		public void FuncNgaMySupport()
 		{
@@ -321,7 +322,8 @@ namespace SydeDex
 				{
 					foreach (AutoAccount member in GA.LayThanhVienParty(this))
 					{
-						if (member.Myself.MapID == Myself.MapID && member.Myself.HPPercent > 0)
+						if (member.Myself.MapID == Myself.MapID && member.Myself.HPPercent > 0
+							&& (!Settings.cboxNMBuffList || Settings.NMBuffList.Contains(member.Myself.Name)))
 						{
 							DanhSkill(buff, member.Myself.ID, true);
 						}
@@ -420,8 +422,9 @@ namespace SydeDex
 
 		/// <summary>
 		/// Carries out a party action code sent by the key through GA.PartyDoSomething, then sets
-		/// MyFlag.dosomethingFlag to 1 (done). 1: follow the key; 2: stop following and attack;
-		/// 3: attack the key's target; 9: leave the game; 22: answer the revive call while alive.
+		/// MyFlag.dosomethingFlag to 1 (done). 1 and 8: follow the key (the game is asked to follow
+		/// the party leader unless it already does); 2: stop following and attack; 3: attack the
+		/// key's target; 9: leave the game; 22: answer the revive call while alive.
 		/// The other codes have no action known to this program.
 		/// </summary>
 		public void NhanLenhParty(AutoAccount key, int code, int p1, int p2, int p3)
@@ -430,6 +433,12 @@ namespace SydeDex
 			{
 				case 1:
 					Settings.cboxTheoSau = true;
+					goto case 8;
+				case 8:
+					if (Myself.IsPartyFollowed == 0)
+					{
+						CallRequestPartyFollow();
+					}
 					break;
 				case 2:
 					Settings.cboxTheoSau = false;

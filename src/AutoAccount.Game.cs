@@ -55,6 +55,7 @@ namespace SydeDex
 		public const int MaXuongNgua = 2044;
 		public const int MaHuyNhiemVu = 2045;
 		public const int MaHuyItem = 2046;
+		public const int MaInviteParty = 2047;
 		#endregion
 
 		/// <summary>
@@ -417,6 +418,14 @@ namespace SydeDex
 		public void CallHuyItem(int slot)
 		{
 			WriteFuncParams(new MessageFunc() { Message = MaHuyItem, int1 = slot });
+		}
+
+		/// <summary>
+		/// Invites the character with this ID into the party.
+		/// </summary>
+		public void CallInviteParty(int id)
+		{
+			WriteFuncParams(new MessageFunc() { Message = MaInviteParty, int1 = id });
 		}
 
 		/// <summary>

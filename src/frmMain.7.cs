@@ -606,8 +606,8 @@ namespace SydeDex
 		}
 
 		/// <summary>
-		/// Summons the account's whole group to it, as "Triệu tập cả nhóm" does: the code has no
-		/// party-invite call. No account, nothing.
+		/// The account invites every other attached character that is not yet in its party. No
+		/// account, nothing.
 		/// </summary>
 		void MoiDoiCaNhom(AutoAccount account)
 		{
@@ -615,7 +615,14 @@ namespace SydeDex
 			{
 				return;
 			}
-			GA.TrieuTapCaNhom(account, true, true);
+			List<AutoAccount> thanhVien = GA.LayThanhVienParty(account);
+			foreach (AutoAccount other in frmLogin.GAuto.AllAutoAccounts.ToArray())
+			{
+				if (other != account && !thanhVien.Contains(other))
+				{
+					account.CallInviteParty(other.Myself.ID);
+				}
+			}
 		}
 
 		/// <summary>The account walks to its training centre (CenterX, CenterY). No account, nothing.</summary>

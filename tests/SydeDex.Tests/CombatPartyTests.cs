@@ -88,7 +88,7 @@ namespace SydeDex.Tests
 		}
 
 		[Fact]
-		public void FollowMenu_OnTheKey_SetsTheMemberToFollow()
+		public void FollowMenu_OnTheKey_MakesTheMemberAskToFollowUnlessItAlreadyDoes()
 		{
 			frmMain window = Nen.MoCuaSo();
 			AutoAccount member = GanThanhVien(window);
@@ -96,6 +96,48 @@ namespace SydeDex.Tests
 			window.buộcĐiTheoKeyToolStripMenuItem.PerformClick();
 			Assert.True(member.Settings.cboxTheoSau);
 			Assert.False(key.Settings.cboxTheoSau);
+			Assert.True(CoDong(member, "CallRequestPartyFollow 2029 ("));
+			Assert.False(CoDong(key, " 2029 ("));
+			member.Target.Client.MergeJson("{\"IsPartyFollowed\":1}");
+			member.DocGame();
+			GA.PartyDoSomething(key, true, 8);
+			Assert.Single(Nen.NhatKy(member), l => l.Contains(" 2029 ("));
+		}
+
+		/// <summary>
+		/// A third character: in the key's party, or in none.
+		/// </summary>
+		static AutoAccount GanNguoiThuBa(frmMain window, bool trongParty)
+		{
+			return Nen.GanGame(window, "{\"ID\":9,\"Name\":\"Chi\",\"MapID\":1,\"HPPercent\":100,\"LeaderID\":" + (trongParty ? 7 : 0) + "}");
+		}
+
+		[Fact]
+		public void InviteAllMenu_InvitesOnlyTheCharactersOutsideTheParty()
+		{
+			frmMain window = Nen.MoCuaSo();
+			AutoAccount member = GanThanhVien(window);
+			AutoAccount outsider = GanNguoiThuBa(window, false);
+			AutoAccount key = GanKey(window);
+			window.mờiĐộiTấtCảToolStripMenuItem.PerformClick();
+			Assert.EndsWith("CallInviteParty 2047 (9, 0, 0, 0, 0, 0)", Assert.Single(Nen.NhatKy(key)));
+			Assert.Empty(Nen.NhatKy(member));
+			Assert.Empty(Nen.NhatKy(outsider));
+		}
+
+		[Fact]
+		public void SupportBuffs_WithTheBuffListTicked_ReachOnlyTheNamedMembers()
+		{
+			frmMain window = Nen.MoCuaSo();
+			GanThanhVien(window);
+			GanNguoiThuBa(window, true);
+			AutoAccount key = GanKey(window);
+			key.Settings.cboxBuffHoTroOnOff = true;
+			key.Settings.SkillBuffList.Add(new SkillPlayItem { SkillItem = key.MySkills.AllSkills[1], SkillDelayInSecond = 60, IsEnabled = true });
+			key.Settings.cboxNMBuffList = true;
+			key.Settings.NMBuffList.Add("Binh");
+			key.FuncNgaMySupport();
+			Assert.Equal(new[] { "(7, 101, ", "(8, 101, " }, Nen.NhatKy(key).Select(l => l.Substring(l.IndexOf('('), 9)));
 		}
 
 		[Fact]
