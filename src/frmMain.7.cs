@@ -1,8 +1,9 @@
 /*
  * The main window's own texts, fields and helpers that are not controls: the lang* texts read by
  * every part, the running window, the Keyed flags, the skill and item list views and their
- * handlers, the account row drag, the trading-run start, the routine toggles, the group commands
- * and the licence/server questions (both stand-ins refuse or answer from stubs/).
+ * handlers, the account row drag, the tab controls' handlers, the trading-run start, the routine
+ * toggles, the group commands and the licence/server questions (both stand-ins refuse or answer
+ * from stubs/).
  */
 using System;
 using System.Collections.Generic;
@@ -361,6 +362,151 @@ namespace SydeDex
 				int mode;
 				GAutoList<SkillPlayItem> list = SkillListOf(lv, out mode);
 				EditSkillList(list, lv, mode);
+			}
+		}
+		#endregion
+
+		#region Tab handlers
+		private void cboxDanhQuai_CheckedChanged(object sender, EventArgs e)
+		{
+			CheckBox checkBox = sender as CheckBox;
+			if (frmLogin.GAuto.CurrentAuto != null && checkBox.Focused)
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.cboxDanhQuai = checkBox.Checked;
+			}
+		}
+
+		private void cboxBanKinh_CheckedChanged(object sender, EventArgs e)
+		{
+			CheckBox checkBox = sender as CheckBox;
+			if (frmLogin.GAuto.CurrentAuto != null && checkBox.Focused)
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.cboxBanKinh = checkBox.Checked;
+			}
+		}
+
+		private void cboxNMBuff_CheckedChanged(object sender, EventArgs e)
+		{
+			CheckBox checkBox = sender as CheckBox;
+			if (frmLogin.GAuto.CurrentAuto != null && checkBox.Focused)
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.cboxNMBuff = checkBox.Checked;
+			}
+		}
+
+		private void cboxTNAlert_CheckedChanged(object sender, EventArgs e)
+		{
+			CheckBox checkBox = sender as CheckBox;
+			if (frmLogin.GAuto.CurrentAuto != null && checkBox.Focused)
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.cboxTNAlert = checkBox.Checked;
+			}
+		}
+
+		private void cboxTuNhatVatPham_CheckedChanged(object sender, EventArgs e)
+		{
+			CheckBox checkBox = sender as CheckBox;
+			if (frmLogin.GAuto.CurrentAuto != null && checkBox.Focused)
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.cboxTuNhatVatPham = checkBox.Checked;
+			}
+		}
+
+		private void numBanKinhNhat_ValueChanged(object sender, EventArgs e)
+		{
+			NumericUpDown num = sender as NumericUpDown;
+			if (frmLogin.GAuto.CurrentAuto != null && num.Focused)
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.numBanKinhNhat = (int)num.Value;
+			}
+		}
+
+		/// <summary>
+		/// True when a positive number is typed into the focused box for the current account, read
+		/// as txtTNMinhGiaHigher_TextChanged reads its box; anything else is not stored.
+		/// </summary>
+		bool DocSoDuong(TextBox textBox, out int num)
+		{
+			num = 0;
+			return frmLogin.GAuto.CurrentAuto != null && textBox.Text != "" && textBox.Focused && int.TryParse(textBox.Text, out num) && num > 0;
+		}
+
+		private void txtToaDoX_TextChanged(object sender, EventArgs e)
+		{
+			int num;
+			if (DocSoDuong(sender as TextBox, out num))
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.CenterX = num;
+			}
+		}
+
+		private void txtToaDoY_TextChanged(object sender, EventArgs e)
+		{
+			int num;
+			if (DocSoDuong(sender as TextBox, out num))
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.CenterY = num;
+			}
+		}
+
+		private void tboxIDBang_TextChanged(object sender, EventArgs e)
+		{
+			int num;
+			if (DocSoDuong(sender as TextBox, out num))
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.tboxIDBang = num;
+			}
+		}
+
+		private void tboxIDFriend_TextChanged(object sender, EventArgs e)
+		{
+			int num;
+			if (DocSoDuong(sender as TextBox, out num))
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.tBoxIDFriend = num;
+			}
+		}
+
+		/// <summary>
+		/// Acts only when the user selects Từng con, Gom quái or Đánh theo AI on tabCoBan, like
+		/// rdioDanhTheoKey_CheckedChanged: the other fighting-mode radios are cleared, the key flag
+		/// goes off, and the radio's mode is applied (FightMode TUNGCON or DANHGOMQUAI, or
+		/// cboxDanhTheoAi), so that PopulateTabCoBan shows the choice back.
+		/// </summary>
+		private void rdioCheDoDanh_CheckedChanged(object sender, EventArgs e)
+		{
+			RadioButton radioButton = sender as RadioButton;
+			if (frmLogin.GAuto.CurrentAuto != null && radioButton.Checked && tabDieuKhien.SelectedTab == tabCoBan && radioButton.Focused)
+			{
+				foreach (RadioButton other in new RadioButton[] { modeTUNGCON, rdioGomQuai, rdioDanhTheoKey, rdioDanhTheoAi })
+				{
+					other.Checked = other == radioButton;
+				}
+				AutoSettings settings = frmLogin.GAuto.CurrentAuto.Settings;
+				settings.cboxDanhTheoKey = false;
+				settings.cboxDanhTheoAi = radioButton == rdioDanhTheoAi;
+				if (radioButton == modeTUNGCON)
+				{
+					settings.FightMode = AllEnums.FightingModes.TUNGCON;
+				}
+				else if (radioButton == rdioGomQuai)
+				{
+					settings.FightMode = AllEnums.FightingModes.DANHGOMQUAI;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The pick-up radio the user selects sets the account's NhatItemMode (NHATHET, NHATLIST,
+		/// NHATLOAITRU), which PopulateTabVatPham shows back.
+		/// </summary>
+		private void rdioNhat_CheckedChanged(object sender, EventArgs e)
+		{
+			RadioButton radioButton = sender as RadioButton;
+			if (frmLogin.GAuto.CurrentAuto != null && radioButton.Checked && radioButton.Focused)
+			{
+				frmLogin.GAuto.CurrentAuto.Settings.NhatItemMode = radioButton == rdioNhatHet ? AllEnums.NhatItemModes.NHATHET
+					: radioButton == rdioNhatList ? AllEnums.NhatItemModes.NHATLIST : AllEnums.NhatItemModes.NHATLOAITRU;
 			}
 		}
 		#endregion

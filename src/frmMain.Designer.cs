@@ -85,7 +85,7 @@ namespace SydeDex
 		public CheckBox cboxSkillOnOff, cboxBuffHoTroOnOff, cboxAutoPK;
 		public ComboBox cboSkills, cboSkillBuff, cboPKSkills;
 		public NumericUpDown numSkillDelay;
-		public Button btnThemSkill, btnAutoPK, btnSkills, btnSkillsOff;
+		public Button btnThemSkill, btnThemSkillBuff, btnThemSkillPK, btnAutoPK, btnSkills, btnSkillsOff;
 		public ListView lvSkills, lvSkillBuff, lvPKSkills;
 
 		/// <summary>
@@ -421,13 +421,15 @@ namespace SydeDex
 			page.Controls.Add(lvSkills);
 			cboxBuffHoTroOnOff = NewCheckBox("cboxBuffHoTroOnOff", "Buff hỗ trợ");
 			cboSkillBuff = NewCombo("cboSkillBuff", 220, false);
-			AddRow(page, cboxBuffHoTroOnOff, cboSkillBuff);
+			btnThemSkillBuff = NewButton("btnThemSkillBuff", "Thêm");
+			AddRow(page, cboxBuffHoTroOnOff, cboSkillBuff, btnThemSkillBuff);
 			lvSkillBuff = NewListView("lvSkillBuff", true, "Skill", "Delay (giây)");
 			page.Controls.Add(lvSkillBuff);
 			cboPKSkills = NewCombo("cboPKSkills", 220, false);
 			cboxAutoPK = NewCheckBox("cboxAutoPK", "Auto PK");
 			btnAutoPK = NewButton("btnAutoPK", "Auto PK...");
-			AddRow(page, NewLabel(null, "Skill PK:"), cboPKSkills, cboxAutoPK, btnAutoPK);
+			btnThemSkillPK = NewButton("btnThemSkillPK", "Thêm");
+			AddRow(page, NewLabel(null, "Skill PK:"), cboPKSkills, btnThemSkillPK, cboxAutoPK, btnAutoPK);
 			lvPKSkills = NewListView("lvPKSkills", true, "Skill", "Delay (giây)");
 			page.Controls.Add(lvPKSkills);
 			btnSkills = NewButton("btnSkills", "Bật skill cả nhóm");
@@ -592,6 +594,8 @@ namespace SydeDex
 			// frmMain.cs
 			cboSkills.SelectedIndexChanged += cboSkills_SelectedIndexChanged;
 			btnThemSkill.Click += btnThemSkill_Click;
+			btnThemSkillBuff.Click += btnThemSkill_Click;
+			btnThemSkillPK.Click += btnThemSkill_Click;
 			// frmMain.2.cs
 			btnDuaHauStart.Click += btnDuaHauStart_Click;
 			btnSearchNPC.Click += btnSearchNPC_Click;
@@ -778,6 +782,24 @@ namespace SydeDex
 			{
 				lv.KeyDown += lvSkillList_KeyDown;
 				lv.DoubleClick += lvSkillList_DoubleClick;
+			}
+			cboxDanhQuai.CheckedChanged += cboxDanhQuai_CheckedChanged;
+			cboxBanKinh.CheckedChanged += cboxBanKinh_CheckedChanged;
+			cboxNMBuff.CheckedChanged += cboxNMBuff_CheckedChanged;
+			cboxTNAlert.CheckedChanged += cboxTNAlert_CheckedChanged;
+			cboxTuNhatVatPham.CheckedChanged += cboxTuNhatVatPham_CheckedChanged;
+			numBanKinhNhat.ValueChanged += numBanKinhNhat_ValueChanged;
+			txtToaDoX.TextChanged += txtToaDoX_TextChanged;
+			txtToaDoY.TextChanged += txtToaDoY_TextChanged;
+			tboxIDBang.TextChanged += tboxIDBang_TextChanged;
+			tboxIDFriend.TextChanged += tboxIDFriend_TextChanged;
+			foreach (RadioButton rdio in new RadioButton[] { modeTUNGCON, rdioGomQuai, rdioDanhTheoAi })
+			{
+				rdio.CheckedChanged += rdioCheDoDanh_CheckedChanged;
+			}
+			foreach (RadioButton rdio in new RadioButton[] { rdioNhatHet, rdioNhatList, rdioNhatListIgnore })
+			{
+				rdio.CheckedChanged += rdioNhat_CheckedChanged;
 			}
 
 			ResumeLayout(false);

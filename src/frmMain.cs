@@ -785,13 +785,18 @@ namespace SydeDex
 			}
 		}
 		/// <summary>
-		/// Adds the skill in the combo text with the chosen delay, using mode 0, then redraws
-		/// lvSkills so the new entry shows.
+		/// Adds the skill in the combo text beside the button with the chosen delay to that combo's
+		/// list (cboSkills mode 0, cboSkillBuff mode 1, cboPKSkills mode 2), then redraws its list
+		/// view so the new entry shows.
 		/// </summary>
 		private void btnThemSkill_Click(object sender, EventArgs e)
 		{
-			AddSkillToList(frmLogin.GAuto.CurrentAuto.Settings.SkillPlayList, cboSkills.Text, (int)numSkillDelay.Value, 0);
-			DisplaySkillList(lvSkills, frmLogin.GAuto.CurrentAuto.Settings.SkillPlayList, 0);
+			ListView lv = sender == btnThemSkillBuff ? lvSkillBuff : sender == btnThemSkillPK ? lvPKSkills : lvSkills;
+			ComboBox cbo = sender == btnThemSkillBuff ? cboSkillBuff : sender == btnThemSkillPK ? cboPKSkills : cboSkills;
+			int mode;
+			GAutoList<SkillPlayItem> skillList = SkillListOf(lv, out mode);
+			AddSkillToList(skillList, cbo.Text, (int)numSkillDelay.Value, mode);
+			DisplaySkillList(lv, skillList, mode == 1 ? 1 : 0);
 		}
 		/// <summary>
 		/// Removes one entry from skillsList that matches the selected row by name. The list view
