@@ -75,8 +75,9 @@ namespace SydeDex
 		/// <summary>
 		/// The attach step, on the UI thread: each row's text follows its character's name; then, at
 		/// most once every 3 seconds after frmLogin.EnumProcessStamp, each account whose client no
-		/// longer runs is removed (AccountRemover), and each running game client not yet attached gets an AutoAccount in AllAutoAccounts, a row in the account list (Tag =
-		/// ProcessID, text = character name) and its loop started.
+		/// longer runs is removed (AccountRemover), and each running game client not yet attached
+		/// gets an AutoAccount in AllAutoAccounts, a row in the account list (Tag = ProcessID, text =
+		/// character name) and its loop started.
 		/// </summary>
 		public void EnumProcess()
 		{
