@@ -684,9 +684,9 @@ namespace SydeDex
 
 		/// <summary>
 		/// The shared toggle of the routines that only the account loop runs, in NVCauPhuc's
-		/// shape: with the Pro licence, the focused box flips its routine's flag; on, the flag takes what DisableNhiemVu
-		/// returns, the quest state is reset and the AI runs in mode NHIEMVU; off, the character
-		/// stops and idles.
+		/// shape: with the Pro licence, the focused box flips its routine's flag; on, the flag takes
+		/// what DisableNhiemVu returns, the quest state is reset and the AI runs in mode NHIEMVU;
+		/// off, the character stops and idles.
 		/// </summary>
 		void cboxNhiemVu_CheckedChanged(object sender, EventArgs e)
 		{
