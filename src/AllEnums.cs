@@ -29,7 +29,6 @@ namespace SydeDex
 
 		/// <summary>
 		/// How the account fights. TUNGCON and DANHTUNGCON are one value under two names.
-		/// DANHPETONLY also stands for "no mode saved" in MyFlag.SaveFightMode.
 		/// </summary>
 		public enum FightingModes
 		{

@@ -352,6 +352,7 @@ namespace SydeDex
 							while (Myself.isBachHoaDuyen){
 								if (Myself.actionFlag == 0){
 									CallTalkNPCByPos(yes_no_key2, no_codes2, Myself.NhiemVuPosX, Myself.NhiemVuPosY, true);
+									Myself.actionFlag = 1;
 								}
 								Thread.Sleep(500);
 								if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - TLVlastTick2) >= 2000L){

@@ -282,8 +282,9 @@ namespace SydeDex
                                                     {
                                                         GA.WriteUserLog(frmMain.langFullQ12Shutdown, this);
                                                         // Calls Windows' shutdown command with /s (shut
-                                                        // down), /f (force) and the /t delay given.
-                                                        Process.Start("shutdown", "/s /t 30000 /f");
+                                                        // down), /f (force) and the /t delay given, in
+                                                        // seconds.
+                                                        Process.Start("shutdown", "/s /t 30 /f");
                                                     }
                                                     return;
                                                 }
@@ -768,7 +769,7 @@ namespace SydeDex
 
                                 }
                                 //danh pet + hao sat hiep================================
-                                if (MyFlag.SaveFightMode == AllEnums.FightingModes.DANHPETONLY)
+                                if (MyFlag.SaveFightMode == null)
                                 {
                                     GA.PartyDoSomething(this, true, 20, 14, -1);
                                 }
@@ -819,7 +820,7 @@ namespace SydeDex
                                 // mo boss - pet + hao sat hiep cho thu linh
                                 GA.PartyDoSomething(this, true, 2, -1, -1);
                                 //danh pet + hao sat hiep================================
-                                if (MyFlag.SaveFightMode != AllEnums.FightingModes.DANHPETONLY)
+                                if (MyFlag.SaveFightMode != null)
                                 {
                                     GA.PartyDoSomething(this, true, 21, 30, -1);
                                 }
@@ -1006,14 +1007,13 @@ namespace SydeDex
 
                     // Entering this handler saves the current fight mode into SaveFightMode and
                     // switches to DANHGOMQUAI, but only if nothing is saved yet (SaveFightMode
-                    // equals DANHPETONLY). The DDPL handler below restores it and puts DANHPETONLY
-                    // back.
+                    // is null). The DDPL handler below restores it and clears SaveFightMode.
                     if (Myself.EventString == "DDQDT" || Myself.PacketMsg == "DDQDT" || gandich)
                     {
                         Myself.NhiemVuFinish = true;
                         MyFlag.nodelayAction = frmLogin.GlobalTimer.ElapsedMilliseconds;
 
-                        if (MyFlag.SaveFightMode == AllEnums.FightingModes.DANHPETONLY)
+                        if (MyFlag.SaveFightMode == null)
                         {
                             MyFlag.SaveFightMode = Settings.FightMode;
                             Settings.FightMode = FightingModes.DANHGOMQUAI;
@@ -1078,10 +1078,10 @@ namespace SydeDex
                         Settings.cboxTheoSau = true;
 
                         GA.PartyDoSomething(this, true, 2, -1, -1);
-                        if (MyFlag.SaveFightMode != AllEnums.FightingModes.DANHPETONLY)
+                        if (MyFlag.SaveFightMode != null)
                         {
-                            Settings.FightMode = MyFlag.SaveFightMode;
-                            MyFlag.SaveFightMode = AllEnums.FightingModes.DANHPETONLY;
+                            Settings.FightMode = MyFlag.SaveFightMode.Value;
+                            MyFlag.SaveFightMode = null;
                         }
                     }
 

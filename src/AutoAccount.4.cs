@@ -415,8 +415,8 @@ namespace SydeDex
 
                                                         // /s shuts down, /f forces running applications to
                                                         // close and /t sets the delay in seconds, here
-                                                        // 30,000 seconds.
-                                                        System.Diagnostics.Process.Start("shutdown", "/s /t 30000 /f");
+                                                        // 30 seconds.
+                                                        System.Diagnostics.Process.Start("shutdown", "/s /t 30 /f");
 
                                                         return;//dừng
                                                     }

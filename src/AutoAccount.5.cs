@@ -71,16 +71,13 @@ namespace SydeDex
                                     {
                                         QuaiIndividual ele = MyQuai.AllQuai[index];
                                         distance = GA.CalculateDistance(posX, posY, ele.PosX, ele.PosY);
-                                        // QuaiDis follows the nearest entity of any kind, but
-                                        // NPCQuai is replaced only when that running nearest
-                                        // entity passes IsNPC. For example, if an NPC at 3 is
-                                        // scanned before a non-NPC at 2, the NPC stays chosen
-                                        // while QuaiDis becomes 2.
+                                        // QuaiDis follows the nearest entity that passes IsNPC,
+                                        // so a nearer monster or player does not hide the NPC.
                                         if (distance <= 10 && distance < QuaiDis)
                                         {
-                                            QuaiDis = distance;
                                             if (this.IsNPC(ele))
                                             {
+                                                QuaiDis = distance;
                                                 NPCQuai = ele;
                                             }
                                         }
@@ -91,8 +88,8 @@ namespace SydeDex
                                 else
                                     QuaiDis = distance;
                                 // The talk happens only when an ID is known and the nearest
-                                // scanned entity (or, for a given ID, the character) is within 4
-                                // of the target point.
+                                // NPC (or, for a given ID, the character) is within 4 of the
+                                // target point.
                                 if (SearchNPCID != -1 && QuaiDis <= 4)
                                 {
                                     // With the flag set, a first CallTalkNPC with event and ID 0

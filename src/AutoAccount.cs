@@ -379,6 +379,7 @@ namespace SydeDex
                                         quai.IsBossValue >= 1870 && quai.IsBossValue <= 1879 || quai.IsBossValue >= 33520 && quai.IsBossValue <= 33529 ||
                                         quai.Name.Contains("hủ Kho "))
                                     {
+                                        if (Myself.actionFlag < 1) Myself.NhiemVuQuaiID = quai.ID;
                                         Myself.actionFlag = 1;
                                         bestquai = quai;
                                         break;
@@ -391,7 +392,6 @@ namespace SydeDex
                         {
                             if (bestquai.ID >= 0)
                             {
-                                if (Myself.actionFlag < 1) Myself.NhiemVuQuaiID = bestquai.ID;
                                 CallXuongNgua();
                                 CallSelectTarget(bestquai.ID);
                                 // Attacks with the first skill, then tries the enabled skills in
@@ -576,7 +576,7 @@ namespace SydeDex
                     for (int i = fromslot; i > toslot; i--)
                     {
                         var item = MyInventory.AllItems[i];
-                        if (item.ItemCount == 1 && item.ItemID == sameItem)
+                        if (item.ItemCount == 1 && item.ItemID == sameItem && i != index)
                         {
                             CallJoinItemPacket(i, index);
                             itemCount++;

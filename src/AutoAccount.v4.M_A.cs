@@ -565,6 +565,7 @@ namespace SydeDex
                         Myself.InPathPointIndex = 13;
                         Myself.InMapPathPoints[Myself.InPathPointIndex].Arrived = false;
                         Myself.InMapPathPoints[Myself.InPathPointIndex].Cleared = false;
+                        isArrived = false;
                         ResetPacketMsg();
                     }
                     if (Myself.InPathPointIndex == 13)

@@ -8,8 +8,8 @@ namespace SydeDex
 	/// </summary>
 	public class MyFlagClass
 	{
-		/// <summary>The fight mode saved while a fight step changes it; DANHPETONLY when none is saved.</summary>
-		public AllEnums.FightingModes SaveFightMode = AllEnums.FightingModes.DANHPETONLY;
+		/// <summary>The fight mode saved while a fight step changes it; null when none is saved.</summary>
+		public AllEnums.FightingModes? SaveFightMode;
 		/// <summary>True when the scheduler asks for a task toggle.</summary>
 		public bool DatLichFlag;
 		/// <summary>True while the AI waits for a message box.</summary>

@@ -139,6 +139,20 @@ namespace SydeDex.Tests
 		}
 
 		[Fact]
+		public void DietGon_FightsAsAGroupFromDDQDT_AndDDPLGivesBackThePetOnlyMode()
+		{
+			AutoAccount acc = Mo("\"MapID\":900,\"PosX\":80,\"PosY\":88");
+			frmLogin.GAuto.PhuBanPathDB.Add(new PhuBanPath { ID = 900, MapIDTrong = 900 });
+			acc.Settings.FightMode = AllEnums.FightingModes.DANHPETONLY;
+			Thread.Sleep(500);
+			Buoc(acc, "{\"EventString\":\"DDQDT\"}", acc.NhiemVuDietGon);
+			Assert.Equal(AllEnums.FightingModes.DANHGOMQUAI, acc.Settings.FightMode);
+			Thread.Sleep(500);
+			Buoc(acc, "{\"EventString\":\"DDPL\"}", acc.NhiemVuDietGon);
+			Assert.Equal(AllEnums.FightingModes.DANHPETONLY, acc.Settings.FightMode);
+		}
+
+		[Fact]
 		public void BachHoaDuyen_WalksToTheEscortNpcOnMap2()
 		{
 			AutoAccount acc = Mo("\"MapID\":2,\"PosX\":100,\"PosY\":100");

@@ -103,10 +103,11 @@ namespace SydeDex.Tests
 		}
 
 		[Fact]
-		public void MoveTalkNpc_SendsMenuIdBeforeIndexAndKeepsTheWatermelonNpc()
+		public void MoveTalkNpc_FindsTheNpcPastANearerMonster_SendsMenuIdBeforeIndexAndKeepsTheWatermelonNpc()
 		{
 			frmMain window = Nen.MoCuaSo();
-			AutoAccount acc = Nen.GanGame(window, "{\"ID\":1,\"Name\":\"An\",\"MapID\":5,\"PosX\":129,\"PosY\":98," + Npc55 + "}");
+			AutoAccount acc = Nen.GanGame(window, "{\"ID\":1,\"Name\":\"An\",\"MapID\":5,\"PosX\":129,\"PosY\":98," + Npc55.TrimEnd(']')
+				+ ",{\"ID\":77,\"Name\":\"Sói\",\"PosX\":129,\"PosY\":98}]}");
 			GScript script = new GScript();
 			GScriptEngine.ScriptMe("movetalknpc,129,98,808150,1,-1,false", script);
 			acc.MoveTalkNPCScript(script.Commands[0]);
