@@ -299,7 +299,7 @@ namespace SydeDex
         private void label30_Click(object sender, EventArgs e)
         {
             AutoAccount account = frmLogin.GAuto.CurrentAuto;
-            if (account.Settings.PathPointSection != langNotYet && frmLogin.UserPathPoints.Count > 0)
+            if (account != null && account.Settings.PathPointSection != langNotYet && frmLogin.UserPathPoints.Count > 0)
             {
                 foreach(UserPathPoint up in frmLogin.UserPathPoints)
                 {
@@ -423,7 +423,7 @@ namespace SydeDex
             {
                 int tmpX = 0;
                 int.TryParse(textBox.Text, out tmpX);
-                if(tmpX > 0)
+                if(tmpX > 0 && frmLogin.GAuto.CurrentAuto != null)
                 {
                     frmLogin.GAuto.CurrentAuto.Settings.TKCLeftX = tmpX;
                 }
@@ -440,7 +440,7 @@ namespace SydeDex
             {
                 int tmpY = 0;
                 int.TryParse(textBox.Text, out tmpY);
-                if (tmpY > 0)
+                if (tmpY > 0 && frmLogin.GAuto.CurrentAuto != null)
                 {
                     frmLogin.GAuto.CurrentAuto.Settings.TKCLeftY = tmpY;
                 }
@@ -456,7 +456,7 @@ namespace SydeDex
             {
                 int tmpX = 0;
                 int.TryParse(textBox.Text, out tmpX);
-                if(tmpX > 0)
+                if(tmpX > 0 && frmLogin.GAuto.CurrentAuto != null)
                 {
                     frmLogin.GAuto.CurrentAuto.Settings.TKCRightX = tmpX;
                 }    
@@ -473,7 +473,7 @@ namespace SydeDex
             {
                 int tmpY = 0;
                 int.TryParse(textBox.Text, out tmpY);
-                if(tmpY > 0)
+                if(tmpY > 0 && frmLogin.GAuto.CurrentAuto != null)
                 {
                     frmLogin.GAuto.CurrentAuto.Settings.TKCRightY = tmpY;
                 }
@@ -486,7 +486,7 @@ namespace SydeDex
             {
                 int tmpY = 0;
                 int.TryParse(textBox.Text, out tmpY);
-                if(tmpY > 0)
+                if(tmpY > 0 && frmLogin.GAuto.CurrentAuto != null)
                 {
                     frmLogin.GAuto.CurrentAuto.Settings.TKCLeftY = tmpY;
                 }

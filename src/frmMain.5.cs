@@ -41,7 +41,7 @@ namespace SydeDex
                 // splitting the text.
                 if (item == null || frmLogin.GAuto.Settings.ListLoginProfile.Count <= 0) return;
 
-                string[] textCells = item.Text.Split('-');
+                string[] textCells = item.Text.Split(new[] { " - " }, 2, StringSplitOptions.None);
                 textCells[0] = textCells[0].Trim();
                 textCells[1] = textCells[1].Trim();
 
@@ -86,6 +86,7 @@ namespace SydeDex
                 }
                 catch (Exception ex)
                 {
+                    System.Windows.Forms.MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else
@@ -105,7 +106,7 @@ namespace SydeDex
 
             if (cb.Text != "")
             {
-                if (cb.Focused && cb.Text != "")
+                if (cb.Focused && cb.Text != "" && frmLogin.GAuto.CurrentAuto != null)
                 {
                     AutoAccount auto = (frmLogin.GAuto.CurrentAuto);
 
@@ -123,7 +124,7 @@ namespace SydeDex
             // Adds, updates or removes an entry in the current account's `ListItemToUse`, keyed by
             // the item name picked in `cboItemUse`. For example, a new name with a delay of 5 is
             // added with `DelaySeconds` 5. An existing name with 7 has its delay changed to 7. An
-            // existing name with 0 is removed. A new name with 0 is ignored.
+            // existing name with 0 is removed. A new name with 0, or no name picked, is ignored.
             if (frmLogin.GAuto.CurrentAuto != null)
             {
                 int DelaySeconds = (int)numItemUse.Value;
@@ -155,7 +156,7 @@ namespace SydeDex
 
                 if (isNewItem && !isExedItem)
                 {
-                    if (DelaySeconds >= 1)
+                    if (DelaySeconds >= 1 && name != null)
                     {
                         try
                         {
@@ -971,6 +972,7 @@ namespace SydeDex
         private void kíchHoạtThẻTặngToolStripMenuItem_Click(object sender, EventArgs e) {
             Forms.frmGiftCode frm = new Forms.frmGiftCode();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void hiệnGameBịMấtToolStripMenuItem_Click(object sender, EventArgs e) {

@@ -241,9 +241,9 @@ namespace SydeDex
 			}
 		}
 		/// <summary>
-		/// Pads the amount to at least six digits and reads three two-digit pairs. 5070 becomes
-		/// "005070", which gives 0, 50 and 70. A value with more than six digits is not trimmed, so
-		/// only its first six digits are read.
+		/// Pads the amount to at least six digits; the last four are two two-digit pairs and the
+		/// rest is the gold. 5070 becomes "005070", which gives 0, 50 and 70; 1234567 gives 123,
+		/// 45 and 67.
 		/// </summary>
 		static string ConvertToVBD(int totalValue)
 		{
@@ -252,11 +252,11 @@ namespace SydeDex
 			int dong = 0;
 
 			string totalNumber = totalValue.ToString("000000");
-			string subStr = totalNumber.Substring(0, 2);
+			string subStr = totalNumber.Substring(0, totalNumber.Length - 4);
 			Int32.TryParse(subStr, out vang);
-			subStr = totalNumber.Substring(2, 2);
+			subStr = totalNumber.Substring(totalNumber.Length - 4, 2);
 			Int32.TryParse(subStr, out bac);
-			subStr = totalNumber.Substring(4, 2);
+			subStr = totalNumber.Substring(totalNumber.Length - 2, 2);
 			Int32.TryParse(subStr, out dong);
 
 			string formattedString = string.Format("({0}v {1}b {2}d)", vang, bac, dong);

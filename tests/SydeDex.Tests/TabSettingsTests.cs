@@ -36,6 +36,11 @@ namespace SydeDex.Tests
 		public void FocusedChanges_LandInTheSelectedAccountOnly_AndATickedDanhQuaiAttacksAMonsterInSight()
 		{
 			frmMain w = Nen.MoCuaSo();
+			foreach (TextBox o in new[] { w.leftX, w.leftY, w.RightX, w.RightY })
+			{
+				Chon(o);
+				o.Text = "5";
+			}
 			AutoAccount a = Nen.GanGame(w, "{\"ID\":7,\"Name\":\"An\"," + Game + "}");
 			AutoAccount b = Nen.GanGame(w, "{\"ID\":8,\"Name\":\"Binh\"," + Game + "}");
 			CheckBox[] boxes = { w.cboxDanhQuai, w.cboxBanKinh, w.cboxNMBuff, w.cboxTNAlert, w.cboxTuNhatVatPham };
