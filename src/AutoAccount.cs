@@ -569,8 +569,8 @@ namespace SydeDex
                         if (emptyCount >= needslot) return true;
                     }
                 }
-                // The second pass sends each single item of sameItem to index, with at most 5
-                // joins per call.
+                // The second pass sends each single item of sameItem outside index to index, with
+                // at most 5 joins per call.
                 if (sameItem >= 0 && index >= 0)
                 {
                     for (int i = fromslot; i > toslot; i--)
