@@ -42,16 +42,16 @@ namespace SydeDex
 			int no_codes = 410;
 			int yes_no_key2 = 808200;
 			int no_codes2 = 410;
-			bool tmrTalkingEnabled2 = false;
+			bool canRun = false;
 			
 			// Nothing below runs unless the character is alive (HPPercent above 0) and has a
 			// positive ID.
 			if ((Myself.HPPercent > 0.0 && Myself.ID > 0)){
-				tmrTalkingEnabled2 = true;
+				canRun = true;
 			}
 			
 			// Throttles the body to one pass per 300 ms, using LuyenKimStamp as the last-run time.
-			if (tmrTalkingEnabled2 && ((long)frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.LuyenKimStamp) >= 300L) {
+			if (canRun && (frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.LuyenKimStamp) >= 300L) {
 				Myself.LuyenKimStamp = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
 				if(isInDiaPhu()){
 					// Inside isInDiaPhu the call only moves to (12, 24) and returns, so no quest
@@ -138,7 +138,7 @@ namespace SydeDex
 						return;
 					}
 					Myself.actionFlag = 0;
-					bool num34 = false;
+					bool timedOut = false;
 					long lastTick3 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
 					long lastTick2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
 					// Accept loop: it resends the talk and yes-choice whenever actionFlag is 0.
@@ -149,11 +149,11 @@ namespace SydeDex
 						if (Myself.actionFlag == 0)
 						{
 							CallTalkNPC(0, 0, 174, false, false);
-							long num39 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+							long frameStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 							while (Myself.isQuestFrameShow == 0)
 							{
 								Thread.Sleep(200);
-								if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - num39) > 2000L)
+								if ((frmLogin.GlobalTimer.ElapsedMilliseconds - frameStamp) > 2000L)
 								{
 									break;
 								}
@@ -176,7 +176,7 @@ namespace SydeDex
 							Myself.actionFlag = 0;
 							lastTick2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
 						}
-						// After 10 s num34 forces an exit. If the quest is unfinished, the loop
+						// After 10 s timedOut forces an exit. If the quest is unfinished, the loop
 						// moves on to step 2; if it is finished, it restarts from step 1.
 						if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - lastTick3) >= 10000L)
 						{
@@ -185,13 +185,13 @@ namespace SydeDex
 							if(CustomSleep(6, 21600000)){
 								GA.WriteUserLog(frmMain.langBachHoaDuyenALTQ, this, new object[0]);
 							}
-							num34 = true;
+							timedOut = true;
 						}
 						if (Myself.NhiemVuFinish == false)
 						{
 							// Keeps waiting while no quest type has arrived and the 10 s limit has
 							// not passed.
-							if (Myself.NhiemVuType <= 0 && num34 == false)
+							if (Myself.NhiemVuType <= 0 && timedOut == false)
 							{
 								continue;
 							}
@@ -203,7 +203,7 @@ namespace SydeDex
 							MyFlag.BHDcounter = -4;
 							break;
 						}
-						if (Myself.EventString == "NVHF" || num34 == true)
+						if (Myself.EventString == "NVHF" || timedOut == true)
 						{
 							// A finished quest with "NVHF", or a timeout, clears the target and
 							// path and stays at step 1, so the next call accepts again.
@@ -301,19 +301,19 @@ namespace SydeDex
 						GA.WriteUserLog("Hủy nhiệm vụ đánh quái theo cài đặt. 5 phút sau tự nhận lại", this, new object[0]);
 						return;
 					}
-					bool num41 = false;
+					bool hasQuestItem = false;
 					if(Myself.NhiemVuType == 2){
 						// For type 2, finding this item ID in slots 0 to 29 skips travel and the
 						// task and jumps to step 5.
 						for (int i = 0; i < 30; i++) {
 							InventoryItem item = MyInventory.AllItems[i];
 							if (item.ItemID == 30101039) {
-								num41 = true;
+								hasQuestItem = true;
 								Myself.QuestStep = 5;
 							}
 						}
 					}
-					if(!num41){
+					if(!hasQuestItem){
 						if(Myself.MapID == Hoa_Tieu_Ngan_map && Myself.NhiemVuType == 3){
 							// A type 3 quest taken on map 2 first walks to (98, 167) on map 11.
 							// The step is not advanced here, so later calls go on from the new
@@ -324,8 +324,7 @@ namespace SydeDex
 						}else{
 							// On arrival the target is copied to the _Save fields. Step 4 restores
 							// them when it has to step back to step 3.
-							bool num42 = GoToMyPos(Myself.NhiemVuPosX, Myself.NhiemVuPosY, Myself.NhiemVuMapID);
-							if (num42)
+							if (GoToMyPos(Myself.NhiemVuPosX, Myself.NhiemVuPosY, Myself.NhiemVuMapID))
 							{
 								Myself.NhiemVuPosX_Save = Myself.NhiemVuPosX;
 								Myself.NhiemVuPosY_Save = Myself.NhiemVuPosY;
@@ -344,7 +343,7 @@ namespace SydeDex
 							ResetPacketMsg();
 							Thread.Sleep(1500);
 							Myself.actionFlag = 0;
-							bool TLVnum34 = false;
+							bool talkTimedOut = false;
 							long TLVlastTick3 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
 							long TLVlastTick2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
 							// Talk task: the position-based talk is resent every 2 s until
@@ -360,9 +359,9 @@ namespace SydeDex
 									TLVlastTick2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
 								}
 								if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - TLVlastTick3) >= 10000L){
-									TLVnum34 = true;
+									talkTimedOut = true;
 								}
-								if (TLVnum34 || Myself.PacketMsg == "NVBHD"){
+								if (talkTimedOut || Myself.PacketMsg == "NVBHD"){
 									Myself.QuestStep++;
 									Myself.actionFlag = 0;
 									break;
@@ -470,7 +469,7 @@ namespace SydeDex
 										}
 										CallInMapMove(Myself.NhiemVuPosX, Myself.NhiemVuPosY, false);
 									}else{
-										bool num41 = false;
+										bool enoughItems = false;
 										if(MyFlag.tempStamp2 == 0){
 											MyFlag.tempStamp2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
 										}
@@ -484,14 +483,14 @@ namespace SydeDex
 												InventoryItem item = MyInventory.AllItems[i];
 												if(item.ItemID == 40004498){
 													if(item.ItemCount >= 10){
-														num41 = true;
+														enoughItems = true;
 														break;
 													}
 												}
 											}
 										}
 										
-										if(num41){
+										if(enoughItems){
 											Myself.QuestStep++;
 											Myself.actionFlag = 0;
 											return;
@@ -590,7 +589,7 @@ namespace SydeDex
 				}
 				
 				if (Myself.QuestStep == 5){
-					bool flcs4 = false;
+					bool daDen = false;
 					bool canFinish = false;
 					// Away from map 2, SearchDVP picks the inventory slot of the item to use. With
 					// no such slot, the quest is marked finished in place.
@@ -618,13 +617,13 @@ namespace SydeDex
 							{
 								if (Myself.MapID == Hoa_Tieu_Ngan_map)
 								{
-									flcs4 = true;
+									daDen = true;
 									break;
 								}
 								if (Myself.isSceneTrans == 1)
 								{
 									Thread.Sleep(2000);
-									flcs4 = true;
+									daDen = true;
 									break;
 								}
 								if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - staticUseTick5) >= 9000L && Myself.ActionStatus != 5)
@@ -656,7 +655,7 @@ namespace SydeDex
 						// Still inside the instance map without a transition, the code moves to
 						// the exit of the matching PhuBanPath and returns, keeping step 5 for the
 						// next call.
-						if(IsInPhaiPhuBan() && flcs4 == false){
+						if(IsInPhaiPhuBan() && daDen == false){
 							int door_x = 0, door_y = 0;
 							if(frmLogin.GAuto.PhuBanPathDB.Count > 0){
 								foreach(PhuBanPath path in frmLogin.GAuto.PhuBanPathDB){

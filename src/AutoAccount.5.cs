@@ -176,25 +176,25 @@ namespace SydeDex
                             }
                             else
                             {
-                                bool Lol = false;
-                                // Lol marks whether the node's type falls in a range whose setting
+                                bool typeEnabled = false;
+                                // typeEnabled tells if the node's type falls in a range whose setting
                                 // is on: types 1 to 10 need cboxKhaiKhoang, and types 101 to 126
                                 // need cboxHaiDuoc. Any other type is never chosen.
                                 if (ele.BocType >= 1 && ele.BocType <= 10)
                                 {
                                     if (Settings.cboxKhaiKhoang)
                                     {
-                                        Lol = true;
+                                        typeEnabled = true;
                                     }
                                 }
                                 else if (ele.BocType >= 101 && ele.BocType <= 126)
                                 {
                                     if (Settings.cboxHaiDuoc)
                                     {
-                                        Lol = true;
+                                        typeEnabled = true;
                                     }
                                 }
-                                if (Lol)
+                                if (typeEnabled)
                                 {
                                     double dis = GA.CalculateDistance(Myself.PosX, Myself.PosY, ele.PosX, ele.PosY);
                                     bool InIgnoreArea = this.CheckIgnoredArea(ele.PosX, ele.PosY);

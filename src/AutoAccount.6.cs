@@ -220,8 +220,8 @@ namespace SydeDex
                         // GaxiGo holds the current value from GA.CalculateDistance between bag and
                         // character and is refreshed inside the loops below.
                         var GaxiGo = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
-                        // Ping_Ti_How_Hi is the timeout in milliseconds, measured from moveStamp.
-                        var Ping_Ti_How_Hi = 2500;
+                        // timeoutMs is the timeout in milliseconds, measured from moveStamp.
+                        var timeoutMs = 2500;
                         if (LoaiBoc == 5000)
                         {
                             // When the bag is far, the approach loop gets 700 ms per whole unit of
@@ -229,7 +229,7 @@ namespace SydeDex
                             // gives 700*12 + 2500 = 10900 ms.
                             if (GaxiGo > vBanKinh)
                             {
-                                Ping_Ti_How_Hi = 700 * (int)GaxiGo + WaitTime;
+                                timeoutMs = 700 * (int)GaxiGo + WaitTime;
                                 // Each 200 ms step sends a move and, unless ActionStatus is 2, an
                                 // open call. The loop leaves once within 3, when beyond
                                 // numBanKinhNhat, or when the budget runs out. moveStamp is pushed
@@ -250,14 +250,14 @@ namespace SydeDex
                                     if (Myself.ActionStatus != 2)
                                         CallThocBocFunc(NearestBoc.BocID);
                                     System.Threading.Thread.Sleep(200);
-                                    if (((frmLogin.GlobalTimer.ElapsedMilliseconds - moveStamp) >= Ping_Ti_How_Hi))
+                                    if (((frmLogin.GlobalTimer.ElapsedMilliseconds - moveStamp) >= timeoutMs))
                                     {
                                         break;
                                     }
                                 }
                                 // After the approach, the budget drops back to 2500 ms plus
                                 // WaitTime and the clock restarts for the opening phase.
-                                Ping_Ti_How_Hi = 2500 + WaitTime;
+                                timeoutMs = 2500 + WaitTime;
                                 moveStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
                             }
                             else
@@ -268,15 +268,15 @@ namespace SydeDex
                                 // 5600 ms.
                                 if (GaxiGo <= 3)
                                 {
-                                    Ping_Ti_How_Hi = 2500 + WaitTime;
+                                    timeoutMs = 2500 + WaitTime;
                                 }
                                 else if (GaxiGo <= 6)
                                 {
-                                    Ping_Ti_How_Hi = 5000 + WaitTime;
+                                    timeoutMs = 5000 + WaitTime;
                                 }
                                 else
                                 {
-                                    Ping_Ti_How_Hi = 700 * (int)GaxiGo + WaitTime;
+                                    timeoutMs = 700 * (int)GaxiGo + WaitTime;
                                 }
                             }
 
@@ -551,21 +551,21 @@ namespace SydeDex
                                 // When the opening phase exceeds its budget, a recovery loop takes
                                 // over with three times WaitTime added to the budget. For example,
                                 // minimized with GaxiGo 2 gives 2500 + 7500 = 10000 ms.
-                                if ((frmLogin.GlobalTimer.ElapsedMilliseconds - moveStamp) >= Ping_Ti_How_Hi && moveStamp != 0)
+                                if ((frmLogin.GlobalTimer.ElapsedMilliseconds - moveStamp) >= timeoutMs && moveStamp != 0)
                                 {
                                     long stamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 
                                     if (GaxiGo <= 3)
                                     {
-                                        Ping_Ti_How_Hi = 2500 + (WaitTime * 3);
+                                        timeoutMs = 2500 + (WaitTime * 3);
                                     }
                                     else if (GaxiGo <= 6)
                                     {
-                                        Ping_Ti_How_Hi = 5000 + (WaitTime * 3);
+                                        timeoutMs = 5000 + (WaitTime * 3);
                                     }
                                     else
                                     {
-                                        Ping_Ti_How_Hi = 700 * (int)GaxiGo + (WaitTime * 3);
+                                        timeoutMs = 700 * (int)GaxiGo + (WaitTime * 3);
                                     }
 
                                     int count = 0;
@@ -614,7 +614,7 @@ namespace SydeDex
                                             if (count >= MoveTimes)
                                             {
                                                 if (GA.isVipMember())
-                                                    GA.WriteUserLog("Xóa bọc khó timeout: {0}-{1}", this, new object[] { NearestBoc.BocID, Ping_Ti_How_Hi });
+                                                    GA.WriteUserLog("Xóa bọc khó timeout: {0}-{1}", this, new object[] { NearestBoc.BocID, timeoutMs });
                                                 ResetBocPre(NearestBoc.BocID);
                                                 if (Myself.Status == CharStatuses.NHATBOC)
                                                     Myself.Status = CharStatuses.IDLE;
@@ -624,10 +624,10 @@ namespace SydeDex
                                         }
                                         // When time runs out, ResetBoc is called directly; unlike
                                         // ResetBocPre, it leaves Status unchanged.
-                                        if ((nowStamp() - stamp) >= Ping_Ti_How_Hi)
+                                        if ((nowStamp() - stamp) >= timeoutMs)
                                         {
                                             if (GA.isVipMember())
-                                                GA.WriteUserLog("Miss bọc khó timeout: {0}-{1}", this, new object[] { NearestBoc.BocID, Ping_Ti_How_Hi });
+                                                GA.WriteUserLog("Miss bọc khó timeout: {0}-{1}", this, new object[] { NearestBoc.BocID, timeoutMs });
                                             this.ResetBoc(NearestBoc.BocID);
                                             AreWeArrive = true;
                                             break;
@@ -654,10 +654,10 @@ namespace SydeDex
                         else
                         {
                             // 807 and 808 bags get no walking budget: one fixed 12000 ms timeout,
-                            // one initial open call, then polling every 400 ms. ffAT_TL limits
+                            // one initial open call, then polling every 400 ms. collectStamp limits
                             // open requests to one per 2000 ms after ActionStatus 8 was last seen.
-                            var ffAT_TL = 0L;
-                            Ping_Ti_How_Hi = 12000;
+                            var collectStamp = 0L;
+                            timeoutMs = 12000;
                             CallThocBocFunc(NearestBoc.BocID);
                             GaxiGo = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
                             while (!AreWeArrive)
@@ -671,7 +671,7 @@ namespace SydeDex
                                 }
                                 // The timeout ends the loop with AreWeArrive set, so the bag is
                                 // still recorded below even if no window opened.
-                                if (((frmLogin.GlobalTimer.ElapsedMilliseconds - moveStamp) >= Ping_Ti_How_Hi) && moveStamp > 0)
+                                if (((frmLogin.GlobalTimer.ElapsedMilliseconds - moveStamp) >= timeoutMs) && moveStamp > 0)
                                 {
                                     AreWeArrive = true;
                                     break;
@@ -682,7 +682,7 @@ namespace SydeDex
                                 // within 2 when another bag's window is showing.
                                 if (Myself.ActionStatus == 0)
                                 {
-                                    if (ffAT_TL == 0 || (frmLogin.GlobalTimer.ElapsedMilliseconds - ffAT_TL) >= 2000)
+                                    if (collectStamp == 0 || (frmLogin.GlobalTimer.ElapsedMilliseconds - collectStamp) >= 2000)
                                     {
                                         if (Myself.BocShow == 0)
                                         {
@@ -747,29 +747,29 @@ namespace SydeDex
                                 // If it is gone, the character moves by an offset of -1 or 0 per
                                 // axis from Random.Next(-1, 1) and the loop ends. An empty AllBocs
                                 // also ends the loop.
-                                if (Myself.ActionStatus == 8 || Myself.ActionStatus == 0)
+                                if (Myself.ActionStatus == CharActionStatuses.PLAY_COLLECT || Myself.ActionStatus == 0)
                                 {
                                     if (MyBoc.AllBocs.Count > 0)
                                     {
                                         //New Bag do not move to
                                         try
                                         {
-                                            bool khaikhung = false;
+                                            bool stillListed = false;
                                             for (var i = MyBoc.AllBocs.Count - 1; i >= 0; i--)
                                             {
                                                 var vBoc1 = MyBoc.AllBocs[i];
                                                 if (NearestBoc.BocID == vBoc1.BocID)
                                                 {
-                                                    khaikhung = true;
+                                                    stillListed = true;
                                                     break;
                                                 }
                                             }
-                                            if (!khaikhung)
+                                            if (!stillListed)
                                             {
-                                                var soda = new Random();
-                                                var oyx = (int)Myself.PosX + soda.Next(-1, 1);
-                                                var oyy = (int)Myself.PosY + soda.Next(-1, 1);
-                                                CallMoveTo(oyx, oyy);
+                                                var random = new Random();
+                                                var posX = (int)Myself.PosX + random.Next(-1, 1);
+                                                var posY = (int)Myself.PosY + random.Next(-1, 1);
+                                                CallMoveTo(posX, posY);
                                                 AreWeArrive = true;
                                                 break;
                                             }
@@ -788,9 +788,9 @@ namespace SydeDex
                                 }
                                 // Recording the time of ActionStatus 8 restarts the 2000 ms wait
                                 // before the next open request.
-                                if (Myself.ActionStatus == 8)
+                                if (Myself.ActionStatus == CharActionStatuses.PLAY_COLLECT)
                                 {
-                                    ffAT_TL = frmLogin.GlobalTimer.ElapsedMilliseconds;
+                                    collectStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
                                 }
                             }
 
@@ -1054,7 +1054,6 @@ namespace SydeDex
         private void ResetBocPre(int mytempID)
         {
             this.Myself.Status = CharStatuses.IDLE;
-            var nowStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
             if (GA.isVipMember() && Settings.cboxTNRunOnly)
                 GA.WriteUserLog("ResetBoc: " + mytempID, this, new object[0]);
             this.ResetBoc(mytempID);
