@@ -40,13 +40,13 @@ namespace SydeDex
         /// </summary>
         public void NhiemVuDietGon()
         {
-            bool nvdg_phanthan = false;
+            bool isGamePlayScene = false;
             // The pass is skipped when HP is 0 or the player ID is not set yet, so nothing runs
             // while dead or before login data is loaded.
-            if (Myself.HPPercent > 0 && Myself.ID > 0) nvdg_phanthan = true;
+            if (Myself.HPPercent > 0 && Myself.ID > 0) isGamePlayScene = true;
             // Throttles to one pass per 500 ms of GlobalTimer. For example, calls at 0, 300 and
             // 600 ms run only at 0 and 600.
-            if (nvdg_phanthan && frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.DiPhuBanStamp >= 500)
+            if (isGamePlayScene && frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.DiPhuBanStamp >= 500)
             {
                 // The stamp is taken before the work, so time spent sleeping inside this pass
                 // counts toward the next 500 ms gap.
@@ -126,15 +126,13 @@ namespace SydeDex
 
                     // Everything below waits until GoToMyPos reports that the character is at the
                     // gathering spot; otherwise the pass ends here.
-                    bool gotopos = GoToMyPos(TQDT_PosX, TQDT_PosY, TQDT_MapID);
-                    if (gotopos)
+                    if (GoToMyPos(TQDT_PosX, TQDT_PosY, TQDT_MapID))
                     {
                         // Example: a setting of 6 waits for 5 other members.
                         int num_players = Settings.numQ12ChoPT - 1; //so nguoi trong doi - 1 de cho waitpartyfull
                         int lvl_waitpt = Settings.numPTLevel;
 
-                        bool waitpartyfull = WaitPartyFull(num_players, lvl_waitpt);
-                        if (waitpartyfull)
+                        if (WaitPartyFull(num_players, lvl_waitpt))
                         {
                             // For role 2, unless auto-cancel is on, starts a 240000 ms (4 minute)
                             // timer the first time it gets here. nhanQstamp is cleared again on a
@@ -429,8 +427,7 @@ namespace SydeDex
                         // LoadPathPoint and CalcNearPoint are called on every pass for role 2.
                         // InPathPointIndex and the Arrived and Cleared flags of each point drive
                         // every step below.
-                        int pham = 1120;
-                        LoadPathPoint(pham, "");
+                        LoadPathPoint(1120, "");
                         CalcNearPoint();
 
                     }
@@ -462,9 +459,7 @@ namespace SydeDex
                             double distanceQL = GA.CalculateDistance(Myself.PosX, Myself.PosY, targetX_ql, targetY_ql);
                             if (distanceQL < 20)
                             {
-                                int toapox = Myself.InMapPathPoints[0].PosX;
-                                int toaposy = Myself.InMapPathPoints[0].PosY;
-                                CallMoveTo(toapox, toaposy);
+                                CallMoveTo(Myself.InMapPathPoints[0].PosX, Myself.InMapPathPoints[0].PosY);
                                 return;
                             }
                         }
@@ -710,15 +705,15 @@ namespace SydeDex
                             if (!Myself.NhiemVuFinish)
                             {
                                 string quandothong = frmMain.langNguyTongQuanDoThong;
-                                // Lấy quái nghiêng phải
-                                int xienphai = 0;
-                                SearchQuai(ref xienphai, quandothong);
+                                // Đếm quái Đô Thống
+                                int soDoThong = 0;
+                                SearchQuai(ref soDoThong, quandothong);
                                 int move_sot = 20;
                                 if (Target.VersionNum == 3 && Target.SubVersion == 2)
                                 {
                                     move_sot = 0;
                                 }
-                                if (xienphai > 0 && MyFlag.tempInt <= move_sot)
+                                if (soDoThong > 0 && MyFlag.tempInt <= move_sot)
                                 {
                                     GA.TrieuTapToMyPos(this, 43, 91, Myself.MapID, false);
                                     double distanceIN = GA.CalculateDistance(Myself.PosX, Myself.PosY, teleX, teleY);
@@ -730,8 +725,7 @@ namespace SydeDex
                                         if (Myself.ActionStatus == 7 && !Myself.NhiemVuFinish)
                                         {
                                             CallAttackTarget(-1, 34);
-                                            int khinhcong = GetKhinhCongID();
-                                            CallAttackTarget(-1, khinhcong);
+                                            CallAttackTarget(-1, GetKhinhCongID());
                                             Thread.Sleep(200);
                                         }
                                         CallMoveFlashPos(teleX, teleY);
@@ -753,8 +747,7 @@ namespace SydeDex
                                     if (Myself.ActionStatus == 7)
                                     {
                                         CallAttackTarget(-1, 34);
-                                        int khinhcong = GetKhinhCongID();
-                                        CallAttackTarget(-1, khinhcong);
+                                        CallAttackTarget(-1, GetKhinhCongID());
                                         Thread.Sleep(200);
                                     }
                                     Myself.Status = AllEnums.CharStatuses.GOGOGO;
@@ -802,9 +795,9 @@ namespace SydeDex
                                 Myself.actionFlag = 0;
                                 Myself.InMapPathPoints[Myself.InPathPointIndex].Cleared = true;
                                 string quandothong = frmMain.langNguyTongQuanPhoDoThong;
-                                int door = 0;
-                                SearchQuai(ref door, quandothong);
-                                if (door > 0 && Settings.cboxDanhQuai)
+                                int soPhoDoThong = 0;
+                                SearchQuai(ref soPhoDoThong, quandothong);
+                                if (soPhoDoThong > 0 && Settings.cboxDanhQuai)
                                 {
                                     if (Myself.Status == CharStatuses.GOGOGO)
                                     {
@@ -835,9 +828,9 @@ namespace SydeDex
                             if (!Myself.InMapPathPoints[Myself.InPathPointIndex].Arrived)
                             {
                                 string quandothong = frmMain.langNguyTongQuanPhoDoThong;
-                                int door = 0;
-                                SearchQuai(ref door, quandothong);
-                                if (door > 0)
+                                int soPhoDoThong = 0;
+                                SearchQuai(ref soPhoDoThong, quandothong);
+                                if (soPhoDoThong > 0)
                                 {
                                     di_bg = true;
                                     Myself.DietGonFlag = 1;
@@ -1027,11 +1020,9 @@ namespace SydeDex
                             Settings.cboxTheoSau = false;
                         }
 
-                        bool gotopos = GoToMyPos(teleX, teleY, Myself.MapID);
-
                         // On arrival the event codes are cleared, so this handler stops firing.
                         // Until then each pass dashes again and keeps GOGOGO status.
-                        if (gotopos)
+                        if (GoToMyPos(teleX, teleY, Myself.MapID))
                         {
                             Myself.Status = AllEnums.CharStatuses.IDLE;
                             ResetEventString();
@@ -1042,8 +1033,7 @@ namespace SydeDex
                             if (Myself.ActionStatus == 7)
                             {
                                 CallAttackTarget(-1, 34);
-                                int khinhcong = GetKhinhCongID();
-                                CallAttackTarget(-1, khinhcong);
+                                CallAttackTarget(-1, GetKhinhCongID());
                                 Thread.Sleep(200);
                             }
                             Myself.Status = AllEnums.CharStatuses.GOGOGO;

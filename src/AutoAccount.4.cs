@@ -70,17 +70,17 @@ namespace SydeDex
         public void NhiemVuTruHai()
         {
 
-            bool leaveAMap = false;
+            bool isGamePlayScene = false;
 
 
             // Nothing runs while the character is dead or has no ID yet: HP 0 or ID 0 leaves
-            // leaveAMap false and the call does nothing.
+            // isGamePlayScene false and the call does nothing.
             if (Myself.HPPercent > 0 && Myself.ID > 0)
             {
-                leaveAMap = true;
+                isGamePlayScene = true;
             }
 
-            if (leaveAMap == true)
+            if (isGamePlayScene == true)
             {
 
 
@@ -119,22 +119,21 @@ namespace SydeDex
 
 
 
-                    // Gathering point, NPC page and NPC ids for the quest giver. NPCid fills the
-                    // map-id argument of GoToMyPos and CheckMemberGPS, the slot that receives
-                    // Myself.MapID elsewhere; NPCid2/NPCsubId2 are used for taking or returning
-                    // the quest and NPCid3/NPCsubId3 for the follow-up talk.
+                    // Gathering point and map, the quest giver's NPC id, and the task and option
+                    // ids: taskQ2/taskQ2Option are used for taking or returning the quest and
+                    // taskQ2Reset/taskQ2ResetOption for the follow-up talk.
                     int posQ2X = 353;
                     int posQ2Y = 203;
-                    int NPCid = 1;
-                    int Q2NPCPage = 33;
-                    int NPCid2 = 50101;
-                    int NPCsubId2 = 1;
-                    int NPCid3 = 50101;
-                    int NPCsubId3 = 2;
+                    int mapQ2ID = 1;
+                    int npcQ2ID = 33;
+                    int taskQ2 = 50101;
+                    int taskQ2Option = 1;
+                    int taskQ2Reset = 50101;
+                    int taskQ2ResetOption = 2;
 
                     // Version-specific values: VersionNum 3 with any SubVersion other than 2
                     // shifts the point to (351,204), and VersionNum 3 SubVersion 10 also switches
-                    // to page 28, so that build gets both changes.
+                    // to NPC 28, so that build gets both changes.
                     if (Target.VersionNum == 3 && Target.SubVersion != 2)
                     {
                         posQ2X = 351;
@@ -143,7 +142,7 @@ namespace SydeDex
 
                     if (Target.VersionNum == 3 && Target.SubVersion == 10)
                     {
-                        Q2NPCPage = 28;
+                        npcQ2ID = 28;
                     }
 
 
@@ -186,7 +185,7 @@ namespace SydeDex
                     Myself.trieutapCounter++;
                     if (Myself.trieutapCounter == 1)
                     {
-                        GA.TrieuTapToMyPos(this, posQ2X, posQ2Y, NPCid, true);
+                        GA.TrieuTapToMyPos(this, posQ2X, posQ2Y, mapQ2ID, true);
 
                     }
                     else if (Myself.trieutapCounter >= 3)
@@ -197,17 +196,14 @@ namespace SydeDex
 
                     // The rest runs only once GoToMyPos reports the character at the gathering
                     // point; until then each call just keeps walking.
-                    bool resultGoMap1 = GoToMyPos(posQ2X, posQ2Y, NPCid);
-                    if (resultGoMap1 == true)
+                    if (GoToMyPos(posQ2X, posQ2Y, mapQ2ID) == true)
                     {
                         // membernum leaves out the character itself: numQ12ChoPT 6 means waiting
                         // for 5 other members who are at least level numPTLevel.
                         int membernum = Settings.numQ12ChoPT - 1;
-                        int Level = Settings.numPTLevel;
+                        int level = Settings.numPTLevel;
 
-                        bool IsPartyPlayerEnough = WaitPartyFull(membernum, Level);
-
-                        if (IsPartyPlayerEnough == true)
+                        if (WaitPartyFull(membernum, level) == true)
                         {
                             // With party key 2 and self-cancel off, nhanQstamp marks the first
                             // call that found a full party. After 240,000 ms without a reset (a
@@ -250,7 +246,7 @@ namespace SydeDex
                             // NPC talk goes ahead when CheckMemberGPS(7, ...) succeeds, when the
                             // party key is 1, or within 150,000 ms of xongQstamp; otherwise only
                             // the stuck-map balloon is shown and the next call tries again.
-                            if (CheckMemberGPS(7, posQ2X, posQ2Y, NPCid, -1) == true || IsPartyKeyInt() == 1 || (MyFlag.xongQstamp > 0 && (frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.xongQstamp <= 150000)))
+                            if (CheckMemberGPS(7, posQ2X, posQ2Y, mapQ2ID, -1) == true || IsPartyKeyInt() == 1 || (MyFlag.xongQstamp > 0 && (frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.xongQstamp <= 150000)))
                             {
                                 int delayTaoDo = 700;
 
@@ -263,11 +259,11 @@ namespace SydeDex
 
 
                                     // Follow is removed so the character stays at the NPC. The
-                                    // first talk with ids 0,0 opens the page, then
+                                    // first talk with ids 0,0 opens the dialog, then
                                     // isQuestFrameShow is polled every 200 ms for up to about
                                     // 2,000 ms; on timeout the routine carries on anyway.
                                     CallRemovePartyFollow();
-                                    CallTalkNPC(0, 0, Q2NPCPage, false, false);
+                                    CallTalkNPC(0, 0, npcQ2ID, false, false);
 
                                     long stampQuestFrameShow =frmLogin.GlobalTimer.ElapsedMilliseconds;
                                     while (Myself.isQuestFrameShow==0)
@@ -280,10 +276,10 @@ namespace SydeDex
                                     }
 
 
-                                    // Second talk picks NPCid2/NPCsubId2. After delayTaoDo the
+                                    // Second talk picks taskQ2/taskQ2Option. After delayTaoDo the
                                     // reply code in PacketMsg decides the path: DGXQ leads to the
                                     // hand-in, anything else to taking the quest.
-                                    CallTalkNPC(NPCid2, NPCsubId2, Q2NPCPage, false, false);
+                                    CallTalkNPC(taskQ2, taskQ2Option, npcQ2ID, false, false);
 
 
                                     System.Threading.Thread.Sleep(delayTaoDo);
@@ -429,8 +425,7 @@ namespace SydeDex
                                                     // thread; Invoke waits until the delegate finishes,
                                                     // and DatLichFlag is set inside it right before
                                                     // NVQ1ToChau.
-                                                    var _with18 = frmMain.frmMainInstance.cboxIsQ1;
-                                                    _with18.Invoke((MethodInvoker)(() =>
+                                                    frmMain.frmMainInstance.cboxIsQ1.Invoke((MethodInvoker)(() =>
                                                     {
                                                         MyFlag.DatLichFlag = true;
                                                         frmMain.frmMainInstance.NVQ1ToChau(this);
@@ -466,14 +461,14 @@ namespace SydeDex
                                         }
 
 
-                                        // The follow-up talk to NPCid3 happens only when
+                                        // The follow-up talk with taskQ2Reset happens only when
                                         // xongQstamp is exactly 0 and the party key is 2; any
                                         // recorded hand-in time skips it.
                                         if (MyFlag.xongQstamp <= 0 || (MyFlag.xongQstamp > 0 && (frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.xongQstamp > 150000)))//max 2p 30s
                                         {
                                             if (IsPartyKeyInt() != 1 && IsPartyKeyInt() == 2 && MyFlag.xongQstamp == 0)
                                             {
-                                                CallTalkNPC(NPCid3, NPCsubId3, Q2NPCPage, false, false);
+                                                CallTalkNPC(taskQ2Reset, taskQ2ResetOption, npcQ2ID, false, false);
                                             }
                                         }
 
@@ -484,7 +479,7 @@ namespace SydeDex
 
                                     // NVTB replies are tolerated four times: hongQcounter climbs
                                     // 0→4 on the first four, and the fifth (counter already 4)
-                                    // triggers the optional cancel through HuyNhiemVu(NPCid2) and
+                                    // triggers the optional cancel through HuyNhiemVu(taskQ2) and
                                     // the optional party leave, then resets the counter.
                                     if (Myself.PacketMsg == "NVTB")
                                     {
@@ -492,7 +487,7 @@ namespace SydeDex
                                         {
                                             if (Settings.cboxTuHuyNV == true)
                                             {
-                                                HuyNhiemVu(NPCid2);
+                                                HuyNhiemVu(taskQ2);
                                             }
 
 
@@ -514,18 +509,18 @@ namespace SydeDex
 
 
 
-                                    // With fullQCounter 0 the members are told to talk to both
-                                    // NPCs, mode 1 then mode 0; after one to five full-quest
-                                    // replies only the first NPC is used, with mode 2.
+                                    // With fullQCounter 0 the members are told to pick both
+                                    // taskQ2 and taskQ2Reset, mode 1 then mode 0; after one to five
+                                    // full-quest replies only taskQ2 is used, with mode 2.
                                     if (MyFlag.fullQCounter == 0)
                                     {
-                                        GA.PartyTalkNPC(this, Q2NPCPage, NPCid2, NPCsubId2, true, 1);
+                                        GA.PartyTalkNPC(this, npcQ2ID, taskQ2, taskQ2Option, true, 1);
                                         Myself.talkCounter++;
-                                        GA.PartyTalkNPC(this, Q2NPCPage, NPCid3, NPCsubId3, false, 0);
+                                        GA.PartyTalkNPC(this, npcQ2ID, taskQ2Reset, taskQ2ResetOption, false, 0);
                                     }
                                     else if (MyFlag.fullQCounter > 0)
                                     {
-                                        GA.PartyTalkNPC(this, Q2NPCPage, NPCid2, NPCsubId2, true, 2);
+                                        GA.PartyTalkNPC(this, npcQ2ID, taskQ2, taskQ2Option, true, 2);
                                     }
 
                                 }
@@ -720,8 +715,7 @@ namespace SydeDex
                                     // A successful lure keeps the boss off-limits, enters the
                                     // fight phase and marks the first pass done, so later calls
                                     // use the second-pass searches and the 5,000 ms follow delay.
-                                    bool resultAttack = LureQuai();
-                                    if (resultAttack == true)
+                                    if (LureQuai() == true)
                                     {
                                         AddNPCNameToArray(strUngVuong);
                                         GA.PartyNoAttack(this, 1, strUngVuong);
@@ -986,8 +980,7 @@ namespace SydeDex
 
                                             Myself.InPathPointIndex = 2;
                                             Myself.Status = CharStatuses.GOGOGO;
-                                            bool resultGoMap1 = GoToMyPos(posX, posY, Myself.MapID);
-                                            if (resultGoMap1 == true)
+                                            if (GoToMyPos(posX, posY, Myself.MapID) == true)
                                             {
                                                 Myself.TruHaiFlag = 0;
                                                 Myself.Status = CharStatuses.IDLE;
@@ -1070,8 +1063,7 @@ namespace SydeDex
                                             // route continues after it instead of returning to it.
                                             Myself.InPathPointIndex = 11;
                                             Myself.Status = CharStatuses.GOGOGO;
-                                            bool resultGoMap1 = GoToMyPos(posX, posY, Myself.MapID);
-                                            if (resultGoMap1 == true)
+                                            if (GoToMyPos(posX, posY, Myself.MapID) == true)
                                             {
                                                 Myself.TruHaiFlag = 0;
 
@@ -1275,8 +1267,7 @@ namespace SydeDex
                                     // Q2_ppCounter to 1 (the next call loads 1132), the second to
                                     // 2 (1133), and the third to 3, which jumps the index to 28
                                     // and sets PBxong1vong so later calls run route A.
-                                    bool resultAttack = LureQuai();
-                                    if (resultAttack == true)
+                                    if (LureQuai() == true)
                                     {
                                         AddNPCNameToArray(strUngVuong);
                                         GA.PartyNoAttack(this, 1, strUngVuong);
