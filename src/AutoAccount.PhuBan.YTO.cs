@@ -45,7 +45,7 @@ namespace SydeDex
                     int pointX = 70;
                     int pointY = 119;
                     int mapNPC = 4;
-                    int idx = 0;
+                    int npcID = 0;
                     int callTalkNPCID = 401040;
                     int callTalkNPCExtra = -1;                          
                     // Clears every per-run flag and the loaded path, so the first pass inside the
@@ -80,15 +80,11 @@ namespace SydeDex
                     }
                     // GoToMyPos returns true only once the character has reached the gathering
                     // point. Until then the rest of the start logic waits.
-                    bool nvMoveTarget = GoToMyPos(pointX, pointY, mapNPC);
-                    if (nvMoveTarget)                                       //Test xem đã đến đích hay chưa nếu đến đích thì interact
+                    if (GoToMyPos(pointX, pointY, mapNPC))                                       //Test xem đã đến đích hay chưa nếu đến đích thì interact
                     {
                         // WaitPartyFull(2, numPTLevel) must pass before anything is accepted, so
-                        // the quest is taken only with the party size set in Settings.
-                        int partyfullIndex = 2;
-                        int partyCount = Settings.numPTLevel;
-                        bool partyFullCheck = WaitPartyFull(partyfullIndex, partyCount);
-                        if (partyFullCheck)
+                        // the quest needs at least two other members of level numPTLevel or more.
+                        if (WaitPartyFull(2, Settings.numPTLevel))
                         {
                             // Four-minute guard for party key 2. nhanQstamp is set on the first
                             // full-party pass. Once 240000 ms have passed it is cleared, and if
@@ -136,11 +132,11 @@ namespace SydeDex
                                     if (Myself.IsPartyFollowed == 0)
                                     {
                                         // Two-step talk used everywhere in this method: first
-                                        // CallTalkNPC(0, 0, idx), then the quest id and extra
+                                        // CallTalkNPC(0, 0, npcID), then the quest id and extra
                                         // value, each followed by a fixed delay.
-                                        CallTalkNPC(0, 0, idx, false);
+                                        CallTalkNPC(0, 0, npcID, false);
                                         System.Threading.Thread.Sleep(talkDelay);
-                                        CallTalkNPC(callTalkNPCID, callTalkNPCExtra, idx, false);
+                                        CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcID, false);
                                         System.Threading.Thread.Sleep(talkDelay);
                                     }
                                 }
@@ -164,7 +160,6 @@ namespace SydeDex
                 // entered the map can already run it.
                 if (GA.IsInPhuBan(this.Myself.MapID, this))
                 {
-                    int keyInt = IsPartyKeyInt();
                     int mapIndex = 1140;
                     // Loadphubanpp and CalcNearPoint must run before InMapPathPoints is indexed
                     // below. They are expected to leave InPathPointIndex inside the list,
@@ -250,11 +245,11 @@ namespace SydeDex
                                     QuaiIndividual hodien = SearchNPCByName(NPCName);
                                     if (hodien != null)
                                     {
-                                        int npcIndex = hodien.ID;
+                                        int npcID = hodien.ID;
                                         System.Threading.Thread.Sleep(delaytime);
-                                        CallTalkNPC(0, 0, npcIndex, false);
+                                        CallTalkNPC(0, 0, npcID, false);
                                         System.Threading.Thread.Sleep(delaytime);
-                                        CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcIndex, false);
+                                        CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcID, false);
                                         System.Threading.Thread.Sleep(delaytime);
                                     }
                                     if (hodien == null)
@@ -263,11 +258,11 @@ namespace SydeDex
                                         hodien = SearchNPCByName(NPCName);
                                         if (hodien != null)
                                         {
-                                            int npcIndex = hodien.ID;
+                                            int npcID = hodien.ID;
                                             System.Threading.Thread.Sleep(delaytime);
-                                            CallTalkNPC(0, 0, npcIndex, false);
+                                            CallTalkNPC(0, 0, npcID, false);
                                             System.Threading.Thread.Sleep(delaytime);
-                                            CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcIndex, false);
+                                            CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcID, false);
                                             System.Threading.Thread.Sleep(delaytime);
                                         }
                                     }
@@ -278,11 +273,11 @@ namespace SydeDex
                                         hodien = SearchNPCByName(NPCName);
                                         if (hodien != null)
                                         {
-                                            int npcIndex = hodien.ID;
+                                            int npcID = hodien.ID;
                                             System.Threading.Thread.Sleep(delaytime);
-                                            CallTalkNPC(0, 0, npcIndex, false);
+                                            CallTalkNPC(0, 0, npcID, false);
                                             System.Threading.Thread.Sleep(delaytime);
-                                            CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcIndex, false);
+                                            CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcID, false);
                                             System.Threading.Thread.Sleep(delaytime);
                                         }
                                     }
@@ -392,11 +387,11 @@ namespace SydeDex
                                 QuaiIndividual NPCPP = SearchNPCByName(NPCName);
                                 if (NPCPP != null)
                                 {
-                                    int npcIndex = NPCPP.ID;
+                                    int npcID = NPCPP.ID;
                                     System.Threading.Thread.Sleep(delayTime);
-                                    CallTalkNPC(0, 0, npcIndex, false);
+                                    CallTalkNPC(0, 0, npcID, false);
                                     System.Threading.Thread.Sleep(delayTime);
-                                    CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcIndex, false);
+                                    CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcID, false);
                                     System.Threading.Thread.Sleep(delayTime);
                                 }
                                 else
@@ -505,8 +500,7 @@ namespace SydeDex
                             {
                                 CallLenNgua();
                                 CallRequestPartyFollow();
-                                bool followCheck = CheckMemberDistance(5, false);
-                                if (followCheck)
+                                if (CheckMemberDistance(5, false))
                                 {
                                     MyFlag.phubanFlag = 0;
                                 }
@@ -553,15 +547,15 @@ namespace SydeDex
                                         }
                                         if (Myself.NhiemVuQuaiID >= 0)
                                         {
-                                            int npcIndex = Myself.NhiemVuQuaiID;
-                                            CallTalkNPC(0, 0, npcIndex, false);
+                                            int npcID = Myself.NhiemVuQuaiID;
+                                            CallTalkNPC(0, 0, npcID, false);
                                             System.Threading.Thread.Sleep(delayTime);
-                                            CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcIndex, false);
+                                            CallTalkNPC(callTalkNPCID, callTalkNPCExtra, npcID, false);
                                             System.Threading.Thread.Sleep(delayTime);
                                             // After the account's own two-step talk,
-                                            // GA.PartyTalkNPC is called with the same npc index,
+                                            // GA.PartyTalkNPC is called with the same npc ID,
                                             // id 402249 and extra value 1.
-                                            GA.PartyTalkNPC(this, npcIndex, callTalkNPCID, callTalkNPCExtra, true);
+                                            GA.PartyTalkNPC(this, npcID, callTalkNPCID, callTalkNPCExtra, true);
                                         }
                                     }
                                 }
@@ -650,8 +644,7 @@ namespace SydeDex
                                         else
                                         {
                                             CallAttackTarget(-1, 34);
-                                            int khcID = GetKhinhCongID();
-                                            CallAttackTarget(-1, khcID);
+                                            CallAttackTarget(-1, GetKhinhCongID());
                                         }
                                     }
                                     GA.PartyDoSomething(this, false, 11, 1);

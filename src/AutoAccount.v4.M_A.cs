@@ -401,8 +401,7 @@ namespace SydeDex
                         {
                            MyFlag.phubanFlag = 1;
                            int npcIndex = 0;
-                            bool retval = killNPCQuest(npcIndex);
-                            if (retval)
+                            if (killNPCQuest(npcIndex))
                             {
                                 GA.PartyDoSomething(this, true, 2, -1, -1, 60000);    //nv party phụ bản
                                 MyFlag.phubanFlag = 0;
@@ -419,8 +418,7 @@ namespace SydeDex
                             if (MyFlag.phubanFlag == 0) MyFlag.phubanFlag = 1;
                             //------Nhiệm vụ phase 1
                             int npcIndex = 1;
-                            bool retval = killNPCQuest(npcIndex);
-                            if (retval == false)
+                            if (killNPCQuest(npcIndex) == false)
                             {
                                 if (MyFlag.seenTangThoCongStamp == 0)
                                 {
@@ -467,8 +465,7 @@ namespace SydeDex
                             //------Nhiệm vụ phase 1
                             MyFlag.phubanFlag = 1;
                             int npcIndex = 2;
-                            bool retval = killNPCQuest(npcIndex);
-                            if (retval)
+                            if (killNPCQuest(npcIndex))
                             {
                                 MyFlag.phubanFlag = 0;
                             }
@@ -612,8 +609,7 @@ namespace SydeDex
                                 GA.TrieuTapCaNhom(this, true, true);
                                 if (MyFlag.phubanFlag >= 3)
                                 {
-                                    bool isAllAtPos = CheckMemberDistance(6 , false);
-                                    if (isAllAtPos)
+                                    if (CheckMemberDistance(6 , false))
                                     {
                                         if (SearchNPCByName(npcname) == null)
                                         {
@@ -764,7 +760,7 @@ namespace SydeDex
         /// it is absent and farther away, it walks to the stored position and returns false. With
         /// attack false there is no un-follow and no attacking, only talking and the checks.
         /// </summary>
-        private bool killNPCQuest(int npcIndex , bool attack = true , int menuID2 = -1 , int npcIndex2 = -1)
+        private bool killNPCQuest(int npcIndex , bool attack = true , int menuID2 = -1 , int menuIndex2 = -1)
         {
             const int delay1 = 700;
             bool clearflag = false;
@@ -791,19 +787,19 @@ namespace SydeDex
                     CallTalkNPC(NPCNhiemVu[npcIndex].menuID, NPCNhiemVu[npcIndex].menuIndex, thinpcid, false, true);  // truong menu, hang, npcid, ignore
                     // Waits 1400 ms, double delay1, after the menu pick before any extra step.
                     System.Threading.Thread.Sleep(delay1 + delay1);
-                    if (npcIndex2 > -1)
+                    if (menuIndex2 > -1)
                     {
-                        int NVTemp = NPCNhiemVu[npcIndex].menuID;
+                        int nvMenuID = NPCNhiemVu[npcIndex].menuID;
                         // With menuPMP 402276, entry 5 gets menuID 402276 + 12 = 402288. This
                         // extra selection under menu 402276 is therefore sent before the extra
                         // step at point 14.
-                        if (NVTemp == 402288)
+                        if (nvMenuID == 402288)
                         {
-                            NVTemp = 402276;
-                            CallTalkNPC(NVTemp, NPCNhiemVu[npcIndex].menuIndex, thinpcid, false, true);  // truong menu, hang, npcid, ignore
+                            nvMenuID = 402276;
+                            CallTalkNPC(nvMenuID, NPCNhiemVu[npcIndex].menuIndex, thinpcid, false, true);  // truong menu, hang, npcid, ignore
                             System.Threading.Thread.Sleep(delay1 + delay1);
                         }
-                        CallTalkNPC(menuID2, npcIndex2, thinpcid, false, false);
+                        CallTalkNPC(menuID2, menuIndex2, thinpcid, false, false);
                         System.Threading.Thread.Sleep(delay1);
                     }
                 }
@@ -1080,8 +1076,7 @@ namespace SydeDex
                     // returns true before moving on to step 3.
                     if (!Myself.isBanDoChoNPC)
                     {
-                        bool allDone = GA.checkFlagParty(this, 1);
-                        if (allDone)
+                        if (GA.checkFlagParty(this, 1))
                         {
                             Myself.QuestStep++;
                         }
