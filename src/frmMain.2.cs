@@ -50,21 +50,21 @@ namespace SydeDex
 				// 2 gives 27. For example, index 1 yields "movetalknpc,99,54,805009,28,-1,false".
 				if (currentAuto.Settings.cboDHFromCity && currentAuto.Settings.cboxDuaHauCity >= 0 && currentAuto.Settings.cboxDuaHauCity <= 2)
 				{
-					int num = 11;
+					int menuIndex = 11;
 					if (currentAuto.Settings.cboxDuaHauCity == 0)
 					{
-						num = 11;
+						menuIndex = 11;
 					}
 					else if (currentAuto.Settings.cboxDuaHauCity == 1)
 					{
-						num = 28;
+						menuIndex = 28;
 					}
 					else if (currentAuto.Settings.cboxDuaHauCity == 2)
 					{
-						num = 27;
+						menuIndex = 27;
 					}
 					GScriptEngine.ScriptMe("movetalknpc,99,54,805009,29,-1,true", gscript);
-					GScriptEngine.ScriptMe("movetalknpc,99,54,805009," + num.ToString() + ",-1,false", gscript);
+					GScriptEngine.ScriptMe("movetalknpc,99,54,805009," + menuIndex.ToString() + ",-1,false", gscript);
 					GScriptEngine.ScriptMe("delay,5000", gscript);
 				}
 				else if (!currentAuto.Settings.cboDHFromCity)
@@ -75,35 +75,34 @@ namespace SydeDex
 					GScriptEngine.ScriptMe("portalconfirm", gscript);
 					GScriptEngine.ScriptMe("delay,5000", gscript);
 				}
-				// num2 and num3 hold x and y, num4 holds the map id and npcID the NPC; they keep 0
-				// or -1 when nothing is found.
-				int num2 = 0;
-				int num3 = 0;
-				int num4 = -1;
+				// posX, posY, mapID and npcID keep 0 or -1 when nothing is found.
+				int posX = 0;
+				int posY = 0;
+				int mapID = -1;
 				int npcID = -1;
 				// A map setting of -1 means none is chosen. The script then ends after the
 				// outbound steps, and "repeat" is not added.
 				if (currentAuto.Settings.cboxDuaHauMaps != -1)
 				{
-					num4 = currentAuto.Settings.cboxDuaHauMaps;
+					mapID = currentAuto.Settings.cboxDuaHauMaps;
 					// The first DuaHauDB entry whose MapID matches supplies the position and NPC;
 					// any later matches are ignored.
 					foreach (DuaHauDBElement duaHauDBElement in frmLogin.GAuto.DuaHauDB)
 					{
 						if (duaHauDBElement.MapID == currentAuto.Settings.cboxDuaHauMaps)
 						{
-							num2 = duaHauDBElement.PosX;
-							num3 = duaHauDBElement.PosY;
+							posX = duaHauDBElement.PosX;
+							posY = duaHauDBElement.PosY;
 							npcID = duaHauDBElement.NPC_ID;
 							break;
 						}
 					}
 					// A zero coordinate counts as missing. If DuaHauDB holds 0 for PosX or PosY,
 					// every remaining step, the return included, is left out.
-					if (num2 != 0 && num3 != 0 && num4 != -1 && npcID != -1)
+					if (posX != 0 && posY != 0 && mapID != -1 && npcID != -1)
 					{
-						GScriptEngine.ScriptMe(string.Format("moveto,{0},{1},{2}", num2.ToString(), num3.ToString(), num4.ToString()), gscript);
-						GScriptEngine.ScriptMe(string.Format("movetalknpc,{0},{1},808150,-1,-1,true", num2.ToString(), num3.ToString()), gscript);
+						GScriptEngine.ScriptMe(string.Format("moveto,{0},{1},{2}", posX.ToString(), posY.ToString(), mapID.ToString()), gscript);
+						GScriptEngine.ScriptMe(string.Format("movetalknpc,{0},{1},808150,-1,-1,true", posX.ToString(), posY.ToString()), gscript);
 						GScriptEngine.ScriptMe("delay,2000", gscript);
 						// The return leg mirrors the outbound choice. Each city index picks a
 						// fixed moveto and talk pair whose moveto third field is 0, 1 or 2.
@@ -128,32 +127,32 @@ namespace SydeDex
 						}
 						else if (currentAuto.Settings.txtDHBangID != -1)
 						{
-							num4 = -1;
+							mapID = -1;
 							foreach (AdvancedPath advancedPath in frmLogin.GAuto.AutoPathDB)
 							{
 								if (advancedPath.ToMapID == currentAuto.Settings.txtDHBangID)
 								{
-									num2 = advancedPath.GatePosX;
-									num3 = advancedPath.GatePosY;
-									int npcmenuTypeID_ = advancedPath.NPCMenuTypeID_1;
-									int npcmenuIndex_ = advancedPath.NPCMenuIndex_1;
+									posX = advancedPath.GatePosX;
+									posY = advancedPath.GatePosY;
+									int npcMenuTypeID = advancedPath.NPCMenuTypeID_1;
+									int npcMenuIndex = advancedPath.NPCMenuIndex_1;
 									npcID = advancedPath.NPC_ID;
-									num4 = advancedPath.MapID;
+									mapID = advancedPath.MapID;
 									// Incomplete gate data ends the search without adding
 									// commands; no other path with the same ToMapID is tried.
-									if (num2 == 0 || num3 == 0 || npcmenuTypeID_ == 0 || npcID == -1)
+									if (posX == 0 || posY == 0 || npcMenuTypeID == 0 || npcID == -1)
 									{
 										break;
 									}
-									GScriptEngine.ScriptMe(string.Format("moveto,{0},{1},{2}", num2.ToString(), num3.ToString(), num4.ToString()), gscript);
+									GScriptEngine.ScriptMe(string.Format("moveto,{0},{1},{2}", posX.ToString(), posY.ToString(), mapID.ToString()), gscript);
 									// Fields in order: gate x, gate y, menu type, menu index, NPC
 									// id.
 									GScriptEngine.ScriptMe(string.Format("movetalknpc,{0},{1},{2},{3},{4},true", new object[]
 									{
-										num2.ToString(),
-										num3.ToString(),
-										npcmenuTypeID_.ToString(),
-										npcmenuIndex_.ToString(),
+										posX.ToString(),
+										posY.ToString(),
+										npcMenuTypeID.ToString(),
+										npcMenuIndex.ToString(),
 										npcID.ToString()
 									}), gscript);
 									GScriptEngine.ScriptMe("delay,5000", gscript);
@@ -463,12 +462,12 @@ namespace SydeDex
 				if (rdioTNAutoMua.Checked)
 				{
 					rdioTNTheoChiDinh.Checked = false;
-					currentAuto.Settings.TNBuyingMode = 0;
+					currentAuto.Settings.TNBuyingMode = AllEnums.TNBuyingModes.THEOSO;
 					return;
 				}
 				rdioTNAutoMua.Checked = false;
 				rdioTNTheoChiDinh.Checked = true;
-				currentAuto.Settings.TNBuyingMode = 1;
+				currentAuto.Settings.TNBuyingMode = AllEnums.TNBuyingModes.THEOCHIDINH;
 			}
 		}
 
@@ -480,11 +479,11 @@ namespace SydeDex
 				if (rdioTNTheoChiDinh.Checked)
 				{
 					rdioTNAutoMua.Checked = false;
-					currentAuto.Settings.TNBuyingMode = 1;
+					currentAuto.Settings.TNBuyingMode = AllEnums.TNBuyingModes.THEOCHIDINH;
 					return;
 				}
 				rdioTNAutoMua.Checked = true;
-				currentAuto.Settings.TNBuyingMode = 0;
+				currentAuto.Settings.TNBuyingMode = AllEnums.TNBuyingModes.THEOSO;
 			}
 		}
 
@@ -808,8 +807,7 @@ namespace SydeDex
 					currentAuto.Settings.cboxTNFullAuto = true;
 					currentAuto.Settings.numTNRounds = 20;
 					currentAuto.Settings.cboTNTuNhanPhieu = true;
-					int num = ChayTNHuongNao(false);
-					if (num == 2)
+					if (ChayTNHuongNao(false) == 2)
 					{
 						SetTNChayVe();
 						return;
@@ -875,10 +873,10 @@ namespace SydeDex
 					// The unclamped e.Y decides the side: upper half inserts before, lower half
 					// after. For example, with top 40 and height 20, y 45 goes before and y 55
 					// after, and a drop below the list goes after the last item.
-					bool flag = e.Y < bounds.Top + bounds.Height / 2;
+					bool insertBefore = e.Y < bounds.Top + bounds.Height / 2;
 					if (_itemDnD != itemAt)
 					{
-						if (flag)
+						if (insertBefore)
 						{
 							// The dragged item is removed before itemAt.Index is read, so the
 							// index already reflects the shift. For example, dragging item 1 onto

@@ -87,8 +87,7 @@ namespace SydeDex
 				string formattedx;
 				// The "0" format rounds the saved double to a whole number for the text box, e.g.
 				// CenterX 123.6 is shown as "124".
-				double x = frmLogin.GAuto.CurrentAuto.Settings.CenterX;
-				formattedx = x.ToString("0");
+				formattedx = frmLogin.GAuto.CurrentAuto.Settings.CenterX.ToString("0");
 				string formattedy = frmLogin.GAuto.CurrentAuto.Settings.CenterY.ToString("0");
 
 				if (cboxDanhQuai.Checked != frmLogin.GAuto.CurrentAuto.Settings.cboxDanhQuai)
@@ -204,8 +203,7 @@ namespace SydeDex
 				// focus leaves.
 				if (!txtTNMinhGiaHigher.Focused)
 				{
-					int tienMinh = frmLogin.GAuto.CurrentAuto.Settings.txtTNMinhGiaHigher;
-					formattedMinh = tienMinh.ToString("0");
+					formattedMinh = frmLogin.GAuto.CurrentAuto.Settings.txtTNMinhGiaHigher.ToString("0");
 					if (txtTNMinhGiaHigher.Text != formattedMinh)
 					{
 						txtTNMinhGiaHigher.Text = formattedMinh;
@@ -575,36 +573,36 @@ namespace SydeDex
                                 // Lists 0 and 2 drop skills flagged buff-only (IsAttackPhat 0,
                                 // IsBuffPhat 1), and list 1 drops attack-only ones. Skills with
                                 // both flags or neither pass.
-                                bool option = true;
+                                bool isAllowed = true;
 
                                 if (listID == 0 || listID == 2)
                                 {
                                     if (skill.IsAttackPhat == 0 && skill.IsBuffPhat == 1)
                                     {
-                                        option = false;
+                                        isAllowed = false;
                                     }
                                 }
                                 else if (listID == 1)
                                 {
                                     if (skill.IsAttackPhat == 1 && skill.IsBuffPhat == 0)
                                     {
-                                        option = false;
+                                        isAllowed = false;
                                     }
                                 }
 
                                 // For QUYCOC, skill ID 1850 is excluded from every list.
                                 if (frmLogin.GAuto.CurrentAuto.Myself.Menpai == AllEnums.Menpais.QUYCOC && skill.ID == 1850)
                                 {
-                                    option = false;
+                                    isAllowed = false;
                                 }
 
                                 // Two fixed skill names are excluded from every list, and the
                                 // third name only from the buff list.
                                 if (skill.Name == "Về Đại Lý Thành" || skill.Name == "Triệu hồi" || (listID == 1 && skill.Name == "Ném Ám Khí"))
                                 {
-                                    option = false;
+                                    isAllowed = false;
                                 }
-                                if (!isExistSkill && option)
+                                if (!isExistSkill && isAllowed)
                                 {
                                     // The "KeyDesc - Name" shape is what StripSkillName and
                                     // SkilButtonComparer parse back.
@@ -734,28 +732,28 @@ namespace SydeDex
 			// Substring(1, pos - 2) takes the text between the first character and the space
 			// before the dash: in "F10 - Y" the dash is at 4, giving "10".
 			int pos1 = buttonA.IndexOf('-');
-			string str1 = "";
+			string numTextA = "";
 			if (pos1 >= 0)
 			{
-				str1 = buttonA.Substring(1, pos1 - 2);
+				numTextA = buttonA.Substring(1, pos1 - 2);
 			}
-			string str2 = "";
+			string numTextB = "";
 			int pos2 = buttonB.IndexOf('-');
 			if (pos2 >= 0)
 			{
-				str2 = buttonB.Substring(1, pos2 - 2);
+				numTextB = buttonB.Substring(1, pos2 - 2);
 			}
-			int num1 = 0;
-			int num2 = 0;
+			int numA = 0;
+			int numB = 0;
 			// A missing or non-numeric part counts as 0, and equal numbers return 0 no matter what
 			// the names are.
-			int.TryParse(str1, out num1);
-			int.TryParse(str2, out num2);
-			if (num1 < num2)
+			int.TryParse(numTextA, out numA);
+			int.TryParse(numTextB, out numB);
+			if (numA < numB)
 			{
 				return -1;
 			}
-			if (num1 > num2)
+			if (numA > numB)
 			{
 				return 1;
 			}
