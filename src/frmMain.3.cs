@@ -108,9 +108,8 @@ namespace SydeDex
             using (OpenFileDialog op = new OpenFileDialog())
             {
                 op.Filter = "GAuto Pathpoints Files | *.txt";
-                DialogResult dr = op.ShowDialog();
                 string path = "";
-                if (dr == DialogResult.OK)
+                if (op.ShowDialog() == DialogResult.OK)
                     path = op.FileName;
                 if (!string.IsNullOrEmpty(path))
                 {
@@ -186,9 +185,9 @@ namespace SydeDex
                                 frmMainInstance.cboPhuBanPP.Invoke((MethodInvoker)delegate {
                                     cboPhuBanPP.BeginUpdate();
                                     cboPhuBanPP.Items.Clear();
-                                    cboPhuBanPP.Items.Add((object)langNotYet);
+                                    cboPhuBanPP.Items.Add(langNotYet);
                                     for (int i = 0; i < frmLogin.UserPathPoints.Count; i++)
-                                        cboPhuBanPP.Items.Add((object)frmLogin.UserPathPoints[i].SectionName);
+                                        cboPhuBanPP.Items.Add(frmLogin.UserPathPoints[i].SectionName);
                                     cboPhuBanPP.EndUpdate();
                                 });
                             }
@@ -231,10 +230,10 @@ namespace SydeDex
                 ComboBox comboBox = sender as ComboBox;
                 if (comboBox.Focused)
                 {
-                    string tmp = comboBox.SelectedItem.ToString();
-                    if(tmp != "")
+                    string sectionName = comboBox.SelectedItem.ToString();
+                    if(sectionName != "")
                     {
-                        frmLogin.GAuto.CurrentAuto.Settings.PathPointSection = tmp;
+                        frmLogin.GAuto.CurrentAuto.Settings.PathPointSection = sectionName;
                     } else
                     {
                         frmLogin.GAuto.CurrentAuto.Settings.PathPointSection = langNotYet;
@@ -405,8 +404,7 @@ namespace SydeDex
         {
             if (frmLogin.GAuto.CurrentAuto != null)
             {
-                AutoAccount myAuto = frmLogin.GAuto.CurrentAuto;
-                MuaDoDiTrain(myAuto);
+                MuaDoDiTrain(frmLogin.GAuto.CurrentAuto);
             }
         }
         #endregion
@@ -656,12 +654,12 @@ namespace SydeDex
             ComboBox cbb = sender as ComboBox;
             if(cbb.Text != "" && cbb.Focused)
             {
-                int tmpID = GA.GetMapIDMini(cbb.Text);
-                if(tmpID >= 0)
+                int mapID = GA.GetMapIDMini(cbb.Text);
+                if(mapID >= 0)
                 {
                     if(frmLogin.GAuto.CurrentAuto != null)
                     {
-                        frmLogin.GAuto.CurrentAuto.Settings.cboBaoRuongMap = tmpID;
+                        frmLogin.GAuto.CurrentAuto.Settings.cboBaoRuongMap = mapID;
                     }
                 }
             }
@@ -708,7 +706,6 @@ namespace SydeDex
             if (listview.Focused)
             {
                 int Index = e.Index;
-                ListViewItem listviewitem = (listview.Items[Index]);
                 AutoAccount account = frmLogin.GAuto.CurrentAuto;
                 for (int i = 0; i < skillist.Count; i++)
                 {
@@ -796,8 +793,7 @@ namespace SydeDex
                         {
                             for (int k = indexRemove.Count - 1; k >= 0; k--)
                             {
-                                int index = indexRemove[k];
-                                SmartClass.RemoveAutoAccount(index, false, true);
+                                SmartClass.RemoveAutoAccount(indexRemove[k], false, true);
                             }
                         }).Start();
                     }    
@@ -822,12 +818,12 @@ namespace SydeDex
             string s = Microsoft.VisualBasic.Interaction.InputBox(langMoreGame, langMoreGame2, "2");
             if(!string.IsNullOrEmpty(s))
             {
-                int num = 0;
-                int.TryParse(s, out num);
-                if(num > 0)
+                int gameCount = 0;
+                int.TryParse(s, out gameCount);
+                if(gameCount > 0)
                 {
                     frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
-                    OpenNewGame(num);
+                    OpenNewGame(gameCount);
                 }
             }    
         }

@@ -110,12 +110,12 @@ namespace SydeDex
         /// </summary>
         private void numQ12ChoPT_ValueChanged(object sender, EventArgs e)
         {
-            NumericUpDown cbo = sender as NumericUpDown;
+            NumericUpDown numericUpDown = sender as NumericUpDown;
             if (frmLogin.SymeTia.CurrentAuto != null)
             {
-                if (cbo.Focused || numQ12ChoPTKeyed)
+                if (numericUpDown.Focused || numQ12ChoPTKeyed)
                 {
-                    frmLogin.SymeTia.CurrentAuto.Settings.numQ12ChoPT = (int)cbo.Value;
+                    frmLogin.SymeTia.CurrentAuto.Settings.numQ12ChoPT = (int)numericUpDown.Value;
                     numQ12ChoPTKeyed = false;
                 }
 
@@ -1090,9 +1090,9 @@ namespace SydeDex
         /// </summary>
         private void tựĐăngNhậpToolStripMenuItem_DropDownOpened(object sender, EventArgs e)
         {
-            ToolStripMenuItem toolp = tựĐăngNhậpToolStripMenuItem;
+            ToolStripMenuItem loginMenu = tựĐăngNhậpToolStripMenuItem;
             int offSetMenuIndex = 2;
-            int currentMenuCount = toolp.DropDownItems.Count - offSetMenuIndex;
+            int currentMenuCount = loginMenu.DropDownItems.Count - offSetMenuIndex;
             int maxMenuCount = Math.Min(20, frmLogin.SymeTia.Settings.ListLoginProfile.Count);
             // When there are fewer items than profiles, each of the first maxMenuCount profiles is
             // appended unless an item with the same text exists. For example, 5 profiles and 3
@@ -1105,11 +1105,11 @@ namespace SydeDex
                     try
                     {
                         bool needAdd = true;
-                        if (toolp.DropDownItems.Count > offSetMenuIndex)
+                        if (loginMenu.DropDownItems.Count > offSetMenuIndex)
                         {
-                            for (int j = offSetMenuIndex; j < toolp.DropDownItems.Count; j++)
+                            for (int j = offSetMenuIndex; j < loginMenu.DropDownItems.Count; j++)
                             {
-                                ToolStripItem menuItem = toolp.DropDownItems[j];
+                                ToolStripItem menuItem = loginMenu.DropDownItems[j];
                                 if (menuItem.Text == profile.Username + " - " + profile.Server)
                                 {
                                     needAdd = false;
@@ -1124,15 +1124,15 @@ namespace SydeDex
 
                         if (needAdd)
                         {
-                            ToolStripMenuItem menuItem1 = new ToolStripMenuItem();
-                            menuItem1.Text = profile.Username;
-                            menuItem1.Text = profile.Username + " - " + profile.Server;
-                            menuItem1.Tag = menuItem1.Text;
-                            menuItem1.Name = profile.Username + "_" + profile.Server;
+                            ToolStripMenuItem newItem = new ToolStripMenuItem();
+                            newItem.Text = profile.Username;
+                            newItem.Text = profile.Username + " - " + profile.Server;
+                            newItem.Tag = newItem.Text;
+                            newItem.Name = profile.Username + "_" + profile.Server;
                             // Every added item's Click goes to gLoginMenuItem_Click, and its Tag
                             // holds the same text as its label.
-                            menuItem1.Click += new EventHandler(gLoginMenuItem_Click);
-                            toolp.DropDownItems.Add(menuItem1);
+                            newItem.Click += new EventHandler(gLoginMenuItem_Click);
+                            loginMenu.DropDownItems.Add(newItem);
                         }
                     }
                     catch (Exception) { }
@@ -1145,10 +1145,10 @@ namespace SydeDex
             {
                 try
                 {
-                    for (int i = toolp.DropDownItems.Count - 1; i >= offSetMenuIndex; i--)
+                    for (int i = loginMenu.DropDownItems.Count - 1; i >= offSetMenuIndex; i--)
                     {
                         bool needRemove = true;
-                        ToolStripItem menuItem = toolp.DropDownItems[i];
+                        ToolStripItem menuItem = loginMenu.DropDownItems[i];
                         foreach (LoginProfileClass profile in frmLogin.SymeTia.Settings.ListLoginProfile)
                         {
                             if (menuItem.Text == profile.Username + " - " + profile.Server)
@@ -1160,7 +1160,7 @@ namespace SydeDex
 
                         if (needRemove)
                         {
-                            toolp.DropDownItems.RemoveAt(i);
+                            loginMenu.DropDownItems.RemoveAt(i);
                         }
                     }
                 }
@@ -1176,9 +1176,9 @@ namespace SydeDex
                     {
                         int index = i + offSetMenuIndex;
                         LoginProfileClass profile = frmLogin.SymeTia.Settings.ListLoginProfile[i];
-                        toolp.DropDownItems[index].Text = profile.Username + " - " + profile.Server;
-                        toolp.DropDownItems[index].Tag = toolp.DropDownItems[index].Text;
-                        toolp.DropDownItems[index].Name = profile.Username + "_" + profile.Server;
+                        loginMenu.DropDownItems[index].Text = profile.Username + " - " + profile.Server;
+                        loginMenu.DropDownItems[index].Tag = loginMenu.DropDownItems[index].Text;
+                        loginMenu.DropDownItems[index].Name = profile.Username + "_" + profile.Server;
                     }
                 }
             }
