@@ -56,16 +56,16 @@ namespace SydeDex
                             // check. Any other provider needs all three server lists
                             // (`VNGServers`, `TKServers`, `TKMinorServers`) to be filled; if even
                             // one is empty, the error box is shown instead.
-                            bool frontIsNPH = true;
+                            bool canOpen = true;
                             if (acc.NPH != "Others" && acc.NPH != "Server khác")
                             {
                                 if (frmLogin.VNGServers.Count == 0 || frmLogin.TKServers.Count == 0 || frmLogin.TKMinorServers.Count == 0)
                                 {
-                                    frontIsNPH = false;
+                                    canOpen = false;
                                 }
                             }
 
-                            if (frontIsNPH)
+                            if (canOpen)
                             {
                                 // The matching thread is started only if none exists yet, so
                                 // clicking several items in a row shares one thread.
@@ -108,9 +108,7 @@ namespace SydeDex
             {
                 if (cb.Focused && cb.Text != "" && frmLogin.GAuto.CurrentAuto != null)
                 {
-                    AutoAccount auto = (frmLogin.GAuto.CurrentAuto);
-
-                    auto.Settings.cboLocDuoc = cb.Text;
+                    frmLogin.GAuto.CurrentAuto.Settings.cboLocDuoc = cb.Text;
                     return;
                 }
             }
@@ -127,11 +125,11 @@ namespace SydeDex
             // existing name with 0 is removed. A new name with 0, or no name picked, is ignored.
             if (frmLogin.GAuto.CurrentAuto != null)
             {
-                int DelaySeconds = (int)numItemUse.Value;
+                int delaySeconds = (int)numItemUse.Value;
                 string name = cboItemUse.SelectedItem as String;
                 bool isNewItem = true;
-                bool isExedItem = false;
-                int buyIndex = -1;
+                bool isExistingItem = false;
+                int itemIndex = -1;
                 // `cur` starts at -1 and is raised before each comparison, so at a match it holds
                 // that entry's zero-based index.
                 int cur = -1;
@@ -144,8 +142,8 @@ namespace SydeDex
                         if (item.Name == name)
                         {
                             isNewItem = false;
-                            isExedItem = true;
-                            buyIndex = cur;
+                            isExistingItem = true;
+                            itemIndex = cur;
                             break;
                         }
                     }
@@ -154,9 +152,9 @@ namespace SydeDex
                 {
                 }
 
-                if (isNewItem && !isExedItem)
+                if (isNewItem && !isExistingItem)
                 {
-                    if (DelaySeconds >= 1 && name != null)
+                    if (delaySeconds >= 1 && name != null)
                     {
                         try
                         {
@@ -174,17 +172,17 @@ namespace SydeDex
                 {
                     // Only the update/remove path calls `ListItemToUse_OnAdd`, and it calls it
                     // even after a removal. A newly added item does not trigger it here.
-                    if (isExedItem && buyIndex >= 0)
+                    if (isExistingItem && itemIndex >= 0)
                     {
                         try
                         {
-                            if (DelaySeconds > 0)
+                            if (delaySeconds > 0)
                             {
-                                frmLogin.GAuto.CurrentAuto.Settings.ListItemToUse[buyIndex].DelaySeconds = DelaySeconds;
+                                frmLogin.GAuto.CurrentAuto.Settings.ListItemToUse[itemIndex].DelaySeconds = delaySeconds;
                             }
-                            else if (DelaySeconds == 0)
+                            else if (delaySeconds == 0)
                             {
-                                frmLogin.GAuto.CurrentAuto.Settings.ListItemToUse.RemoveAt(buyIndex);
+                                frmLogin.GAuto.CurrentAuto.Settings.ListItemToUse.RemoveAt(itemIndex);
                             }
                         }
                         catch (Exception ex)
@@ -237,8 +235,8 @@ namespace SydeDex
 
         /// <summary>
         /// Rebuilds the item-use choices each time the list opens. It reads inventory slots 0 to
-        /// 29, skips empty names and zero counts, and lists each name once, in slot order. Despite
-        /// the `sortItem` name, the list is not sorted.
+        /// 29, skips empty names and zero counts, and lists each name once, in slot order; the
+        /// names are not sorted.
         /// </summary>
         private void cboItemUse_DropDown(object sender, EventArgs e) {
             if (frmLogin.GAuto.CurrentAuto != null)
@@ -258,9 +256,9 @@ namespace SydeDex
                     }
                 }
 
-                string[] sortItem = allItem.ToArray();
+                string[] itemNames = allItem.ToArray();
                 this.cboItemUse.Items.Clear();
-                this.cboItemUse.Items.AddRange(sortItem);
+                this.cboItemUse.Items.AddRange(itemNames);
             }
         }
 
@@ -347,17 +345,17 @@ namespace SydeDex
         }
 
         private void đặgNhập6TàiKhoảnToolStripMenuItem_Click(object sender, EventArgs e) {
-            ActivateProfile(6); ;
+            ActivateProfile(6);
         }
 
         private void đăngNhập9TàiKhoảnToolStripMenuItem_Click(object sender, EventArgs e) {
-            ActivateProfile(9); ;
+            ActivateProfile(9);
         }
 
         private void đăngNhậpTấtCảToolStripMenuItem_Click(object sender, EventArgs e) {
             // 99 is used for "log in all"; it is only an upper bound on how many profiles are
             // flagged.
-            ActivateProfile(99); ;
+            ActivateProfile(99);
         }
 
         /// <summary>
@@ -570,8 +568,8 @@ namespace SydeDex
 
             // `TimeGiaiDoHoa` is kept in milliseconds and shown in whole minutes, e.g. 300000
             // becomes 5.
-            int timesecond = (int)(frmLogin.GAuto.Settings.TimeGiaiDoHoa / 60000);
-            timeẨnGameToolStripMenuItem.Text = langTimeAnGame + timesecond.ToString() + @" mins)";
+            int minutes = frmLogin.GAuto.Settings.TimeGiaiDoHoa / 60000;
+            timeẨnGameToolStripMenuItem.Text = langTimeAnGame + minutes.ToString() + @" mins)";
         }
 
         private void côngCụToolStripMenuItem_DropDownOpened(object sender, EventArgs e) {
@@ -912,7 +910,7 @@ namespace SydeDex
                 catch (Exception ex)
                 {
                     GA.WriteUserLog(langPleaseClick + btnSkills.Text + lang1MoreTime, frmLogin.GAuto.CurrentAuto);
-                };
+                }
 
 
             }
@@ -943,7 +941,7 @@ namespace SydeDex
                 catch (Exception ex)
                 {
                     GA.WriteUserLog(langPleaseClick + btnSkills.Text + lang1MoreTime, frmLogin.GAuto.CurrentAuto);
-                };
+                }
             }
 
         }
@@ -977,9 +975,7 @@ namespace SydeDex
 
         private void hiệnGameBịMấtToolStripMenuItem_Click(object sender, EventArgs e) {
             // Passes the accounts returned by `GetCurrentAccounts` to `F.HienGameBiMat`.
-            List<AutoAccount> list = GetCurrentAccounts();
-
-            F.HienGameBiMat(list);
+            F.HienGameBiMat(GetCurrentAccounts());
         }
 
         /// <summary>
@@ -989,14 +985,14 @@ namespace SydeDex
         /// same way.
         /// </summary>
         private void timeẨnGameToolStripMenuItem_Click(object sender, EventArgs e) {
-            int timesecond = (int)(frmLogin.GAuto.Settings.TimeGiaiDoHoa / 60000);
-            string StrDelay = Microsoft.VisualBasic.Interaction.InputBox(langInputMinutes, langHidingTime, timesecond.ToString(), -1, -1);
+            int minutes = frmLogin.GAuto.Settings.TimeGiaiDoHoa / 60000;
+            string strMinutes = Microsoft.VisualBasic.Interaction.InputBox(langInputMinutes, langHidingTime, minutes.ToString(), -1, -1);
 
-            int tryOut = 0;
-            int.TryParse(StrDelay, out tryOut);
-            if (tryOut >= 1)
+            int newMinutes = 0;
+            int.TryParse(strMinutes, out newMinutes);
+            if (newMinutes >= 1)
             {
-                frmLogin.GAuto.Settings.TimeGiaiDoHoa = tryOut * 60000;
+                frmLogin.GAuto.Settings.TimeGiaiDoHoa = newMinutes * 60000;
             }
         }
 
