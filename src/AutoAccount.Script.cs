@@ -158,8 +158,7 @@ namespace SydeDex
 		{
 			try
 			{
-				System.Media.SoundPlayer player = new System.Media.SoundPlayer("event.wav");
-				player.Play();
+				new System.Media.SoundPlayer("event.wav").Play();
 			}
 			catch (Exception) { }
 			cmd.Status = ScriptStatuses.FINISHED;

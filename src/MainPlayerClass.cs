@@ -237,7 +237,7 @@ namespace SydeDex
 		public List<InMapPoint> InMapPathPoints = new List<InMapPoint>();
 		/// <summary>The index of the current point in InMapPathPoints.</summary>
 		public int InPathPointIndex;
-		/// <summary>False when the route index must be worked out again.</summary>
+		/// <summary>True when the route index must be worked out again (CalcNearPoint clears it).</summary>
 		public bool indexPPcalc;
 		/// <summary>The points of the route outside the dungeon.</summary>
 		public List<InMapPoint> OutMapPathPoints = new List<InMapPoint>();
@@ -291,7 +291,7 @@ namespace SydeDex
 		public long trainExpSource;
 		/// <summary>When experience counting started.</summary>
 		public DateTime trainExpStamp;
-		/// <summary>Time since the last collect on a node.</summary>
+		/// <summary>Time since the character last moved or reached a node (IsMoveStuck reads it).</summary>
 		public Stopwatch LastPostStamp = new Stopwatch();
 		#endregion
 
