@@ -434,7 +434,7 @@ namespace SydeDex
 
                                                     if (Myself.PacketMsg == "NVFQ")
                                                     {
-                                                        GA.WriteUserLog(frmMain.langFullQ1ChuyenQ1, this);
+                                                        GA.WriteUserLog(frmMain.langFullQ2ChuyenQ1, this);
                                                     }
                                                     else
                                                     {

@@ -571,10 +571,10 @@ namespace SydeDex
 			}
 		}
 		#endregion
-		private void label43_Click(object sender, EventArgs e)
+		private void lblTNMinhItem_Click(object sender, EventArgs e)
 		{
 		}
-		private void label48_Click(object sender, EventArgs e)
+		private void lblTNFriendItem_Click(object sender, EventArgs e)
 		{
 		}
 

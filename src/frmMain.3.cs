@@ -295,7 +295,7 @@ namespace SydeDex
         }
         #endregion
         #region Qua Sơn Mê
-        private void label30_Click(object sender, EventArgs e)
+        private void lblPathPoint_Click(object sender, EventArgs e)
         {
             AutoAccount account = frmLogin.GAuto.CurrentAuto;
             if (account != null && account.Settings.PathPointSection != langNotYet && frmLogin.UserPathPoints.Count > 0)
@@ -541,7 +541,7 @@ namespace SydeDex
                     // The map selector and its label are shown only while the group is expanded,
                     // and the button image switches to collapse or expand to match.
                     cboBaoRuongMap.Visible = frmLogin.GAuto.CurrentAuto.Myself.groupBaoRuongExpanded;
-                    label34.Visible = frmLogin.GAuto.CurrentAuto.Myself.groupBaoRuongExpanded;
+                    lblBaoRuongMap.Visible = frmLogin.GAuto.CurrentAuto.Myself.groupBaoRuongExpanded;
                     if (frmLogin.GAuto.CurrentAuto.Myself.groupBaoRuongExpanded)
                     {
                         btnBaoRuongExpand.Image = GAuto_Auto_None.Properties.Resources.collapse;
@@ -740,7 +740,7 @@ namespace SydeDex
                 }
             }
         }
-        private void lvPKSkills_ItemChecked(object sender, ItemCheckEventArgs e)
+        private void lvPKSkills_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             if (frmLogin.GAuto.CurrentAuto != null)
             {

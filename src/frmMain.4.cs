@@ -208,7 +208,7 @@ namespace SydeDex
             }
         }
 
-        private void label44_Click(object sender, EventArgs e)
+        private void lblPhuBanPP_Click(object sender, EventArgs e)
         {
 
         }
@@ -259,7 +259,7 @@ namespace SydeDex
         /// This is a global setting with no CurrentAuto check: cboxQ12AutoExtend is written to
         /// SymeTia.Settings whenever the box is focused.
         /// </summary>
-        private void checkBox1_CheckedChanged_4(object sender, EventArgs e)
+        private void cboxQ12AutoExtend_CheckedChanged(object sender, EventArgs e)
         {
             CheckBox ck = sender as CheckBox;
             if (ck.Focused)
@@ -1012,7 +1012,7 @@ namespace SydeDex
         /// Available only with IsPro1. Sets QuestStep to 1 and clears path-point progress and
         /// phubanFlag, so the quest logic starts over from that step.
         /// </summary>
-        private void button6_Click_1(object sender, EventArgs e)
+        private void btnChayLaiTuDau_Click(object sender, EventArgs e)
         {
             if (frmLogin.SymeTia.CurrentAuto != null)
             {

@@ -485,7 +485,7 @@ namespace SydeDex
         /// Same toggle pattern for the YTO panel, with 49 pixels expanded and 19 collapsed, driven
         /// by `YTOGroupExpanded`.
         /// </summary>
-        private void btnYTOExtend_Click_2(object sender, EventArgs e) {
+        private void btnYTOExtend_Click(object sender, EventArgs e) {
             if (frmLogin.GAuto.CurrentAuto != null)
             {
                 if (frmLogin.GAuto.CurrentAuto.Myself != null)
@@ -616,7 +616,7 @@ namespace SydeDex
             }
         }
 
-        private void groupBox2_Enter(object sender, EventArgs e) {
+        private void groupChat_Enter(object sender, EventArgs e) {
         }
         #region 2 Scheduler Forms
         /// <summary>

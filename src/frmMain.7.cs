@@ -108,7 +108,7 @@ namespace SydeDex
 		public static string langOutOfTokenQ12 = "Hết lệnh bài Q2, dừng auto";
 		public static string langFullQ12SitIdle = "Đủ lượt Q2, ngồi chờ";
 		public static string langfullq12Alert = "Đủ lượt Q2, báo động";
-		public static string langFullQ1ChuyenQ1 = "Đủ lượt Q2, chuyển sang Q1";
+		public static string langFullQ2ChuyenQ1 = "Đủ lượt Q2, chuyển sang Q1";
 		public static string langFullTokenToQ1 = "Hết lệnh bài Q2, chuyển sang Q1";
 		/// <summary>Text contained in the Q1 option that takes the bridge (Settings.cboQ1Cau).</summary>
 		public static string langQ1Bridge = "Cầu";

@@ -57,7 +57,7 @@ namespace SydeDex
 		public NumericUpDown numTNRounds;
 		public TextBox tboxIDBang, tboxIDFriend, txtTNMinhGiaHigher, txtTNFriendGia;
 		public RadioButton rdioTNAutoMua, rdioTNTheoChiDinh;
-		public Label lblTNMinhGia, lblTNFriendGia, label43, label48;
+		public Label lblTNMinhGia, lblTNFriendGia, lblTNMinhItem, lblTNFriendItem;
 		public ComboBox cboTNMinhItem, cboTNFriendItem;
 
 		/// <summary>
@@ -99,7 +99,7 @@ namespace SydeDex
 		public TextBox txtPassCap2;
 		public ComboBox cboTrainExpMode;
 		public Button btnTrainExpReset, btnChatRecord, btnChatDelete, btnScheduler, btnSearchNPC, btnOpenLog, btnBuyHour;
-		public GroupBox groupBox2;
+		public GroupBox groupChat;
 		public RichTextBox richChat;
 		public PictureBox pictureBox2;
 
@@ -109,7 +109,7 @@ namespace SydeDex
 		/// </summary>
 		public CheckBox cboxIsAcTac, cboxIsPHLM, cboxKyCuoc, cboxCauPhuc, cboxCauNguyen, cboxThuHoach, cboxNhatTuyet,
 			cboxIsDoatBaoRuong, cboxNhatHop, cboxNhanHop, cboxBRXaPhu, cboxBRTLC, cboxIsYTO, cboxYTOGiaHan,
-			cboxIsQ1, cboxIsQ2, cboxQ12Level, cboxPTYeu, cboxHongQPT, cboxTuHuyNV, cboxChoParty, checkBox1,
+			cboxIsQ1, cboxIsQ2, cboxQ12Level, cboxPTYeu, cboxHongQPT, cboxTuHuyNV, cboxChoParty, cboxQ12AutoExtend,
 			cboxPhuBanTuyChinh, cboxDiTheoPP;
 		/// <summary>
 		/// Tab "Nhiệm vụ": one toggle for each routine that only the account loop runs, all on
@@ -118,11 +118,11 @@ namespace SydeDex
 		public CheckBox cboxIsDaoBTD, cboxIsBachHoaDuyen, cboxIsDoiThoiVang, cboxIsDoiLinhHonToaiPhien,
 			cboxIsDoiPhieuTienVang, cboxIsPMP, cboxIsLLTB, cboxIsThuyLao;
 		public ComboBox cboATMaps, cboBaoRuongMap, cboQ12Xong, cboPhuBanPP;
-		public Button btnDuaHauStart, btnPHLMExpand, btnQSMDiVe, button6, btnBaoRuongExpand, btnYTOExtend, btnYTO1h,
+		public Button btnDuaHauStart, btnPHLMExpand, btnQSMDiVe, btnChayLaiTuDau, btnBaoRuongExpand, btnYTOExtend, btnYTO1h,
 			btnYTO3h, btnDiCanTro, btnQ12Mua1H, btnQ12Mua3H, btnCheDoSettings, btnPhuBanOpen, btnPhuBanRefresh,
 			btnXepTen1;
 		public GroupBox groupQSM, groupBaoRuong, groupYTO;
-		public Label label30, label34, label44, lblQ123Timer;
+		public Label lblPathPoint, lblBaoRuongMap, lblPhuBanPP, lblQ123Timer;
 		public NumericUpDown numQ12ChoPT, numQ12Level;
 		public TextBox leftX, leftY, RightX, RightY;
 
@@ -345,15 +345,15 @@ namespace SydeDex
 			cboxTNMinhGiaHigher = NewCheckBox("cboxTNMinhGiaHigher", "Giá mình cao hơn:");
 			txtTNMinhGiaHigher = NewText("txtTNMinhGiaHigher", 80);
 			lblTNMinhGia = NewLabel("lblTNMinhGia", "");
-			label43 = NewLabel("label43", "Hàng:");
+			lblTNMinhItem = NewLabel("lblTNMinhItem", "Hàng:");
 			cboTNMinhItem = NewCombo("cboTNMinhItem", 160, false);
-			AddRow(page, cboxTNMinhGiaHigher, txtTNMinhGiaHigher, lblTNMinhGia, label43, cboTNMinhItem);
+			AddRow(page, cboxTNMinhGiaHigher, txtTNMinhGiaHigher, lblTNMinhGia, lblTNMinhItem, cboTNMinhItem);
 			cboxTNFriendGiaHigher = NewCheckBox("cboxTNFriendGiaHigher", "Giá bạn cao hơn:");
 			txtTNFriendGia = NewText("txtTNFriendGia", 80);
 			lblTNFriendGia = NewLabel("lblTNFriendGia", "");
-			label48 = NewLabel("label48", "Hàng:");
+			lblTNFriendItem = NewLabel("lblTNFriendItem", "Hàng:");
 			cboTNFriendItem = NewCombo("cboTNFriendItem", 160, false);
-			AddRow(page, cboxTNFriendGiaHigher, txtTNFriendGia, lblTNFriendGia, label48, cboTNFriendItem);
+			AddRow(page, cboxTNFriendGiaHigher, txtTNFriendGia, lblTNFriendGia, lblTNFriendItem, cboTNFriendItem);
 
 			// Tab "Vật phẩm".
 			page = AddPage(new TabPage(), "tabVatPham", "Vật phẩm");
@@ -471,15 +471,15 @@ namespace SydeDex
 			richChat = new RichTextBox();
 			richChat.Name = "richChat";
 			richChat.Size = new Size(560, 60);
-			groupBox2 = new GroupBox();
-			groupBox2.Name = "groupBox2";
-			groupBox2.Text = "Chat";
-			groupBox2.Size = new Size(600, 130);
+			groupChat = new GroupBox();
+			groupChat.Name = "groupChat";
+			groupChat.Text = "Chat";
+			groupChat.Size = new Size(600, 130);
 			FlowLayoutPanel chat = new FlowLayoutPanel();
 			chat.Dock = DockStyle.Fill;
 			chat.Controls.AddRange(new Control[] { cboxHelpChat, cboxAutoChat, numAutoChat, cboxChatSavedMsg, btnChatRecord, btnChatDelete, richChat });
-			groupBox2.Controls.Add(chat);
-			page.Controls.Add(groupBox2);
+			groupChat.Controls.Add(chat);
+			page.Controls.Add(groupChat);
 			btnScheduler = NewButton("btnScheduler", "Hẹn giờ...");
 			cboxScheduler = NewCheckBox("cboxScheduler", "Bật hẹn giờ");
 			btnSearchNPC = NewButton("btnSearchNPC", "Hiện cửa sổ game");
@@ -500,9 +500,9 @@ namespace SydeDex
 			AddRow(page, cboxIsPHLM);
 			btnPHLMExpand = NewExpandButton("btnPHLMExpand");
 			btnQSMDiVe = NewButton("btnQSMDiVe", "Đi về");
-			button6 = NewButton("button6", "Chạy lại từ đầu");
-			label30 = NewLabel("label30", "Pathpoint");
-			groupQSM = NewGroup("groupQSM", "Phục Hắc Lâm Mỹ", btnPHLMExpand, btnQSMDiVe, button6, label30);
+			btnChayLaiTuDau = NewButton("btnChayLaiTuDau", "Chạy lại từ đầu");
+			lblPathPoint = NewLabel("lblPathPoint", "Pathpoint");
+			groupQSM = NewGroup("groupQSM", "Phục Hắc Lâm Mỹ", btnPHLMExpand, btnQSMDiVe, btnChayLaiTuDau, lblPathPoint);
 			page.Controls.Add(groupQSM);
 			cboxKyCuoc = NewCheckBox("cboxKyCuoc", "Kỳ Cược");
 			cboxCauPhuc = NewCheckBox("cboxCauPhuc", "Cầu Phúc");
@@ -517,9 +517,9 @@ namespace SydeDex
 			cboxBRTLC = NewCheckBox("cboxBRTLC", "Dùng TLC");
 			AddRow(page, cboxIsDoatBaoRuong, cboxNhatHop, cboxNhanHop, cboxBRXaPhu, cboxBRTLC);
 			btnBaoRuongExpand = NewExpandButton("btnBaoRuongExpand");
-			label34 = NewLabel("label34", "Bản đồ:");
+			lblBaoRuongMap = NewLabel("lblBaoRuongMap", "Bản đồ:");
 			cboBaoRuongMap = NewCombo("cboBaoRuongMap", 160, false);
-			groupBaoRuong = NewGroup("groupBaoRuong", "Đoạt Bảo Rương", btnBaoRuongExpand, label34, cboBaoRuongMap);
+			groupBaoRuong = NewGroup("groupBaoRuong", "Đoạt Bảo Rương", btnBaoRuongExpand, lblBaoRuongMap, cboBaoRuongMap);
 			page.Controls.Add(groupBaoRuong);
 			cboxIsYTO = NewCheckBox("cboxIsYTO", "Yến Tử Ổ");
 			cboxYTOGiaHan = NewCheckBox("cboxYTOGiaHan", "Tự gia hạn Yến Tử Ổ");
@@ -553,21 +553,21 @@ namespace SydeDex
 			cboQ12Xong = NewCombo("cboQ12Xong", 120, true);
 			cboQ12Xong.Items.AddRange(new object[] { "Ngồi chờ", "Báo động", "Thoát game", "Tắt máy" });
 			AddRow(page, cboxHongQPT, cboxTuHuyNV, cboxChoParty, NewLabel(null, "Xong thì:"), cboQ12Xong);
-			checkBox1 = NewCheckBox("checkBox1", "Tự gia hạn Q1/Q2");
+			cboxQ12AutoExtend = NewCheckBox("cboxQ12AutoExtend", "Tự gia hạn Q1/Q2");
 			btnQ12Mua1H = NewButton("btnQ12Mua1H", "Mua 1 giờ");
 			btnQ12Mua3H = NewButton("btnQ12Mua3H", "Mua 3 giờ");
 			lblQ123Timer = NewLabel("lblQ123Timer", "Thời hạn...");
-			AddRow(page, checkBox1, btnQ12Mua1H, btnQ12Mua3H, lblQ123Timer);
+			AddRow(page, cboxQ12AutoExtend, btnQ12Mua1H, btnQ12Mua3H, lblQ123Timer);
 			cboxPhuBanTuyChinh = NewCheckBox("cboxPhuBanTuyChinh", "Phụ bản tùy chỉnh");
 			btnCheDoSettings = NewButton("btnCheDoSettings", "Chế độ...");
 			AddRow(page, cboxPhuBanTuyChinh, btnCheDoSettings);
-			label44 = NewLabel("label44", "Pathpoint:");
+			lblPhuBanPP = NewLabel("lblPhuBanPP", "Pathpoint:");
 			cboPhuBanPP = NewCombo("cboPhuBanPP", 160, true);
 			btnPhuBanOpen = NewButton("btnPhuBanOpen", "Mở file...");
 			btnPhuBanRefresh = NewButton("btnPhuBanRefresh", "Làm mới");
 			cboxDiTheoPP = NewCheckBox("cboxDiTheoPP", "Đi theo pathpoint");
 			btnXepTen1 = NewButton("btnXepTen1", "Xếp tên");
-			AddRow(page, label44, cboPhuBanPP, btnPhuBanOpen, btnPhuBanRefresh, cboxDiTheoPP, btnXepTen1);
+			AddRow(page, lblPhuBanPP, cboPhuBanPP, btnPhuBanOpen, btnPhuBanRefresh, cboxDiTheoPP, btnXepTen1);
 			leftX = NewText("leftX", 50);
 			leftY = NewText("leftY", 50);
 			RightX = NewText("RightX", 50);
@@ -610,8 +610,8 @@ namespace SydeDex
 			txtTNFriendGia.TextChanged += txtTNFriendGia_TextChanged;
 			cboTNMinhItem.SelectedIndexChanged += cboTNMinhItem_SelectedIndexChanged;
 			cboTNFriendItem.SelectedIndexChanged += cboTNFriendItem_SelectedIndexChanged;
-			label43.Click += label43_Click;
-			label48.Click += label48_Click;
+			lblTNMinhItem.Click += lblTNMinhItem_Click;
+			lblTNFriendItem.Click += lblTNFriendItem_Click;
 			cboxCanX4.CheckedChanged += cboxCanX4_CheckedChanged;
 			cboxGomQuaiKS.CheckedChanged += cboxGomQuaiKS_CheckedChanged;
 			cboxNMBuffQuanDoan.CheckedChanged += cboxNMBuffQuanDoan_CheckedChanged;
@@ -651,7 +651,7 @@ namespace SydeDex
 			btnPhuBanRefresh.Click += btnPhuBanRefresh_Click;
 			cboPhuBanPP.SelectedIndexChanged += cboPhuBanPP_SelectedIndexChanged;
 			cboxKyCuoc.CheckedChanged += cboxKyCuoc_CheckedChanged;
-			label30.Click += label30_Click;
+			lblPathPoint.Click += lblPathPoint_Click;
 			cboxCauPhuc.CheckedChanged += cboxCauPhuc_CheckedChanged;
 			cboxCauNguyen.CheckedChanged += cboxCauNguyen_CheckedChanged;
 			btnMuaNgay.Click += btnMuaNgay_Click;
@@ -671,7 +671,7 @@ namespace SydeDex
 			cboxBRXaPhu.CheckedChanged += cboxBRXaPhu_CheckedChanged;
 			cboxBRTLC.CheckedChanged += cboxBRTLC_CheckedChanged;
 			lvSkills.ItemCheck += lvSkills_ItemCheck;
-			lvPKSkills.ItemCheck += lvPKSkills_ItemChecked;
+			lvPKSkills.ItemCheck += lvPKSkills_ItemCheck;
 			lvSkillBuff.ItemCheck += lvSkillBuff_ItemCheck;
 			resetAutoNhânVậtĐangĐượcChọnToolStripMenuItem.Click += resetAutoNhânVậtĐangĐượcChọnToolStripMenuItem_Click;
 			resetAutoTrênNhânVậtĐangChọnToolStripMenuItem.Click += resetAutoTrênNhânVậtĐangChọnToolStripMenuItem_Click;
@@ -694,9 +694,9 @@ namespace SydeDex
 			numQ12Level.KeyPress += numQ12Level_KeyPress;
 			btnXepTen1.Click += btnXepTen1_Click;
 			cboxDiTheoPP.CheckedChanged += cboxDiTheoPP_CheckedChanged;
-			label44.Click += label44_Click;
+			lblPhuBanPP.Click += lblPhuBanPP_Click;
 			cboxNhatTuyet.CheckedChanged += cboxNhatTuyet_CheckedChanged;
-			checkBox1.CheckedChanged += checkBox1_CheckedChanged_4;
+			cboxQ12AutoExtend.CheckedChanged += cboxQ12AutoExtend_CheckedChanged;
 			btnQ12Mua1H.Click += btnQ12Mua1H_Click;
 			btnQ12Mua3H.Click += btnQ12Mua3H_Click;
 			khôngDùngNgựaToolStripMenuItem.Click += khôngDùngNgựaToolStripMenuItem_Click;
@@ -708,7 +708,7 @@ namespace SydeDex
 			phímTắtToolStripMenuItem1.Click += phímTắtToolStripMenuItem1_Click;
 			quảnLýProfileToolStripMenuItem.Click += quảnLýProfileToolStripMenuItem_Click;
 			cboQ12Xong.SelectedIndexChanged += cboQ12Xong_SelectedIndexChanged;
-			button6.Click += button6_Click_1;
+			btnChayLaiTuDau.Click += btnChayLaiTuDau_Click;
 			btnQuaiKoDanh.Click += btnQuaiKoDanh_Click;
 			nhânVậtToolStripMenuItem.Click += nhânVậtToolStripMenuItem_Click;
 			nhânVậtToolStripMenuItem1.Click += nhânVậtToolStripMenuItem1_Click;
@@ -742,7 +742,7 @@ namespace SydeDex
 			btnYTO1h.Click += btnYTO1h_Click;
 			btnYTO3h.Click += btnYTO3h_Click;
 			lblQ123Timer.Click += lblQ123Timer_Click;
-			btnYTOExtend.Click += btnYTOExtend_Click_2;
+			btnYTOExtend.Click += btnYTOExtend_Click;
 			btnOpenLog.Click += btnOpenLog_Click;
 			đổiMụcTiêuNhanhToolStripMenuItem.Click += đổiMụcTiêuNhanhToolStripMenuItem_Click;
 			thiếtLậpToolStripMenuItem.DropDownOpened += thiếtLậpToolStripMenuItem_DropDownOpened;
@@ -750,7 +750,7 @@ namespace SydeDex
 			itemSystem.DropDownOpened += itemSystem_DropDownOpened;
 			itemSystem.Click += itemSystem_Click;
 			autoPKToolStripMenuItem.Click += autoPKToolStripMenuItem_Click;
-			groupBox2.Enter += groupBox2_Enter;
+			groupChat.Enter += groupChat_Enter;
 			btnScheduler.Click += btnScheduler_Click;
 			cboxScheduler.CheckedChanged += cboxScheduler_CheckedChanged;
 			đăngNhậpToolStripMenuItem.Click += đăngNhậpToolStripMenuItem_Click;

@@ -65,7 +65,7 @@ namespace SydeDex.Tests
 		public void PathPointFile_FillsTheSectionsAfterNotYet_AndTheChoiceGoesToTheAccount()
 		{
 			frmMain window = Nen.MoCuaSo();
-			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.label30, new object[] { EventArgs.Empty });
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.lblPathPoint, new object[] { EventArgs.Empty });
 			AutoAccount acc = Nen.GanGame(window, Game);
 			NapPathPoint(window, "[Cổng]\n10,20,1,0\n[Hang]\n30,40,0,1\n");
 			Assert.Equal(new object[] { frmMain.langNotYet, "Cổng", "Hang" }, window.cboPhuBanPP.Items.Cast<object>().ToArray());
