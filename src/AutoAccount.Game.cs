@@ -75,7 +75,7 @@ namespace SydeDex
 		/// </summary>
 		long nowStamp()
 		{
-			return frmLogin.GlobalTimer.nowStamp();
+			return frmLogin.GlobalTimer.ElapsedMilliseconds;
 		}
 
 		Thread loopThread;

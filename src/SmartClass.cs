@@ -89,7 +89,7 @@ namespace SydeDex
 					row.Text = attached.Myself.Name;
 				}
 			}
-			long now = frmLogin.GlobalTimer.nowStamp();
+			long now = frmLogin.GlobalTimer.ElapsedMilliseconds;
 			if (now - frmLogin.EnumProcessStamp < 3000)
 			{
 				return;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace SydeDex
@@ -13,7 +14,11 @@ namespace SydeDex
 		/// </summary>
 		public static SmartClass GAuto;
 		public static SmartClass SymeTia;
-		public static GTimer GlobalTimer = new GTimer();
+		/// <summary>
+		/// The program's one clock, started at start-up: every stamp in the code is its
+		/// ElapsedMilliseconds.
+		/// </summary>
+		public static Stopwatch GlobalTimer = new Stopwatch();
 		/// <summary>
 		/// The last time the running game clients were looked for.
 		/// </summary>

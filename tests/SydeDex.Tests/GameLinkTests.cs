@@ -11,7 +11,7 @@ namespace SydeDex.Tests
 			frmMain window = Nen.MoCuaSo();
 			Nen.GanGame(window, "{\"ID\":7,\"Name\":\"An\"}");
 			AutoAccount b = Nen.GanGame(window, "{\"ID\":8,\"Name\":\"Binh\"}");
-			frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.nowStamp() - 3000;
+			frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.ElapsedMilliseconds - 3000;
 			frmLogin.GAuto.EnumProcess();
 			Assert.Equal(2, frmLogin.GAuto.AllAutoAccounts.Count);
 			Assert.Equal(new[] { "An", "Binh" }, window.lvAllAccounts.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.Text));
@@ -29,7 +29,7 @@ namespace SydeDex.Tests
 			{
 				a.Target.Client.Close();
 				System.Windows.Forms.Application.DoEvents();
-				frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.nowStamp() - 3000;
+				frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.ElapsedMilliseconds - 3000;
 				frmLogin.GAuto.EnumProcess();
 				Assert.Same(b, Assert.Single(frmLogin.GAuto.AllAutoAccounts));
 				Assert.Equal("Binh", Assert.Single(window.lvAllAccounts.Items.Cast<System.Windows.Forms.ListViewItem>()).Text);

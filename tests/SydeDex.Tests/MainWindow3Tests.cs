@@ -111,7 +111,7 @@ namespace SydeDex.Tests
 			Assert.All(profiles, p => Assert.True(p.IsHandled || p.NeedHandle));
 			Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return !frmLogin.GAuto.HasActiveProfile; }, 20000));
 			Assert.All(profiles, p => Assert.True(p.IsHandled));
-			frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.nowStamp() - 3000;
+			frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.ElapsedMilliseconds - 3000;
 			frmLogin.GAuto.EnumProcess();
 			Assert.Equal(5, window.lvAllAccounts.Items.Count);
 		}

@@ -47,7 +47,7 @@ namespace SydeDex.Tests
 			window.OpenNewGame(1);
 			GameClient client = GameClient.Running.Last();
 			client.MergeJson(json);
-			frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.nowStamp() - 3000;
+			frmLogin.EnumProcessStamp = frmLogin.GlobalTimer.ElapsedMilliseconds - 3000;
 			frmLogin.GAuto.EnumProcess();
 			AutoAccount account = frmLogin.GAuto.AllAutoAccounts.Last();
 			if (!chayVongLap)
