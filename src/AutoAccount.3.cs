@@ -699,9 +699,9 @@ namespace SydeDex
                             }
 
                             // While not finished, SearchQuai is asked for the named target. When
-                            // it finds one and MyFlag.tempInt is at most move_sot (20, or 0 on
-                            // VersionNum 3 SubVersion 2), the party is gathered at (43,91) and
-                            // this character heads for (80,88).
+                            // it finds one and MyFlag.nearestQuaiDistance is at most move_sot (20,
+                            // or 0 on VersionNum 3 SubVersion 2), the party is gathered at (43,91)
+                            // and this character heads for (80,88).
                             if (!Myself.NhiemVuFinish)
                             {
                                 string quandothong = frmMain.langNguyTongQuanDoThong;
@@ -713,7 +713,7 @@ namespace SydeDex
                                 {
                                     move_sot = 0;
                                 }
-                                if (soDoThong > 0 && MyFlag.tempInt <= move_sot)
+                                if (soDoThong > 0 && MyFlag.nearestQuaiDistance <= move_sot)
                                 {
                                     GA.TrieuTapToMyPos(this, 43, 91, Myself.MapID, false);
                                     double distanceIN = GA.CalculateDistance(Myself.PosX, Myself.PosY, teleX, teleY);

@@ -120,7 +120,7 @@ namespace SydeDex
 
 		/// <summary>
 		/// Counts into soQuai the living monsters in sight whose name contains ten (0 when none) and
-		/// puts the distance to the nearest of them into MyFlag.tempInt.
+		/// puts the distance to the nearest of them into MyFlag.nearestQuaiDistance.
 		/// </summary>
 		public void SearchQuai(ref int soQuai, string ten)
 		{
@@ -141,7 +141,7 @@ namespace SydeDex
 			}
 			if (soQuai > 0)
 			{
-				MyFlag.tempInt = (int)nearest;
+				MyFlag.nearestQuaiDistance = (int)nearest;
 			}
 		}
 

@@ -40,8 +40,8 @@ namespace SydeDex
 		public int hongQcounter;
 		/// <summary>Full-quest replies in a row.</summary>
 		public int fullQCounter;
-		/// <summary>A number kept by the monster search.</summary>
-		public int tempInt;
+		/// <summary>The distance to the nearest monster that SearchQuai last counted.</summary>
+		public int nearestQuaiDistance;
 
 		/// <summary>Dungeon step flag.</summary>
 		public int phubanFlag;
