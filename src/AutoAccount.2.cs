@@ -52,7 +52,7 @@ namespace SydeDex
 			
 			// Throttles the body to one pass per 300 ms, using LuyenKimStamp as the last-run time.
 			if (canRun && (frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.LuyenKimStamp) >= 300L) {
-				Myself.LuyenKimStamp = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+				Myself.LuyenKimStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 				if(isInDiaPhu()){
 					// Inside isInDiaPhu the call only moves to (12, 24) and returns, so no quest
 					// step advances until the character leaves.
@@ -63,8 +63,8 @@ namespace SydeDex
 				// With no quest target, no step and no finished flag, calls CallToggleMission(1)
 				// twice at most once every 10 s. Step 0 then checks whether a target position has
 				// arrived.
-				if (Myself.NhiemVuPosX == 0 && Myself.NhiemVuPosY == 0 && Myself.QuestStep == 0 && Myself.NhiemVuFinish == false && ((long)frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.EventStamp) >= 10000L){
-					Myself.EventStamp = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+				if (Myself.NhiemVuPosX == 0 && Myself.NhiemVuPosY == 0 && Myself.QuestStep == 0 && Myself.NhiemVuFinish == false && (frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.EventStamp) >= 10000L){
+					Myself.EventStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 					CallToggleMission(1);
 					Thread.Sleep(500);
 					CallToggleMission(1);
@@ -81,8 +81,7 @@ namespace SydeDex
 					else{
 						// Step 0 advances only when GoToMyPos reports arrival at (185, 65) on map
 						// 2, so failed walks are retried on later calls.
-						bool checkHoaTieuPos = GoToMyPos(pos_x, pos_y, Hoa_Tieu_Ngan_map);
-						if(checkHoaTieuPos){
+						if(GoToMyPos(pos_x, pos_y, Hoa_Tieu_Ngan_map)){
 							Thread.Sleep(500);
 							Myself.QuestStep++;
 						}
@@ -94,10 +93,10 @@ namespace SydeDex
 					// the quest frame gives up after 2 s, and then the menu choice is sent anyway.
 					if(MyFlag.BHDcounter <= 1){
 						CallTalkNPC(0, 0, 174, false, false);
-						long BHD_stamp = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+						long BHD_stamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 						while(Myself.isQuestFrameShow == 0){
 							Thread.Sleep(200);
-							if((long)frmLogin.GlobalTimer.ElapsedMilliseconds - BHD_stamp > 2000L){
+							if(frmLogin.GlobalTimer.ElapsedMilliseconds - BHD_stamp > 2000L){
 								break;
 							}
 						}
@@ -107,10 +106,10 @@ namespace SydeDex
 						Thread.Sleep(1000);
 						CallTalkNPC(0, 0, 175, false, false);
 						Thread.Sleep(1000);
-						BHD_stamp = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+						BHD_stamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 						while(Myself.isQuestFrameShow == 0){
 							Thread.Sleep(200);
-							if((long)frmLogin.GlobalTimer.ElapsedMilliseconds - BHD_stamp > 2000L){
+							if(frmLogin.GlobalTimer.ElapsedMilliseconds - BHD_stamp > 2000L){
 								break;
 							}
 						}
@@ -139,8 +138,8 @@ namespace SydeDex
 					}
 					Myself.actionFlag = 0;
 					bool timedOut = false;
-					long lastTick3 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
-					long lastTick2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+					long startStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
+					long retryStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 					// Accept loop: it resends the talk and yes-choice whenever actionFlag is 0.
 					// When the quest frame shows, it answers with no_codes and sets actionFlag to
 					// 1. Every 3 s actionFlag is reset so the request is retried.
@@ -171,14 +170,14 @@ namespace SydeDex
 								CallTraNhiemVu();
 							}
 						}
-						if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - lastTick2) >= 3000L)
+						if ((frmLogin.GlobalTimer.ElapsedMilliseconds - retryStamp) >= 3000L)
 						{
 							Myself.actionFlag = 0;
-							lastTick2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+							retryStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 						}
 						// After 10 s timedOut forces an exit. If the quest is unfinished, the loop
 						// moves on to step 2; if it is finished, it restarts from step 1.
-						if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - lastTick3) >= 10000L)
+						if ((frmLogin.GlobalTimer.ElapsedMilliseconds - startStamp) >= 10000L)
 						{
 							// CustomSleep is called with these numbers only after the 10 s mark,
 							// and a true result only writes a log line.
@@ -271,8 +270,8 @@ namespace SydeDex
 					}
 					// Each refresh of the target position counts one try, spaced at least 3 s
 					// apart. After 3 tries without a position the chain drops back to step 0.
-					if (Myself.NhiemVuPosX == 0 && Myself.NhiemVuPosY == 0 && ((long)frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.EventStamp) >= 3000L){
-						Myself.EventStamp = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+					if (Myself.NhiemVuPosX == 0 && Myself.NhiemVuPosY == 0 && (frmLogin.GlobalTimer.ElapsedMilliseconds - Myself.EventStamp) >= 3000L){
+						Myself.EventStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 						CallToggleMission(1);
 						Thread.Sleep(500);
 						CallToggleMission(1);
@@ -344,8 +343,8 @@ namespace SydeDex
 							Thread.Sleep(1500);
 							Myself.actionFlag = 0;
 							bool talkTimedOut = false;
-							long TLVlastTick3 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
-							long TLVlastTick2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+							long talkStartStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
+							long talkRetryStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 							// Talk task: the position-based talk is resent every 2 s until
 							// PacketMsg is "NVBHD" or 10 s pass. Either way the step advances.
 							while (Myself.isBachHoaDuyen){
@@ -354,11 +353,11 @@ namespace SydeDex
 									Myself.actionFlag = 1;
 								}
 								Thread.Sleep(500);
-								if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - TLVlastTick2) >= 2000L){
+								if ((frmLogin.GlobalTimer.ElapsedMilliseconds - talkRetryStamp) >= 2000L){
 									Myself.actionFlag = 0;
-									TLVlastTick2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+									talkRetryStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 								}
-								if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - TLVlastTick3) >= 10000L){
+								if ((frmLogin.GlobalTimer.ElapsedMilliseconds - talkStartStamp) >= 10000L){
 									talkTimedOut = true;
 								}
 								if (talkTimedOut || Myself.PacketMsg == "NVBHD"){
@@ -471,13 +470,13 @@ namespace SydeDex
 									}else{
 										bool enoughItems = false;
 										if(MyFlag.tempStamp2 == 0){
-											MyFlag.tempStamp2 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+											MyFlag.tempStamp2 = frmLogin.GlobalTimer.ElapsedMilliseconds;
 										}
 										
 										// The item count is checked once each time 5 s pass since
 										// tempStamp2 was set. The step advances when slots 60 to
 										// 79 hold this item ID with a count of 10 or more.
-										if((long)frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.tempStamp2 > 5000L){
+										if(frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.tempStamp2 > 5000L){
 											MyFlag.tempStamp2 = 0;
 											for(int i = 60; i < 80; i++){
 												InventoryItem item = MyInventory.AllItems[i];
@@ -595,21 +594,21 @@ namespace SydeDex
 					// no such slot, the quest is marked finished in place.
 					if (Myself.MapID != Hoa_Tieu_Ngan_map)
 					{
-						int item_index4 = -1;
-						if (item_index4 == -1)
+						int itemIndex = -1;
+						if (itemIndex == -1)
 						{
-							item_index4 = SearchDVP(Hoa_Tieu_Ngan_map);
+							itemIndex = SearchDVP(Hoa_Tieu_Ngan_map);
 						}
-						if (item_index4 >= 0)
+						if (itemIndex >= 0)
 						{
 							CallXuongNgua();
 							if(IsInPhaiPhuBan()){
 								CallTangHinh();
 								Thread.Sleep(700);
 							}
-							CallUseItem(item_index4, Myself.ID, 0, 0, 0, 0);
-							long staticTick17 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
-							long staticUseTick5 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+							CallUseItem(itemIndex, Myself.ID, 0, 0, 0, 0);
+							long useStartStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
+							long useStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 							// Waits for arrival on map 2 or a scene transition. While ActionStatus
 							// is not 5, the item is reused every 9 s, and the wait is abandoned
 							// after 60 s.
@@ -626,16 +625,16 @@ namespace SydeDex
 									daDen = true;
 									break;
 								}
-								if (((long)frmLogin.GlobalTimer.ElapsedMilliseconds - staticUseTick5) >= 9000L && Myself.ActionStatus != 5)
+								if ((frmLogin.GlobalTimer.ElapsedMilliseconds - useStamp) >= 9000L && Myself.ActionStatus != 5)
 								{
 									if(IsInPhaiPhuBan()){
 										CallTangHinh();
 										Thread.Sleep(700);
 									}
-									CallUseItem(item_index4, Myself.ID, 0, 0, 0, 0);
-									staticUseTick5 = (long)frmLogin.GlobalTimer.ElapsedMilliseconds;
+									CallUseItem(itemIndex, Myself.ID, 0, 0, 0, 0);
+									useStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 								}
-								if ((((long)frmLogin.GlobalTimer.ElapsedMilliseconds - staticTick17) >= 60000L) && Myself.ActionStatus != 5)
+								if (((frmLogin.GlobalTimer.ElapsedMilliseconds - useStartStamp) >= 60000L) && Myself.ActionStatus != 5)
 								{
 									break;
 								}

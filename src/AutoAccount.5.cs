@@ -34,18 +34,18 @@ namespace SydeDex
                     int TalkNPCID = 0;
                     int TalkNPCEvent = 0;
                     int SearchNPCID = -1;
-                    bool NgonID = false;
+                    bool talkFirst = false;
                     if (temp == "movetalknpc" && cmd.Count >= 6)
                     {
                         // int.TryParse stores 0 when a value fails to parse, so a bad fifth
                         // parameter makes SearchNPCID 0 rather than -1, and a bad flag leaves
-                        // NgonID false.
+                        // talkFirst false.
                         int.TryParse(cmd.Params[0].ToString(), out posX);
                         int.TryParse(cmd.Params[1].ToString(), out posY);
                         int.TryParse(cmd.Params[2].ToString(), out TalkNPCEvent);
                         int.TryParse(cmd.Params[3].ToString(), out TalkNPCID);
                         int.TryParse(cmd.Params[4].ToString(), out SearchNPCID);
-                        bool.TryParse(cmd.Params[5].ToString(), out NgonID);
+                        bool.TryParse(cmd.Params[5].ToString(), out talkFirst);
                         // A zero coordinate on either axis makes the whole call do nothing.
                         if (posX != 0 && posY != 0)
                         {
@@ -94,7 +94,7 @@ namespace SydeDex
                                 {
                                     // With the flag set, a first CallTalkNPC with event and ID 0
                                     // is sent, followed by a 500 ms pause before the real request.
-                                    if (NgonID)
+                                    if (talkFirst)
                                     {
                                         this.CallTalkNPC(0, 0, SearchNPCID, false, false);
                                         System.Threading.Thread.Sleep(500);

@@ -58,7 +58,6 @@ namespace SydeDex
                     Myself.thocbocCounter = 0;
                     return;
                 }
-                vStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 
                 if (MyBoc.AllBocs.Count <= 0)
                 {
@@ -217,34 +216,34 @@ namespace SydeDex
 
                         var moveStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
                         bool AreWeArrive = false;
-                        // GaxiGo holds the current value from GA.CalculateDistance between bag and
+                        // bocDistance holds the current value from GA.CalculateDistance between bag and
                         // character and is refreshed inside the loops below.
-                        var GaxiGo = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
+                        var bocDistance = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
                         // timeoutMs is the timeout in milliseconds, measured from moveStamp.
                         var timeoutMs = 2500;
                         if (LoaiBoc == 5000)
                         {
                             // When the bag is far, the approach loop gets 700 ms per whole unit of
-                            // GaxiGo plus WaitTime. For example, GaxiGo 12.7 on a minimized client
+                            // bocDistance plus WaitTime. For example, bocDistance 12.7 on a minimized client
                             // gives 700*12 + 2500 = 10900 ms.
-                            if (GaxiGo > vBanKinh)
+                            if (bocDistance > vBanKinh)
                             {
-                                timeoutMs = 700 * (int)GaxiGo + WaitTime;
+                                timeoutMs = 700 * (int)bocDistance + WaitTime;
                                 // Each 200 ms step sends a move and, unless ActionStatus is 2, an
                                 // open call. The loop leaves once within 3, when beyond
                                 // numBanKinhNhat, or when the budget runs out. moveStamp is pushed
                                 // forward while ActionStatus is 7 or 5, so time in those states
                                 // does not count toward the budget.
-                                while (GaxiGo > 3)
+                                while (bocDistance > 3)
                                 {
                                     if (Myself.ActionStatus == 7 || Myself.ActionStatus == 5)
                                     {
                                         moveStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
                                     }
-                                    GaxiGo = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
+                                    bocDistance = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
                                     if (GA.isVipMember() && Settings.cboxTNRunOnly)
-                                        GA.WriteUserLog("Move To: {0} - x:{1} - y:{2} - d:{3}", this, new object[] { NearestBoc.BocID, (int)NearestBoc.PosX, (int)NearestBoc.PosY, (int)GaxiGo });
-                                    if (GaxiGo > Settings.numBanKinhNhat)
+                                        GA.WriteUserLog("Move To: {0} - x:{1} - y:{2} - d:{3}", this, new object[] { NearestBoc.BocID, (int)NearestBoc.PosX, (int)NearestBoc.PosY, (int)bocDistance });
+                                    if (bocDistance > Settings.numBanKinhNhat)
                                         break;
                                     CallMoveFlashPos((int)NearestBoc.PosX, (int)NearestBoc.PosY);
                                     if (Myself.ActionStatus != 2)
@@ -266,33 +265,33 @@ namespace SydeDex
                                 // distance: up to 3 gives 2500, up to 6 gives 5000, and beyond
                                 // that 700 per whole unit. For example, 8.4 with WaitTime 0 gives
                                 // 5600 ms.
-                                if (GaxiGo <= 3)
+                                if (bocDistance <= 3)
                                 {
                                     timeoutMs = 2500 + WaitTime;
                                 }
-                                else if (GaxiGo <= 6)
+                                else if (bocDistance <= 6)
                                 {
                                     timeoutMs = 5000 + WaitTime;
                                 }
                                 else
                                 {
-                                    timeoutMs = 700 * (int)GaxiGo + WaitTime;
+                                    timeoutMs = 700 * (int)bocDistance + WaitTime;
                                 }
                             }
 
-                            // Each iteration needs GaxiGo within vBanKinh, or the loop ends
+                            // Each iteration needs bocDistance within vBanKinh, or the loop ends
                             // without arriving. Within range it sends open requests, may attack
                             // nearby monsters, and checks whether the bag window shows.
                             while (!AreWeArrive)
                             {
-                                if (GaxiGo <= vBanKinh)
+                                if (bocDistance <= vBanKinh)
                                 {
                                     // NhatBocStatusStamp is refreshed on every iteration while the
                                     // character waits at the bag.
                                     Myself.NhatBocStatusStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 
-                                    GaxiGo = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
-                                    if (GaxiGo > Settings.numBanKinhNhat)
+                                    bocDistance = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
+                                    if (bocDistance > Settings.numBanKinhNhat)
                                         break;
 
                                     // Open requests go out only while thocbocCounter is at most 1.
@@ -306,7 +305,7 @@ namespace SydeDex
                                         // only CallThocBocFunc is used.
                                         if (Myself.BocShow == 0)
                                         {
-                                            if (GaxiGo <= 2)
+                                            if (bocDistance <= 2)
                                             {
                                                 if (thocbocFlag == 0)
                                                 {
@@ -331,7 +330,7 @@ namespace SydeDex
                                                     moveStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
                                                 }
                                                 if (GA.isVipMember() && Settings.cboxTNRunOnly)
-                                                    GA.WriteUserLog("Bọc 0 func: {0} - x:{1} - y:{2} - d:{3}", this, new object[] { NearestBoc.BocID, (int)NearestBoc.PosX, (int)NearestBoc.PosY, (int)GaxiGo });
+                                                    GA.WriteUserLog("Bọc 0 func: {0} - x:{1} - y:{2} - d:{3}", this, new object[] { NearestBoc.BocID, (int)NearestBoc.PosX, (int)NearestBoc.PosY, (int)bocDistance });
                                                 CallThocBocFunc(NearestBoc.BocID);
                                             }
                                             // thocbocCounter set to 1 marks that an open was just
@@ -348,7 +347,7 @@ namespace SydeDex
                                             // is set so that arrival waits for BocShowID to match.
                                             if (Myself.BocShowID != NearestBoc.BocID)
                                             {
-                                                if (GaxiGo <= 2)
+                                                if (bocDistance <= 2)
                                                 {
                                                     if (thocbocFlag == 0)
                                                     {
@@ -380,7 +379,7 @@ namespace SydeDex
                                         }
                                     }
                                     if (Myself.ActionStatus == 2 && GA.isVipMember() && Settings.cboxTNRunOnly)
-                                        GA.WriteUserLog("Going To: {0} - x:{1} - y:{2} - d:{3}", this, new object[] { NearestBoc.BocID, (int)NearestBoc.PosX, (int)NearestBoc.PosY, (int)GaxiGo });
+                                        GA.WriteUserLog("Going To: {0} - x:{1} - y:{2} - d:{3}", this, new object[] { NearestBoc.BocID, (int)NearestBoc.PosX, (int)NearestBoc.PosY, (int)bocDistance });
                                     // thocbocCounter moves from 1 to 2 once ActionStatus reports 2
                                     // after an open call, which pauses further opens. Back within
                                     // 2.5, it drops to 1 and opens resume.
@@ -388,7 +387,7 @@ namespace SydeDex
                                     {
                                         Myself.thocbocCounter = 2;
                                     }
-                                    if (Myself.thocbocCounter >= 2 && GaxiGo < 2.5)
+                                    if (Myself.thocbocCounter >= 2 && bocDistance < 2.5)
                                         Myself.thocbocCounter = 1;
                                     // A bag marked IsQuaXa with a stamp is abandoned here, and the
                                     // search skips it for the next 5000 ms.
@@ -419,7 +418,7 @@ namespace SydeDex
                                     {
                                         lootingRange = 3;
                                     }
-                                    if (GaxiGo <= lootingRange && !Myself.IsXayDung && !Myself.IsTrungAc && !Myself.IsLuyenKim)
+                                    if (bocDistance <= lootingRange && !Myself.IsXayDung && !Myself.IsTrungAc && !Myself.IsLuyenKim)
                                     {
                                         if (checkRange)
                                         {
@@ -429,8 +428,8 @@ namespace SydeDex
                                                 // Random.Next(1000, 2000) excludes its upper bound,
                                                 // so the delay is 1000 to 1999 ms.
                                                 Random random = new Random();
-                                                int xRange = random.Next(1000, 2000);
-                                                System.Threading.Thread.Sleep(xRange);
+                                                int delayMs = random.Next(1000, 2000);
+                                                System.Threading.Thread.Sleep(delayMs);
                                             }
                                             
                                             // The stamp is set on the first attack-eligible
@@ -550,22 +549,22 @@ namespace SydeDex
                                     break;
                                 // When the opening phase exceeds its budget, a recovery loop takes
                                 // over with three times WaitTime added to the budget. For example,
-                                // minimized with GaxiGo 2 gives 2500 + 7500 = 10000 ms.
+                                // minimized with bocDistance 2 gives 2500 + 7500 = 10000 ms.
                                 if ((frmLogin.GlobalTimer.ElapsedMilliseconds - moveStamp) >= timeoutMs && moveStamp != 0)
                                 {
                                     long stamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 
-                                    if (GaxiGo <= 3)
+                                    if (bocDistance <= 3)
                                     {
                                         timeoutMs = 2500 + (WaitTime * 3);
                                     }
-                                    else if (GaxiGo <= 6)
+                                    else if (bocDistance <= 6)
                                     {
                                         timeoutMs = 5000 + (WaitTime * 3);
                                     }
                                     else
                                     {
-                                        timeoutMs = 700 * (int)GaxiGo + (WaitTime * 3);
+                                        timeoutMs = 700 * (int)bocDistance + (WaitTime * 3);
                                     }
 
                                     int count = 0;
@@ -588,8 +587,8 @@ namespace SydeDex
                                         // loop sends its own opens.
                                         Myself.thocbocCounter = 0;
 
-                                        GaxiGo = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
-                                        if (GaxiGo > 2)
+                                        bocDistance = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
+                                        if (bocDistance > 2)
                                         {
                                             CallMoveFlashPos((int)NearestBoc.PosX, (int)NearestBoc.PosY);
                                         }
@@ -659,7 +658,7 @@ namespace SydeDex
                             var collectStamp = 0L;
                             timeoutMs = 12000;
                             CallThocBocFunc(NearestBoc.BocID);
-                            GaxiGo = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
+                            bocDistance = GA.CalculateDistance(NearestBoc.PosX, NearestBoc.PosY, Myself.PosX, Myself.PosY);
                             while (!AreWeArrive)
                             {
                                 System.Threading.Thread.Sleep(400);
@@ -678,7 +677,7 @@ namespace SydeDex
                                 }
                                 // Open requests are sent only while ActionStatus is 0, using the
                                 // same alternation between packet and CallThocBocFunc. The
-                                // alternation needs GaxiGo within 1 when no window shows, and
+                                // alternation needs bocDistance within 1 when no window shows, and
                                 // within 2 when another bag's window is showing.
                                 if (Myself.ActionStatus == 0)
                                 {
@@ -686,7 +685,7 @@ namespace SydeDex
                                     {
                                         if (Myself.BocShow == 0)
                                         {
-                                            if (GaxiGo <= 1)
+                                            if (bocDistance <= 1)
                                             {
                                                 if (thocbocFlag == 0)
                                                 {
@@ -711,7 +710,7 @@ namespace SydeDex
                                         {
                                             if (Myself.BocShowID != NearestBoc.BocID)
                                             {
-                                                if (GaxiGo <= 2)
+                                                if (bocDistance <= 2)
                                                 {
                                                     if (thocbocFlag == 0)
                                                     {
@@ -830,8 +829,8 @@ namespace SydeDex
                         if(GA.isShitMember())
                         {
                             Random random = new Random();
-                            int xRange = random.Next(1000, 2000);
-                            System.Threading.Thread.Sleep(xRange);
+                            int delayMs = random.Next(1000, 2000);
+                            System.Threading.Thread.Sleep(delayMs);
                         }
                         // In ALL mode, up to 21 tries 220 ms apart call CallPickAllItemsList on
                         // the shown bag, and from the seventh try CallPickAllItems is called as

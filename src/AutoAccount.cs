@@ -48,19 +48,19 @@ namespace SydeDex
                 }
                 // Step 0 scans slots 0–29 for item 30000000. A copy with BTDMapID 0 is used and
                 // sets hoiitem, which blocks both decisions below, so the scan repeats next tick.
-                // ht records that at least one copy has a target map.
+                // hasMap records that at least one copy has a target map.
                 if (Myself.QuestStep == 0)
                 {
-                     bool ht = false;
+                     bool hasMap = false;
                     bool hoiitem = false;
                     int bestsrcpos = -1;
                     int bestx = 0;
                     int besty = 0;
-                    // temppos begins at 20, so only targets reached by a path of fewer than 20
+                    // bestPathLen begins at 20, so only targets reached by a path of fewer than 20
                     // entries are taken; a map on the current map forces it to 1, which later
                     // passes the <= 3 test.
-                    int temppos = 20;
-                    int bestmaptdn = 0;
+                    int bestPathLen = 20;
+                    int bestMapID = 0;
                     for (int i = 0; i < 30; i++)
                     {
                         var item = MyInventory.AllItems[i];
@@ -73,13 +73,13 @@ namespace SydeDex
                             }
                             else
                             {
-                                ht = true;
+                                hasMap = true;
                                 // A target on the current map is set up at once and overrides the
                                 // index; if several match, the last slot scanned wins.
                                 if (item.BTDMapID == Myself.MapID)
                                 {
                                     CallSetUpNhiemVuData(item.BTDposX, item.BTDposY, item.BTDMapID);
-                                    temppos = 1;
+                                    bestPathLen = 1;
                                     Myself.NhiemVuItemIndex = i;
 
                                 }
@@ -87,33 +87,33 @@ namespace SydeDex
                                 {
                                     // Among remote targets the shortest path wins; ties keep the
                                     // earlier slot because the comparison is strict. Example:
-                                    // paths of 5 then 2 entries leave temppos 2 and the second
+                                    // paths of 5 then 2 entries leave bestPathLen 2 and the second
                                     // slot chosen.
                                     var path = CalculateBestPath(Myself.MapID, item.BTDMapID);
-                                    if (path != null && path.Count < temppos)
+                                    if (path != null && path.Count < bestPathLen)
                                     {
-                                        temppos = path.Count;
+                                        bestPathLen = path.Count;
                                         bestsrcpos = i;
                                         bestx = item.BTDposX;
                                         besty = item.BTDposY;
-                                        bestmaptdn = item.BTDMapID;
+                                        bestMapID = item.BTDMapID;
                                     }
                                 }
                             }
                         }
                     }
-                    if (ht && !hoiitem)
+                    if (hasMap && !hoiitem)
                     {
                         // The best remote target is applied only when no index has been chosen
                         // yet, so a choice made on an earlier tick is kept.
                         if (Myself.NhiemVuItemIndex < 0 && bestsrcpos >= 0)
                         {
-                            CallSetUpNhiemVuData(bestx, besty, bestmaptdn);
+                            CallSetUpNhiemVuData(bestx, besty, bestMapID);
                             Myself.NhiemVuItemIndex = bestsrcpos;
                         }
                         // Continues only if the target is within 3 path entries or the character
                         // is in a city; otherwise CallPhuOrGoHome is issued again on every tick.
-                        if ((temppos <= 3 || IsInCity()) && Myself.NhiemVuItemIndex >= 0)
+                        if ((bestPathLen <= 3 || IsInCity()) && Myself.NhiemVuItemIndex >= 0)
                         {
                             Myself.QuestStep = 1;
                         }
@@ -124,7 +124,7 @@ namespace SydeDex
                     }
                     // With no usable map, the character is sent home first and the routine and AI
                     // are switched off only once IsInCity is true.
-                    if (!ht && !hoiitem)
+                    if (!hasMap && !hoiitem)
                     {
                         if (!IsInCity())
                         {
@@ -144,8 +144,7 @@ namespace SydeDex
                 {
                     if (IsInCity())
                     {
-                        bool ok = ForceHoiMau(false);
-                        if (ok) Myself.QuestStep += 1;
+                        if (ForceHoiMau(false)) Myself.QuestStep += 1;
                     }
                     else Myself.QuestStep += 1;
                 }
@@ -153,11 +152,9 @@ namespace SydeDex
                 {
                     // With cboxBTDXaPhu set, DiXaPhu must return true before walking starts;
                     // GoToMyPos is called every tick until it returns true.
-                    bool p1 = (!Settings.cboxBTDXaPhu || DiXaPhu(Myself.NhiemVuMapID));
-                    if (p1)
+                    if (!Settings.cboxBTDXaPhu || DiXaPhu(Myself.NhiemVuMapID))
                     {
-                        bool ok = GoToMyPos(Myself.NhiemVuPosX, Myself.NhiemVuPosY, Myself.NhiemVuMapID);
-                        if (ok) Myself.QuestStep += 1;
+                        if (GoToMyPos(Myself.NhiemVuPosX, Myself.NhiemVuPosY, Myself.NhiemVuMapID)) Myself.QuestStep += 1;
                     }
                 }
                 // Step 3 uses actionFlag as a sub-state: 0 splits a stack in slots 0–29, 1 splits
@@ -165,26 +162,26 @@ namespace SydeDex
                 // whether the halves are filled far enough.
                 if (Myself.QuestStep == 3)
                 {
-                    int index = 1, num = -1;
+                    int bestCount = 1, bestSlot = -1;
                     if (Myself.actionFlag == 0)
                     {
                         for (int i = 0; i < 30; i++)
                         {
                             var item = MyInventory.AllItems[i];
                             // Keeps the largest stack of 2 to 250 items and stops at the first
-                            // stack reaching 20; the name test adds nothing, since index >= 20
+                            // stack reaching 20; the name test adds nothing, since bestCount >= 20
                             // already covers it. Example: stacks of 5, 30, 50 stop at 30, and the
                             // 50 is never seen.
-                            if (item.ItemCount > 1 && item.ItemCount > index && item.ItemCount <= 250)
+                            if (item.ItemCount > 1 && item.ItemCount > bestCount && item.ItemCount <= 250)
                             {
-                                index = item.ItemCount;
-                                num = i;
+                                bestCount = item.ItemCount;
+                                bestSlot = i;
                                 if ((item.ItemName.ToLower().Contains("đạo cụ trân thú") || item.ItemName.ToLower().Contains("dược phẩm") || item.ItemName.ToLower().Contains("thực phẩm")) && item.ItemCount >= 20 ||
-                                    index >= 20)
+                                    bestCount >= 20)
                                     break;
                             }
                         }
-                        if (num < 0)
+                        if (bestSlot < 0)
                         {
                             GA.WriteUserLog(frmMain.langNotFoundChiaNho2, this);
                             Myself.isDaoBTD = false;
@@ -196,9 +193,9 @@ namespace SydeDex
                         // Myself.EventString is polled: "PCTB" disables the routine, "KTPC"
                         // advances actionFlag and clears the string. If neither appears,
                         // actionFlag stays 0 and the search repeats next tick.
-                        for (int i = 0; i < index; i++)
+                        for (int i = 0; i < bestCount; i++)
                         {
-                            CallSplitItemPacket(num, 1);
+                            CallSplitItemPacket(bestSlot, 1);
                             System.Threading.Thread.Sleep(100);
                             if (Myself.EventString == "PCTB")
                             {
@@ -217,30 +214,30 @@ namespace SydeDex
                     }
                     if (Myself.actionFlag == 1)
                     {
-                        index = 1; num = -1;
+                        bestCount = 1; bestSlot = -1;
                         // Same split search over slots 30–59, but with no 250 upper limit; the
-                        // test for item 20502009 is again covered by index >= 20.
+                        // test for item 20502009 is again covered by bestCount >= 20.
                         for (int i = 30; i < 60; i++)
                         {
                             var item = MyInventory.AllItems[i];
-                            if (item.ItemCount > 1 && item.ItemCount > index)
+                            if (item.ItemCount > 1 && item.ItemCount > bestCount)
                             {
-                                index = item.ItemCount;
-                                num = i;
-                                if (item.ItemID == 20502009 && item.ItemCount >= 20 || index >= 20)
+                                bestCount = item.ItemCount;
+                                bestSlot = i;
+                                if (item.ItemID == 20502009 && item.ItemCount >= 20 || bestCount >= 20)
                                     break;
                             }
                         }
-                        if (num < 0)
+                        if (bestSlot < 0)
                         {
                             GA.WriteUserLog(frmMain.langNotFoundChiaNho4, this);
                             Myself.isDaoBTD = false;
                             IsAIEnabled = false;
                             return;
                         }
-                        for (int i = 0; i < index; i++)
+                        for (int i = 0; i < bestCount; i++)
                         {
-                            CallSplitItemPacket(num, 1);
+                            CallSplitItemPacket(bestSlot, 1);
                             System.Threading.Thread.Sleep(100);
                             if (Myself.EventString == "PCTB")
                             {
@@ -477,17 +474,16 @@ namespace SydeDex
                     if (GA.IsInPhuBan(Myself.MapID, this))
                     {
                         if (Myself.HorseType == -1) { CallTangHinh(); Thread.Sleep(500); CallLenNgua(); }
-                        bool ok = GoToMyPos(48, 30, Myself.MapID);
-                        if (ok)
+                        if (GoToMyPos(48, 30, Myself.MapID))
                         {
-                            int index = 0;
-                            SearchItemIventory(ref index, 20309009, "chìa khóa");
+                            int keyCount = 0;
+                            SearchItemIventory(ref keyCount, 20309009, "chìa khóa");
                             // With 6 or more keys a balloon is shown on every tick. When
                             // cboxTNAlert is set, EventStamp holds the first alert time, the game
                             // window is raised and event.wav is played, with playback errors
                             // ignored. The routine waits 60000 ms before actionFlag becomes 1;
                             // without the alert it proceeds at once.
-                            if (index >= 6)
+                            if (keyCount >= 6)
                             {
                                 if (Settings.cboxTNAlert)
                                 {
