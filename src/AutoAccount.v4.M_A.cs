@@ -49,7 +49,7 @@ namespace SydeDex
                 int npcPosX = 140;
                 int npcPosY = 196;
                 int npcMapID = 2;
-                int npcMenuID1 = 157;
+                int npcID = 157;
                 //NPC
                 int npcMenuID2 = 202;
                 int npcMenuIndex2 = 200;
@@ -64,9 +64,9 @@ namespace SydeDex
                     {
                         // The first call with menu and index 0 opens the NPC. The second call
                         // picks entry 200 of menu 202 after a 500 ms pause.
-                        CallTalkNPC(0, 0, npcMenuID1);
+                        CallTalkNPC(0, 0, npcID);
                         System.Threading.Thread.Sleep(500);
-                        CallTalkNPC(npcMenuID2, npcMenuIndex2, npcMenuID1);
+                        CallTalkNPC(npcMenuID2, npcMenuIndex2, npcID);
                         //---------------NPC chat
                         string diemthanhcongpacket = "TDTC";
                         // On success the packet message is reset so the next attempt waits for a
@@ -120,7 +120,7 @@ namespace SydeDex
                 int npcPosX = 137;
                 int npcPosY = 196;
                 int npcMapID = 2;
-                int npcMenuID1 = 90;
+                int npcID = 90;
                 //NPC
                 int npcMenuID2 = 169;
                 int npcMenuIndex2 = 30;
@@ -130,14 +130,14 @@ namespace SydeDex
                 {
                     if (Myself.QuestStep == 0)
                     {
-                        CallTalkNPC(0, 0, npcMenuID1);
+                        CallTalkNPC(0, 0, npcID);
                         // Polls isQuestFrameShow every 200 ms. The loop breaks on the first check
                         // after 2000 ms, so the wait can last about 2.2 s.
-                        long mytime = frmLogin.GlobalTimer.ElapsedMilliseconds;
+                        long frameWaitStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
                         while (Myself.isQuestFrameShow == 0)
                         {
                             System.Threading.Thread.Sleep(200);
-                            if (frmLogin.GlobalTimer.ElapsedMilliseconds - mytime > 2000) break;
+                            if (frmLogin.GlobalTimer.ElapsedMilliseconds - frameWaitStamp > 2000) break;
                         }
                         // The menu entries are sent only if the frame reported 1. If it did not,
                         // no entry is picked, but the code still sleeps and goes on to
@@ -146,9 +146,9 @@ namespace SydeDex
                         {
                             // Picks entry 30 of menu 169 first, then after 500 ms the
                             // mode-dependent entry (12 or 13) of the same menu.
-                            CallTalkNPC(npcMenuID2, npcMenuIndex2, npcMenuID1);
+                            CallTalkNPC(npcMenuID2, npcMenuIndex2, npcID);
                             System.Threading.Thread.Sleep(500);
-                            CallTalkNPC(npcMenuID2, npcMenuIndex3, npcMenuID1);
+                            CallTalkNPC(npcMenuID2, npcMenuIndex3, npcID);
                         }
                         System.Threading.Thread.Sleep(500);
                         //---------------NPC chat
@@ -195,7 +195,7 @@ namespace SydeDex
             int npcPosX = 157;
             int npcPosY = 169;
             int npcMapID = 2;
-            int npcMenuID1 = 143;
+            int npcID = 143;
             //NPC
             int npcMenuID2 = 2084;
             int npcMenuIndex2 = 2002;
@@ -208,14 +208,14 @@ namespace SydeDex
             bool isNearQuestPoint = GoToMyPos(npcPosX, npcPosY, npcMapID);
             if (isNearQuestPoint)
             {
-                CallTalkNPC(0, 0, npcMenuID1);
-                long mytime = frmLogin.GlobalTimer.ElapsedMilliseconds;
+                CallTalkNPC(0, 0, npcID);
+                long frameWaitStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
                 // The same frame poll as in NhiemVuDoiLinhHonToaiPhien, checked every 200 ms and
                 // giving up after a little over 2 s.
                 while (Myself.isQuestFrameShow == 0)
                 {
                     System.Threading.Thread.Sleep(200);
-                    if (frmLogin.GlobalTimer.ElapsedMilliseconds - mytime > 2000) break;
+                    if (frmLogin.GlobalTimer.ElapsedMilliseconds - frameWaitStamp > 2000) break;
                 }
                 if (Myself.isQuestFrameShow == 1)
                 {
@@ -225,13 +225,13 @@ namespace SydeDex
                     {
                         System.Threading.Thread.Sleep(1000);
                     }
-                    CallTalkNPC(npcMenuID2, npcMenuIndex2, npcMenuID1);
+                    CallTalkNPC(npcMenuID2, npcMenuIndex2, npcID);
                     // Only modes 0 and 1 need a second selection. Modes 2 and 3 finish with the
                     // one entry above.
                     if (mode <= 1)
                     {
                         System.Threading.Thread.Sleep(500);                    
-                        CallTalkNPC(npcMenuID2, npcMenuIndex3, npcMenuID1);
+                        CallTalkNPC(npcMenuID2, npcMenuIndex3, npcID);
                     }
                 }
                 // Mode 3 waits 250 ms before listening for the result, and every other mode waits
@@ -306,7 +306,7 @@ namespace SydeDex
                     int questPosX = 193;
                     int questPosY = 224;
                     int questMapID = 186;
-                    int menuID1 = 56;
+                    int npcID = 56;
                     int menuID2 = MyFlag.menuPMP;
                     int menuIndex2 = 1;
 
@@ -339,9 +339,9 @@ namespace SydeDex
                         // sequence is 1 → 2 → 3 → 0 and the talk comes two calls later.
                         if (Myself.talkCounter == 0)
                         {
-                            CallTalkNPC(0, 0, menuID1);             //first click
+                            CallTalkNPC(0, 0, npcID);             //first click
                             System.Threading.Thread.Sleep(500);
-                            CallTalkNPC(menuID2, menuIndex2, menuID1);  // truong menu, hang, npc
+                            CallTalkNPC(menuID2, menuIndex2, npcID);  // truong menu, hang, npc
                             System.Threading.Thread.Sleep(500);
                         }
                         else
@@ -365,11 +365,11 @@ namespace SydeDex
                 }
                 if (GA.IsInPhuBan(Myself.MapID, this))    //Check xem có ở trong phụ bản không ?
                 {
-                    int MAPID = 1150;
+                    int mapID = 1150;
                     // Loadphubanpp and CalcNearPoint must run before the route is indexed below.
                     // The indexing assumes the route holds an entry at InPathPointIndex, at least
                     // up to index 13 once point 13 is used.
-                    Loadphubanpp(MAPID);
+                    Loadphubanpp(mapID);
 
                     CalcNearPoint();
 
@@ -436,8 +436,8 @@ namespace SydeDex
                                     MyFlag.seenTangThoCongStamp = 0;
                                 }
                                 string npcname = "Bích lân cương thi";
-                                QuaiIndividual thinpc = SearchNPCByName(npcname);
-                                if (thinpc != null)
+                                QuaiIndividual namedNPC = SearchNPCByName(npcname);
+                                if (namedNPC != null)
                                 {
                                     // Each call that still finds the named NPC adds 1. Example:
                                     // flag 1 jumps to 5 and, with the NPC gone, drops to 0 and
@@ -447,7 +447,7 @@ namespace SydeDex
                                 }
                                 // Release needs both the NPC gone and a flag of 4 or more. Below
                                 // 30 s with no jump, the flag stays low and the point stays held.
-                                if (thinpc == null && MyFlag.phubanFlag >= 4)
+                                if (namedNPC == null && MyFlag.phubanFlag >= 4)
                                 {
                                     MyFlag.phubanFlag = 0;
                                     MyFlag.seenTangThoCongStamp = 0;
@@ -512,18 +512,18 @@ namespace SydeDex
                                 AttackQuai(3000);
                             }
                             string npcname = "Nhậm Bình Sinh";
-                            QuaiIndividual thinpc = SearchNPCByName(npcname);
+                            QuaiIndividual namedNPC = SearchNPCByName(npcname);
                             bool clearflag = false;
 
-                            if (thinpc != null)
+                            if (namedNPC != null)
                             {
                                 MyFlag.phubanFlag++;
-                                if (thinpc.HPPercent == 0)
+                                if (namedNPC.HPPercent == 0)
                                 {
                                     clearflag = true;
                                 }
                             }
-                            if (thinpc == null && MyFlag.phubanFlag >= 3)   //đủ thời gian đánh
+                            if (namedNPC == null && MyFlag.phubanFlag >= 3)   //đủ thời gian đánh
                             {
                                 clearflag = true;
                             }                            
@@ -590,13 +590,13 @@ namespace SydeDex
                             // Version 3 spells the name with the accent mark placed on a different
                             // letter, so both spellings must match the game's text exactly.
                             if (Target.VersionNum == 3) npcname = "Lý Thu Thuỷ";
-                            QuaiIndividual thinpc = SearchNPCByName(npcname);
+                            QuaiIndividual namedNPC = SearchNPCByName(npcname);
                             bool clearflag = false;
 
-                            if (thinpc != null)
+                            if (namedNPC != null)
                             {
                                 MyFlag.phubanFlag++;
-                                if (thinpc.HPPercent == 0)
+                                if (namedNPC.HPPercent == 0)
                                 {
                                     clearflag = true;
                                 }
@@ -604,7 +604,7 @@ namespace SydeDex
                             // With the NPC absent the party is gathered every call. Clearing then
                             // also needs phubanFlag of 3 or more, a true CheckMemberDistance(6,
                             // false), and a second search that still finds nothing.
-                            if (thinpc == null)    //Quá thời gian đánh || die
+                            if (namedNPC == null)    //Quá thời gian đánh || die
                             {
                                 GA.TrieuTapCaNhom(this, true, true);
                                 if (MyFlag.phubanFlag >= 3)
@@ -748,7 +748,7 @@ namespace SydeDex
                     // left phubanFlag above 0.
                     if (MyFlag.phubanFlag <= 0)
                     {
-                        PhuBanYTO(MAPID);
+                        PhuBanYTO(mapID);
                     }
                 }
             }
@@ -774,17 +774,17 @@ namespace SydeDex
                 }
             }
             string npcname = NPCNhiemVu[npcIndex].name;
-            QuaiIndividual thinpc = SearchNPCByName(npcname);
-            if (thinpc != null)
+            QuaiIndividual questNPC = SearchNPCByName(npcname);
+            if (questNPC != null)
             {
                 // Talking happens only when HP is exactly 100, so once the NPC has taken damage
                 // the menus are not sent again.
-                if (thinpc.HPPercent == 100)     // ckeck luon HP =100
+                if (questNPC.HPPercent == 100)     // ckeck luon HP =100
                 {
-                    int thinpcid = thinpc.ID;
-                    CallTalkNPC(0, 0, thinpcid , false , true);     //first click
+                    int npcID = questNPC.ID;
+                    CallTalkNPC(0, 0, npcID , false , true);     //first click
                     System.Threading.Thread.Sleep(delay1);
-                    CallTalkNPC(NPCNhiemVu[npcIndex].menuID, NPCNhiemVu[npcIndex].menuIndex, thinpcid, false, true);  // truong menu, hang, npcid, ignore
+                    CallTalkNPC(NPCNhiemVu[npcIndex].menuID, NPCNhiemVu[npcIndex].menuIndex, npcID, false, true);  // truong menu, hang, npcid, ignore
                     // Waits 1400 ms, double delay1, after the menu pick before any extra step.
                     System.Threading.Thread.Sleep(delay1 + delay1);
                     if (menuIndex2 > -1)
@@ -796,10 +796,10 @@ namespace SydeDex
                         if (nvMenuID == 402288)
                         {
                             nvMenuID = 402276;
-                            CallTalkNPC(nvMenuID, NPCNhiemVu[npcIndex].menuIndex, thinpcid, false, true);  // truong menu, hang, npcid, ignore
+                            CallTalkNPC(nvMenuID, NPCNhiemVu[npcIndex].menuIndex, npcID, false, true);  // truong menu, hang, npcid, ignore
                             System.Threading.Thread.Sleep(delay1 + delay1);
                         }
-                        CallTalkNPC(menuID2, menuIndex2, thinpcid, false, false);
+                        CallTalkNPC(menuID2, menuIndex2, npcID, false, false);
                         System.Threading.Thread.Sleep(delay1);
                     }
                 }
@@ -810,14 +810,14 @@ namespace SydeDex
             }
             // Clearing is judged from the object found before the attack, and only its HPPercent
             // of 0 counts here.
-            if (thinpc != null)
+            if (questNPC != null)
             {
-                if (thinpc.HPPercent == 0)
+                if (questNPC.HPPercent == 0)
                 {
                     clearflag = true;
                 }
             }
-            if (thinpc == null)
+            if (questNPC == null)
             {
                 double dis = GA.CalculateDistance(Myself.PosX, Myself.PosY, NPCNhiemVu[npcIndex].posX, NPCNhiemVu[npcIndex].posY);
                 // Near the stored position with attack on, it attacks six more times 300 ms apart,
@@ -866,7 +866,7 @@ namespace SydeDex
                 int questPosX = 162;
                 int questPosY = 75;
                 int questMapID = 186;
-                int menuID1 = 70;
+                int npcID = 70;
                 int menuID2 = 808039;
                 int menuIndex = 1;
                 MyFlag.tempStamp = 0;
@@ -879,7 +879,7 @@ namespace SydeDex
                     //NPC thai hu thanh
                     if (Myself.talkCounter == 0)    //Chat mua
                     {
-                        CallTalkNPC(0, 0, menuID1);            //first click
+                        CallTalkNPC(0, 0, npcID);            //first click
                         // Waits for the quest frame before sending menu entries.
                         waitQuestFrameShow();
                         // When GA.CheckGameVersion returns 356 the dialogue has two levels: index
@@ -887,16 +887,16 @@ namespace SydeDex
                         // and 3 s). Every other result sends one entry and waits 500 ms.
                         if (GA.CheckGameVersion(Target.VersionNum) == 356)
                         {
-                            CallTalkNPC(menuID2, menuIndex, menuID1);  // truong menu, hang, npc
+                            CallTalkNPC(menuID2, menuIndex, npcID);  // truong menu, hang, npc
                             System.Threading.Thread.Sleep(1500);
                             menuIndex = 11;
                             if (Settings.cboxLLTBNhanh) menuIndex = 12;
-                            CallTalkNPC(menuID2, menuIndex, menuID1);  // truong menu, hang, npc
+                            CallTalkNPC(menuID2, menuIndex, npcID);  // truong menu, hang, npc
                             System.Threading.Thread.Sleep(3000);
                         }
                         else
                         {
-                            CallTalkNPC(menuID2, menuIndex, menuID1);  // truong menu, hang, npc
+                            CallTalkNPC(menuID2, menuIndex, npcID);  // truong menu, hang, npc
                             System.Threading.Thread.Sleep(500);
                         }
                     }
@@ -1012,13 +1012,13 @@ namespace SydeDex
                     int questPosX = 342;
                     int questPosY = 311;
                     int questMapID = 1;
-                    int npcMenu = 121;       // đ click 121 thằng ông già
+                    int npcID = 121;       // đ click 121 thằng ông già
                     // Version 3 uses its own position and NPC id for the first quest giver.
                     if (Target.VersionNum == 3)    //YSL
                     {
                         questPosX = 339;
                         questPosY = 310;
-                        npcMenu = 93;
+                        npcID = 93;
                     }
                     // Sent on every step-0 call, before the walk toward the quest giver.
                     GA.PartyDoSomething(this, true, 8, 1, -1, 0);   // idol follow
@@ -1033,9 +1033,9 @@ namespace SydeDex
                         {
                             if (Myself.talkCounter == 0)
                             {
-                                CallTalkNPC(0, 0, npcMenu);             //first click
+                                CallTalkNPC(0, 0, npcID);             //first click
                                 System.Threading.Thread.Sleep(700);
-                                CallTalkNPC(packetID, optionIndex, npcMenu);
+                                CallTalkNPC(packetID, optionIndex, npcID);
                                 System.Threading.Thread.Sleep(700);
                                 // Both messages are checked one after the other. "CNNV" calls
                                 // CallNhanNhiemVu, and "DNTL" passes the same dialogue to the
@@ -1047,7 +1047,7 @@ namespace SydeDex
                                 }
                                 if (Myself.PacketMsg == "DNTL")
                                 {
-                                    GA.PartyTalkNPC(this, npcMenu, packetID, optionIndex, true, 1);
+                                    GA.PartyTalkNPC(this, npcID, packetID, optionIndex, true, 1);
                                     ResetPacketMsg();
                                     Myself.QuestStep++;
                                 }
@@ -1090,7 +1090,7 @@ namespace SydeDex
                     int questPosX = 66;
                     int questPosY = 77;
                     int questMapID = 4;       
-                    int npcMenu = 13;        // click đ
+                    int npcID = 13;        // click đ
                     packetID = 232002;
                     GA.PartyDoSomething(this, true, 8, -1, 0 , 0);  // idol follow
                     bool isNearQuestPoint = TrieuTapToQuestPoint(questPosX, questPosY, questMapID);
@@ -1098,9 +1098,9 @@ namespace SydeDex
                     {
                         if (Myself.talkCounter == 0)
                         {
-                            CallTalkNPC(0, 0, npcMenu);             //first click
+                            CallTalkNPC(0, 0, npcID);             //first click
                             System.Threading.Thread.Sleep(700);
-                            CallTalkNPC(packetID, optionIndex, npcMenu);
+                            CallTalkNPC(packetID, optionIndex, npcID);
                             System.Threading.Thread.Sleep(700);
                             CallNhanNhiemVu();
                             System.Threading.Thread.Sleep(700);
@@ -1122,8 +1122,8 @@ namespace SydeDex
                 // first quest giver.
                 Myself.QuestStep = 0;
 
-                int MAPID = 1160;
-                Loadphubanpp(MAPID);
+                int mapID = 1160;
+                Loadphubanpp(mapID);
 
                 CalcNearPoint();
 
@@ -1140,7 +1140,7 @@ namespace SydeDex
                     System.Threading.Thread.Sleep(3000);
                 }
                 // Still runs on the ending call, by then with the index back at 0.
-                PhuBanYTO(MAPID);
+                PhuBanYTO(mapID);
             }
         }
         #endregion
