@@ -469,15 +469,15 @@ namespace SydeDex
 										CallInMapMove(Myself.NhiemVuPosX, Myself.NhiemVuPosY, false);
 									}else{
 										bool enoughItems = false;
-										if(MyFlag.tempStamp2 == 0){
-											MyFlag.tempStamp2 = frmLogin.GlobalTimer.ElapsedMilliseconds;
+										if(MyFlag.itemCheckStamp == 0){
+											MyFlag.itemCheckStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
 										}
 										
 										// The item count is checked once each time 5 s pass since
-										// tempStamp2 was set. The step advances when slots 60 to
+										// itemCheckStamp was set. The step advances when slots 60 to
 										// 79 hold this item ID with a count of 10 or more.
-										if(frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.tempStamp2 > 5000L){
-											MyFlag.tempStamp2 = 0;
+										if(frmLogin.GlobalTimer.ElapsedMilliseconds - MyFlag.itemCheckStamp > 5000L){
+											MyFlag.itemCheckStamp = 0;
 											for(int i = 60; i < 80; i++){
 												InventoryItem item = MyInventory.AllItems[i];
 												if(item.ItemID == 40004498){

@@ -82,8 +82,8 @@ namespace SydeDex
 		public long seenTangThoCongStamp;
 		/// <summary>A stamp kept by the current routine.</summary>
 		public long tempStamp;
-		/// <summary>A second stamp kept by the current routine.</summary>
-		public long tempStamp2;
+		/// <summary>Start of the 5 s wait between item counts in NhiemVuBachHoaDuyen.</summary>
+		public long itemCheckStamp;
 		/// <summary>Last flower harvest.</summary>
 		public long thuhoachHoaStamp;
 	}
