@@ -596,7 +596,7 @@ namespace SydeDex
 			btnThemSkill.Click += btnThemSkill_Click;
 			btnThemSkillBuff.Click += btnThemSkill_Click;
 			btnThemSkillPK.Click += btnThemSkill_Click;
-			// frmMain.2.cs
+			// frmMain.DuaHauAcTac.cs
 			btnDuaHauStart.Click += btnDuaHauStart_Click;
 			btnSearchNPC.Click += btnSearchNPC_Click;
 			cboxNMPKBuff.CheckedChanged += cboxNMPKBuff_CheckedChanged;
@@ -644,7 +644,7 @@ namespace SydeDex
 			rdioDanhTheoKey.CheckedChanged += rdioDanhTheoKey_CheckedChanged;
 			triệuTậpCảNhómToolStripMenuItem.Click += triệuTậpCảNhómToolStripMenuItem_Click;
 			buộcĐiTheoKeyToolStripMenuItem.Click += buộcĐiTheoKeyToolStripMenuItem_Click;
-			// frmMain.3.cs
+			// frmMain.PhuBan.cs
 			cboxIsPHLM.CheckedChanged += cboxIsPHLM_CheckedChanged;
 			cboxPhuBanTuyChinh.CheckedChanged += cboxPhuBanTuyChinh_CheckedChanged;
 			btnPhuBanOpen.Click += btnPhuBanOpen_Click;
@@ -681,7 +681,7 @@ namespace SydeDex
 			cboxDongMon.CheckedChanged += cboxDongMon_CheckedChanged;
 			dùngKinhMạchNghịchHànhToolStripMenuItem.Click += dùngKinhMạchNghịchHànhToolStripMenuItem_Click;
 			btnCheDoSettings.Click += btnCheDoSettings_Click;
-			// frmMain.4.cs
+			// frmMain.GiaHan.cs
 			cboxThuHoach.CheckedChanged += cboxThuHoach_CheckedChanged;
 			làmMớiPathpointsToolStripMenuItem.Click += làmMớiPathpointsToolStripMenuItem_Click;
 			cboxHongQPT.CheckedChanged += cboxHongQPT_CheckedChanged;
@@ -717,7 +717,7 @@ namespace SydeDex
 			cboxChoParty.CheckedChanged += cboxChoParty_CheckedChanged;
 			cboItemMua.SelectedIndexChanged += cboItemMua_SelectedIndexChanged;
 			tựĐăngNhậpToolStripMenuItem.DropDownOpened += tựĐăngNhậpToolStripMenuItem_DropDownOpened;
-			// frmMain.5.cs (gLoginMenuItem_Click goes on the profile items frmMain.4.cs adds)
+			// frmMain.Menu.cs (gLoginMenuItem_Click goes on the profile items frmMain.GiaHan.cs adds)
 			cboLocDuoc.SelectedIndexChanged += cboLocDuoc_SelectedIndexChanged;
 			numItemMua.ValueChanged += numItemMua_ValueChanged;
 			btnItemUse.Click += btnItemUse_Click;
@@ -770,10 +770,10 @@ namespace SydeDex
 			timeẨnGameToolStripMenuItem.Click += timeẨnGameToolStripMenuItem_Click;
 			btnBuyHour.Click += btnBuyHour_Click;
 			tựĐăngNhậpToolStripMenuItem.Click += tựĐăngNhậpToolStripMenuItem_Click;
-			// Q1 / Q2 toggles (frmMain.7.cs) and the skill lists' keys.
+			// Q1 / Q2 toggles (frmMain.NhiemVu.cs) and the skill lists' keys.
 			cboxIsQ1.CheckedChanged += cboxIsQ1_CheckedChanged;
 			cboxIsQ2.CheckedChanged += cboxIsQ2_CheckedChanged;
-			// The routines without a toggle of their own (frmMain.7.cs).
+			// The routines without a toggle of their own (frmMain.NhiemVu.cs).
 			foreach (CheckBox cb in new CheckBox[] { cboxIsDaoBTD, cboxIsBachHoaDuyen, cboxIsDoiThoiVang, cboxIsDoiLinhHonToaiPhien, cboxIsDoiPhieuTienVang, cboxIsPMP, cboxIsLLTB, cboxIsThuyLao })
 			{
 				cb.CheckedChanged += cboxNhiemVu_CheckedChanged;

@@ -8,7 +8,7 @@ using Xunit;
 namespace SydeDex.Tests
 {
 	/// <summary>
-	/// The main window's jobs from frmMain.cs and frmMain.2.cs, through the shown window.
+	/// The main window's jobs from frmMain.cs and frmMain.DuaHauAcTac.cs, through the shown window.
 	/// </summary>
 	public class MainWindowTests
 	{

@@ -10,9 +10,9 @@ using Xunit;
 namespace SydeDex.Tests
 {
 	/// <summary>
-	/// The main window's routine toggles, path-point file, feature purchase and dialogs (frmMain.3/.4).
+	/// The main window's routine toggles, path-point file, feature purchase and dialogs (frmMain.PhuBan.cs, frmMain.GiaHan.cs).
 	/// </summary>
-	public class MainWindow2Tests
+	public class MainWindowRoutineTests
 	{
 		const string Game = "{\"ID\":1,\"DatabaseID\":1,\"Name\":\"An\",\"MapID\":5,\"PosX\":12,\"PosY\":24,\"HPPercent\":100}";
 

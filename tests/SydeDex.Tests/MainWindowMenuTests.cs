@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SydeDex.Tests
 {
-	public class MainWindow3Tests
+	public class MainWindowMenuTests
 	{
 		const string TuiDo = "{\"ID\":7,\"Name\":\"An\",\"VersionNum\":3,\"SubVersion\":1,\"AllItems\":[{\"ItemID\":0},{\"ItemID\":5,\"ItemCount\":2,\"ItemName\":\"Bánh\"},{\"ItemID\":6,\"ItemCount\":1,\"ItemName\":\"Trà\"},{\"ItemID\":5,\"ItemCount\":1,\"ItemName\":\"Bánh\"},{\"ItemID\":8,\"ItemCount\":0,\"ItemName\":\"Rỗng\"}]}";
 
