@@ -10,7 +10,6 @@ using System.Media;
 using System.Security.Cryptography;
 using System.Web;
 using Microsoft.Win32;
-using Timer2 = System.Timers.Timer;
 namespace SydeDex
 {
     public partial class frmMain : Form
