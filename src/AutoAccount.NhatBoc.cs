@@ -35,10 +35,10 @@ namespace SydeDex
                     return;
 
 
-                // IDLoaiBoc, BocPosX and BocPosY stay at zero unless a bag is reached in this
+                // reachedBocID, BocPosX and BocPosY stay at zero unless a bag is reached in this
                 // pass. The later recording into PickedBocList and the full-bag branch both test
-                // IDLoaiBoc > 0, so a pass that reaches nothing records nothing.
-                int IDLoaiBoc = 0;
+                // reachedBocID > 0, so a pass that reaches nothing records nothing.
+                int reachedBocID = 0;
                 float BocPosX = 0, BocPosY = 0;
 
                 // isOpen notes whether some bag window was already showing before this pass. The
@@ -69,7 +69,7 @@ namespace SydeDex
                 }
 
                 // While ActionStatus is 5, the search and movement are skipped. isMoved then stays
-                // false and IDLoaiBoc stays 0, so the looting and full-bag blocks further down do
+                // false and reachedBocID stays 0, so the looting and full-bag blocks further down do
                 // nothing in that pass.
                 if (Myself.ActionStatus != 5)
                 {
@@ -641,7 +641,7 @@ namespace SydeDex
                                 if (AreWeArrive)
                                 {
                                     tempBocShowID = Myself.BocShowID;
-                                    IDLoaiBoc = NearestBoc.BocID;
+                                    reachedBocID = NearestBoc.BocID;
                                     BocPosX = NearestBoc.PosX; BocPosY = NearestBoc.PosY;
                                     isMoved = true;
                                     Myself.ThocBocDanhQuaiStamp = 0;
@@ -800,7 +800,7 @@ namespace SydeDex
                                 if (GA.isVipMember())
                                     GA.WriteUserLog("Bọc: " + NearestBoc.BocID, this, new object[0]);
                                 tempBocShowID = Myself.BocShowID;
-                                IDLoaiBoc = NearestBoc.BocID;
+                                reachedBocID = NearestBoc.BocID;
                                 BocPosX = NearestBoc.PosX; BocPosY = NearestBoc.PosY;
                                 isMoved = true;
                                 thocbocFlag = 0;
@@ -973,7 +973,7 @@ namespace SydeDex
                                             if (Myself.BocShowID == 0)
                                             {
                                                 if (GA.isVipMember())
-                                                    GA.WriteUserLog(frmMain.langLootingError + IDLoaiBoc, this, new object[0]);
+                                                    GA.WriteUserLog(frmMain.langLootingError + reachedBocID, this, new object[0]);
                                                 CallPickAllItems();
                                             }
                                         }
@@ -983,9 +983,9 @@ namespace SydeDex
                                     // end, so the oldest entry is overwritten. For example, with
                                     // 10 slots, index 9 goes back to 0.
                                     Myself.NhatBocStatusStamp = frmLogin.GlobalTimer.ElapsedMilliseconds;
-                                    if (IDLoaiBoc > 0)
+                                    if (reachedBocID > 0)
                                     {
-                                        MyBoc.PickedBocList[MyBoc.CurrentPickedIndex].BocID = IDLoaiBoc;
+                                        MyBoc.PickedBocList[MyBoc.CurrentPickedIndex].BocID = reachedBocID;
                                         MyBoc.PickedBocList[MyBoc.CurrentPickedIndex].PosX = BocPosX;
                                         MyBoc.PickedBocList[MyBoc.CurrentPickedIndex].PosY = BocPosY;
                                         MyBoc.CurrentPickedIndex++;
@@ -1013,9 +1013,9 @@ namespace SydeDex
                 // FullThungRoi is set, and the method returns.
                 if (Myself.FlagFullBoc)
                 {
-                    if (IDLoaiBoc > 0)
+                    if (reachedBocID > 0)
                     {
-                        MyBoc.PickedBocList[MyBoc.CurrentPickedIndex].BocID = IDLoaiBoc;
+                        MyBoc.PickedBocList[MyBoc.CurrentPickedIndex].BocID = reachedBocID;
                         MyBoc.PickedBocList[MyBoc.CurrentPickedIndex].PosX = BocPosX;
                         MyBoc.PickedBocList[MyBoc.CurrentPickedIndex].PosY = BocPosY;
                         MyBoc.CurrentPickedIndex++;
